@@ -1,0 +1,33 @@
+using System;
+using System.Windows.Data;
+using Calvalin.Mbm.Enums;
+
+namespace Calvalin.Mbm.Converters
+{
+    public class ButtonToProfileCancelButtonText : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            Type T = value.GetType();
+
+            if (T != typeof(ProfileWindowModeType))
+                return MbmPresentation.MbmMessage.ModemMessage.Cancel;
+
+            ProfileWindowModeType buttonType = (ProfileWindowModeType)value;
+
+            switch (buttonType)
+            {
+                case ProfileWindowModeType.ProfileEdit:
+                case ProfileWindowModeType.ProfileCopy:
+                    return MbmPresentation.MbmMessage.ModemMessage.Close;
+                default:
+                    return MbmPresentation.MbmMessage.ModemMessage.Cancel;
+            }
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Windows.Automation.Peers;
+using System.Windows.Controls;
+
+namespace Calvalin.Mbm.FirmwareUpdater.Usercontrols
+{
+    using Calvalin.Mbm.Presentation.Views.FirmwareUpdater;
+
+    /// <summary>
+    /// Interaction logic for StartDialogControl.xaml
+    /// </summary>
+    public partial class StartDialogControl : UserControl
+    {
+        public StartDialogControl()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Linq;
+using System.Windows.Data;
+using Calvalin.Mbm.Modem.Definitions;
+
+namespace Calvalin.Mbm.Converters
+{
+    /// <summary>
+    /// Converts from LockType to a integer setting the width of the textbox next to the
+    /// converted string
+    /// </summary>
+    public class LockTypeToMaxStringWidth : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            LockType Lock = (LockType)value;
+
+            switch (Lock)
+            {
+                case LockType.NETWORK:
+                case LockType.NETWORK_SUBSET:
+                case LockType.SERVICE_PROVIDER:
+                case LockType.CORPORATE:
+                case LockType.RUIM_NETWORK1:
+                    return 130;
+                default:
+                    return 80;
+            }
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Linq;
+using System.Windows.Data;
+using Calvalin.Mbm.Enums;
+using MbmPresentation;
+using Calvalin.Mbm.Modem.Definitions;
+
+namespace Calvalin.Mbm.Converters
+{
+    /// <summary>
+    /// Converts from module state to a string from message table
+    /// </summary>
+    public class ModuleStateToLongString : IValueConverter
+    {
+        /// <summary>
+        /// Converts from ModuleState to a string
+        /// </summary>
+        /// <param name="value">MoudleState to convert</param>
+        /// <param name="targetType">unused</param>
+        /// <param name="parameter">unused</param>
+        /// <param name="culture">unused</param>
+        /// <returns></returns>
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            ModuleState StateToCompare = (ModuleState)value;
+            string ReturnedString = string.Empty;
+
+            switch (StateToCompare)
+            {
+                case ModuleState.Initializing:
+                    ReturnedString = MbmPresentation.MbmMessage.ModemMessage.ModuleInfoInitialization;
+                    break;
+                case ModuleState.NotFound:
+                    ReturnedString = MbmPresentation.MbmMessage.ModemMessage.ModuleInfoDeviceNotFound;
+                    break;
+                case ModuleState.NotResponding:
+                    ReturnedString = MbmPresentation.MbmMessage.ModemMessage.ModuleInfoDeviceNotResponding;
+                    break;
+                case ModuleState.NotResponding_WMCore:
+                    ReturnedString = MbmPresentation.MbmMessage.ModemMessage.ModuleInfoWMCoreNotResponding;
+                    break;
+                case ModuleState.WDisabled:
+                    ReturnedString = MbmPresentation.MbmMessage.ModemMessage.ModuleInfoWDisabled;
+                    break; 
+                case ModuleState.RadioOff:
+                    ReturnedString = MbmPresentation.MbmMessage.ModemMessage.ConnectionRadioOff;
+                    break;
+                case ModuleState.NoService:
+                    ReturnedString = MbmPresentation.MbmMessage.ModemMessage.ConnectionNoService;
+                    break;
+                case ModuleState.NoISP:
+                    ReturnedString = MbmPresentation.MbmMessage.ModemMessage.ConnectionNoProfile;
+                    break;
+                case ModuleState.Searching:
+                    ReturnedString = MbmPresentation.MbmMessage.ModemMessage.ConnectionSearching;
+                    break;
+                case ModuleState.SimAvailable:
+                    ReturnedString = MbmPresentation.MbmMessage.ModemMessage.ModuleInfoSimFound;
+                    break;
+                case ModuleState.RadioNoRegNoData:
+                    ReturnedString = MbmPresentation.MbmMessage.ModemMessage.ConnectionNoDataService;
+                    break;
+            }
+
+            return ReturnedString;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

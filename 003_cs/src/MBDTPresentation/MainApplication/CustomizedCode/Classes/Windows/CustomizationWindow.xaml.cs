@@ -1,0 +1,16 @@
+using System.Windows;
+using Calvalin.Mbm.Communication;
+
+namespace Calvalin.Mbm.Customization.Windows
+{
+    /// <summary>
+    /// Interaction logic for CustomizationWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        public MainWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Calvalin.Mbm.Controls
+{
+    public delegate void MouseOverTrayIconStatusChangedEvent(bool isMouseOver);
+}

@@ -1,0 +1,12 @@
+namespace Calvalin.Mbm.Converters
+{
+    internal enum ContextMenuSeparator
+    {
+        MessageFirstSeparator,
+        MessageSecondSeparator,
+        Contact,
+        Group,
+        SearchFirstSeparator,
+        SearchSecondSeparator
+    }
+}

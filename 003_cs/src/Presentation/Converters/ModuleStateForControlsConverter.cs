@@ -1,0 +1,8 @@
+namespace Calvalin.Mbm.Converters
+{
+    internal enum ModuleStateInUserControl
+    {
+        StatusWindow,
+        InfoControl
+    }
+}

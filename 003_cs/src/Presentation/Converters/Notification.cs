@@ -1,0 +1,10 @@
+namespace Calvalin.Mbm.Converters
+{
+    internal enum Notification
+    {
+        ShowNotification,
+        ShowGpsNotSupported,
+        ShowModuleNotCommunicating,
+        ShowModuleInitializing
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calvalin.Mbm.Converters
+{
+    internal enum WordToReplace
+    {
+        ModuleName,
+        InstalledFWVersion,
+        NewFWVersion
+    }
+}

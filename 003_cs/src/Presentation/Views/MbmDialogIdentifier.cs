@@ -1,0 +1,11 @@
+namespace Calvalin.Mbm
+{
+    public enum MbmDialogIdentifier
+    {
+        None,
+        ConnectWhileRoaming,
+        ImportContacts,
+        CloseMainWindow,
+        ExitApplication,
+    }
+}

@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Controls;
+using Calvalin.Mbm.ESSAL;
+
+namespace Calvalin.Mbm.Positioning.UserControls
+{
+    /// <summary>
+    /// Interaction logic for GpsSettingsUserControl.xaml
+    /// </summary>
+    public partial class GpsSettingsUserControl : UserControl
+    {
+        public GpsSettingsUserControl()
+        {
+            InitializeComponent();
+        }
+    }
+}

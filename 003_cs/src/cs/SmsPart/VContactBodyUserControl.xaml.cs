@@ -1,0 +1,10 @@
+namespace Calvalin.Mbm.Messaging.UserControls
+{
+    public partial class VContactBodyUserControl : System.Windows.Controls.UserControl
+    {
+        public VContactBodyUserControl()
+        {
+            InitializeComponent();
+        }
+    }
+}

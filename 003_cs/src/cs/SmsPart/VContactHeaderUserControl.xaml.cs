@@ -1,0 +1,10 @@
+namespace Calvalin.Mbm.Messaging.UserControls
+{
+    public partial class VContactHeaderUserControl : System.Windows.Controls.UserControl
+    {
+        public VContactHeaderUserControl()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Calvalin.Mbm.ModelComponent
+{
+    public enum MaaaSimActivationStates { Unknown, Connecting, Activating, Connected, Disconnected }
+}

@@ -1,0 +1,4 @@
+namespace Calvalin.Mbm.ModelObject
+{
+    public enum SearchResultObjectType { SMS, Contact, Group }
+}

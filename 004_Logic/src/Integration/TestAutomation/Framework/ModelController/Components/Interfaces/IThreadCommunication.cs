@@ -1,0 +1,7 @@
+namespace Calvalin.Mbm.ModelComponent
+{
+    public interface IThreadCommunication
+    {
+        void Sleep(int millisecondsTimeout);
+    }
+}

@@ -1,0 +1,33 @@
+using System.Windows;
+using Calvalin.Mbm.Common;
+using Calvalin.Mbm.Control;
+using Calvalin.Mbm.Core;
+using Calvalin.Mbm.Framework;
+using Calvalin.Mbm.IO;
+using Calvalin.Mbm.Language;
+using Calvalin.Mbm.ModelObject;
+using Calvalin.Mbm.SettingsManager;
+
+namespace Calvalin.Mbm.ModelComponent
+{
+    internal interface IConnectionComponent : IModelComponent
+    {
+        IConnectionStatistics Statistics { get; }
+
+        IConnectionConfiguration Config { get; }
+ 
+        bool Connected { get; set; }
+
+        MBM.ConnectionState ConnectionState { get; set; }
+
+        string NetworkDNS1 { get; set; }
+        string NetworkDNS2 { get; set; }
+
+        string NetworkIP { get; set; }
+
+        void ToggleConnection();
+        string IPv6NetworkDNS1 { get; set; }
+        string IPv6NetworkDNS2 { get; set; }
+        string IPv6NetworkIP { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Windows;
+using Calvalin.Mbm.Core;
+using Calvalin.Mbm.Framework;
+using Calvalin.Mbm.SettingsManager;
+
+namespace Calvalin.Mbm.ModelComponent
+{
+    internal interface IPositioningStartupSettings : IModelComponent
+    {
+        bool IsAutoSensingEnabled { get; set; }
+        bool StartGpsAtStartup { get; set; }
+
+        string GetStoredValue(string name);
+        void RejectChanges();
+    }
+}

@@ -1,0 +1,18 @@
+using Calvalin.Mbm.Core;
+using Calvalin.Mbm.DataAccess.Interface;
+using Calvalin.Mbm.Enums;
+using Calvalin.Mbm.Framework;
+using Calvalin.Mbm.Language;
+using Calvalin.Mbm.Message;
+using Calvalin.Mbm.ModelObject;
+
+namespace Calvalin.Mbm.ModelComponent
+{
+    public interface IEditMessageComponent : IModelComponent
+    {
+        event Model.SmsMessageTextBoxUpdateDelegate SmsMessageTextBoxUpdate;
+        int NbrOfCharsInFirstMessage();
+        SMSObject SmsContentAdaptedToMaxConcat(SMSObject smsToEdit);
+        string SmsContentAdaptedToMaxConcat(SMSObject lastMessage, string newMessage);
+    }
+}

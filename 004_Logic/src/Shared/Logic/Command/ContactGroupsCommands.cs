@@ -1,0 +1,31 @@
+using Calvalin.Mbm.ModelObject;
+using Calvalin.Mbm.MbmPresentation;
+using Calvalin.Mbm.MbmFramework;
+
+
+
+namespace Calvalin.Mbm.ModelComponent
+{
+    partial class ContactGroups
+    {
+        protected override bool mCanExecute { get { return true; } }
+
+        protected override void HandleCommandExecute(string message)
+        {
+            switch (message)
+            {
+                case "AddGroup":
+                    CommandAddGroup();
+                    break;
+            }
+        }
+        void CommandAddGroup()
+        {
+            ContactGroupObject temp = this.AddGroup();
+            temp.StartEdit();
+            SelectedGroup = temp;
+        }
+
+    }
+
+}

@@ -1,0 +1,10 @@
+namespace Calvalin.Mbm.Modem.Definitions
+{
+  public enum GpsTemperatureStatus
+  {
+    Unknown = -1,
+    Normal,
+    Warning,
+    Overheated,
+  }
+}

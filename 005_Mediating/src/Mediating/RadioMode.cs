@@ -1,0 +1,9 @@
+namespace Calvalin.Mbm.Modem.Definitions
+{
+  public enum RadioMode
+  {
+    ThreeGPreferred = 0,
+    TwoG,
+    ThreeG,  
+  }
+}

@@ -1,0 +1,8 @@
+namespace Calvalin.Mbm.Modem.Definitions
+{
+    public enum SMSAttachment
+    {
+        None, 
+        vCard
+    }
+}

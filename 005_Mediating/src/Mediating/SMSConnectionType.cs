@@ -1,0 +1,10 @@
+namespace Calvalin.Mbm.Modem.Definitions
+{
+    public enum SMSConnectionType
+    {
+        PacketSwitch,
+        CircuitSwitch,
+        PSPrefered,
+        CSPrefered
+    }
+}

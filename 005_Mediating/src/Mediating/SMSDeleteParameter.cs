@@ -1,0 +1,13 @@
+using System;
+
+namespace Calvalin.Mbm.Modem.Definitions
+{
+    public enum SMSDeleteParameter
+    {
+        Index,
+        Read,
+        ReadAndSent,
+        ReadAndUnsent,
+        All
+    }
+}

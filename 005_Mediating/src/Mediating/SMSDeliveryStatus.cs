@@ -1,0 +1,10 @@
+namespace Calvalin.Mbm.Modem.Definitions
+{
+    public enum SMSDeliveryStatus
+    {
+        Ok,
+        TemporaryErrorIsRetrying,
+        PermanemtError,
+        TemporaryErrorIsNotRetrying,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calvalin.Mbm.Modem.Definitions
+{
+    public enum SMSMode
+    {
+        Off,
+        PDU,
+        MSG
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calvalin.Mbm.Modem.Definitions
+{
+  public enum SimlockFacilityState
+  {
+    LockNotActive,
+    LockActive,
+    LockNotAvailable,
+  }
+}

@@ -1,0 +1,9 @@
+namespace Calvalin.Mbm.Modem.Definitions
+{
+    public enum WirelessDisableState
+    {
+        WirelessDisableNotActivated = 0,
+        WirelessDisableActivated,
+        WirelessDisableUnknown  
+    }
+}

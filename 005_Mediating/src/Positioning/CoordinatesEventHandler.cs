@@ -1,0 +1,4 @@
+namespace Calvalin.Mbm.Positioning
+{
+    public delegate void CoordinatesEventHandler(string latitude, string longitude);
+}
