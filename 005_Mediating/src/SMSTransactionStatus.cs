@@ -1,4 +1,4 @@
-namespace Calvalin.Mbm.Modem.Definitions
+namespace Calvalin.MBM
 {
     public enum SMSStatus
     {
@@ -6,6 +6,35 @@ namespace Calvalin.Mbm.Modem.Definitions
         Old,
         Sent,
         Outbox,
-        Draft
+        Draft,
+        SENT_ACKNOWLEDGED = 5,
+        OK = 6,
+        Warning = 7,
+        Error = 8,
+        Fail = 9,
+        Debug = 10,
+        UNREAD = New,
+        Unopened = New,
+        INBOX = New,
+        Inbox = New,
+        SMSSTATUS_SMSC_PENDING = New,
+        SMS_STATUS_RECEIVED_UNREAD = New,
+        CommandPerformedSuccessfully = New,
+        SMS_STATUS_NONE = New,
+        READ = Old,
+        Opened = Old,
+        Reports = Old,
+        SMSSTATUS_SMSC_UNREAD = Old,
+        SENT = Sent,
+        SMSSTATUS_SENT = Sent,
+        OUTBOX = Outbox,
+        SENDING = Outbox,
+        PENDING = Outbox,
+        NOT_SENT = Outbox,
+        SMSSTATUS_SERVICECENTRE_READY = Outbox,
+        DRAFT = Draft,
+        SAVED_DRAFT = Draft,
+        SMSSTATUS_DRAFT = Draft,
+        DELIVERED = SENT_ACKNOWLEDGED,
     };
 }

@@ -1,4 +1,4 @@
-namespace Calvalin.Mbm.Modem.Definitions
+namespace Calvalin.MBM
 {
     public enum FrequencyBands
     {
@@ -17,6 +17,30 @@ namespace Calvalin.Mbm.Modem.Definitions
         GsmPgsm900,
         GsmEgsm900,
         GsmDcs1800,
-        GsmPcs1900
+        GsmPcs1900,
+        BAND_NONE = NoBand,
+        WCDMA_I = Wcdma1,
+        WcdmaBand1 = Wcdma1,
+        WCDMA_II = Wcdma2,
+        WcdmaBand2 = Wcdma2,
+        WCDMA_III = Wcdma3,
+        WCDMA_IV = Wcdma4,
+        WCDMA_V = Wcdma5,
+        WcdmaBand5 = Wcdma5,
+        WCDMA_VI = Wcdma6,
+        WcdmaBand6 = Wcdma6,
+        WCDMA_VII = Wcdma7,
+        WCDMA_VIII = Wcdma8,
+        WCDMA_IX = Wcdma9,
+        WCDMA_X = Wcdma10,
+        GSM_850 = GsmGsm850,
+        Gsm850 = GsmGsm850,
+        PGSM_900 = GsmPgsm900,
+        EGSM_900 = GsmEgsm900,
+        Gsm900 = GsmEgsm900,
+        DCS_1800 = GsmDcs1800,
+        Gsm1800 = GsmDcs1800,
+        PCS_1900 = GsmPcs1900,
+        Gsm1900 = GsmPcs1900,
     }
 }

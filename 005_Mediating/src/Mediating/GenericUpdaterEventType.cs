@@ -1,6 +1,6 @@
 using System;
 
-namespace Calvalin.Mbm.Modem.Definitions
+namespace Calvalin.MBM
 {
     [Serializable]
     public enum GenericUpdaterEventType
@@ -15,6 +15,12 @@ namespace Calvalin.Mbm.Modem.Definitions
         IPv6IPAddressChanged,
         IPv6DNSAddressChanged,
         IPv6IPAddress,
-        IPv6DNSAddress
+        IPv6DNSAddress,
+        EVENT_CONNECTION = AutoConnect,
+        IP_ADDRESS_UPDATE = IPAddressChanged,
+        NETWORK_PARAMETER_UPDATE = DNSAddressChanged,
+        evtPollUnsolicited = UnsolicitedAtCommand,
+        IPV6_IP_ADDRESS_UPDATE = IPv6IPAddressChanged,
+        IPV6_NETWORK_PARAMETER_UPDATE = IPv6DNSAddressChanged,
     }
 }

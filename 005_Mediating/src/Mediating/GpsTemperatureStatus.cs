@@ -1,4 +1,4 @@
-namespace Calvalin.Mbm.Modem.Definitions
+namespace Calvalin.MBM
 {
   public enum GpsTemperatureStatus
   {
@@ -6,5 +6,6 @@ namespace Calvalin.Mbm.Modem.Definitions
     Normal,
     Warning,
     Overheated,
+    T_GPS_TEMP_CRITICAL = Overheated,
   }
 }

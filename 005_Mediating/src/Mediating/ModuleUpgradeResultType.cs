@@ -1,9 +1,18 @@
-namespace Calvalin.Mbm.Modem.Definitions
+namespace Calvalin.MBM
 {
     public enum ModuleUpgradeResultType
     {
         Activated,
         Confirmed,
-        Notified
+        Notified,
+        GenericError = 3,
+        Success = Activated,
+        NoActivationNeeded = Activated,
+        SUCCESSFUL_UPGRADE_COMPLETE = Activated,
+        RebootExpected = Confirmed,
+        UpgradeSucceededNeedingReboot = Confirmed,
+        ActivationNeeded = Confirmed,
+        ActivationInitiated = Notified,
+        Failure = GenericError,
     }
 }

@@ -1,4 +1,4 @@
-namespace Calvalin.Mbm.Modem.Definitions
+namespace Calvalin.MBM
 {  
     public enum ModuleUpgradeType
     {
@@ -14,6 +14,20 @@ namespace Calvalin.Mbm.Modem.Definitions
         Silent,
         InvalidPackage,
         NoPackage,
-        NoUpgradeNeeded
+        NoUpgradeNeeded,
+        Profile = 7,
+        FirmWare = 8,
+        POSITIONING_SYSTEM_UPGRADE = 9,
+        None = Unknown,
+        UpdateAvailable = Confirmed,
+        Update = Confirmed,
+        OptionalUpgrade = Confirmed,
+        SelfActivation = Notified,
+        MandatoryUpgrade = Notified,
+        Reset = Silent,
+        InvalidUpdate = InvalidPackage,
+        Inconsistent = NoPackage,
+        NoUpdate = NoUpgradeNeeded,
+        MODEM_UPGRADE = FirmWare,
     }
 }

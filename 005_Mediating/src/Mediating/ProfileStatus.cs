@@ -1,6 +1,6 @@
 using System;
 
-namespace Calvalin.Mbm.Modem.Definitions
+namespace Calvalin.MBM
 {
   [Serializable]
   public enum ProfileStatus
@@ -11,5 +11,14 @@ namespace Calvalin.Mbm.Modem.Definitions
     ManualProfileSet,
     MultipleAutoProfilesFound,
     ManualProfileSetProvisioning,
+    NO_PROFILE = NoProfileSet,
+    STANDARD = AutoProfileSet,
+    MBM_OWD_SIM_PROFILE_READY = AutoProfileSet,
+    CHOSEN_MANUALLY = ManualProfileSet,
+    MBM_OWD_SIM_PROFILE_FALLBACK_READY = ManualProfileSet,
+    PROFILE_MATCHED = MultipleAutoProfilesFound,
+    PROFILE_STATUS_MULTIPLE_PROFILES_FOUND = MultipleAutoProfilesFound,
+    PROVISIONING = ManualProfileSetProvisioning,
+    MBM_OWD_SIM_PROFILE_FALLBACK_SET = ManualProfileSetProvisioning,
   }
 }

@@ -1,6 +1,6 @@
 using System;
 
-namespace Calvalin.Mbm.Modem.Definitions
+namespace Calvalin.MBM
 {
   [Serializable]
   public enum RegistrationType
@@ -11,5 +11,19 @@ namespace Calvalin.Mbm.Modem.Definitions
     Denied,
     Unknown,
     Roaming,
+    NOT_REGISTERED = None,
+    NotRegistered = None,
+    HOME = Home,
+    RegisteredHomeNetwork = Home,
+    MBM_NETWORK_REGISTRATION_HOME = Home,
+    SEARCHING = Searching,
+    MBM_NETWORK_REGISTRATION_SEARCHING = Searching,
+    DENIED = Denied,
+    UNKNOWN = Unknown,
+    RegisteredUnknown = Unknown,
+    ROAMING = Roaming,
+    RegisteredRoaming = Roaming,
+    Roam = Roaming,
+    MBM_NETWORK_REGISTRATION_ROAMING = Roaming,
   }
 }

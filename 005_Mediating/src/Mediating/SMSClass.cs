@@ -1,4 +1,4 @@
-namespace Calvalin.Mbm.Modem.Definitions
+namespace Calvalin.MBM
 {
     public enum SMSClass
     {

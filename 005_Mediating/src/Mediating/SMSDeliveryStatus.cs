@@ -1,4 +1,4 @@
-namespace Calvalin.Mbm.Modem.Definitions
+namespace Calvalin.MBM
 {
     public enum SMSDeliveryStatus
     {
@@ -6,5 +6,6 @@ namespace Calvalin.Mbm.Modem.Definitions
         TemporaryErrorIsRetrying,
         PermanemtError,
         TemporaryErrorIsNotRetrying,
+        SMS_DELIVERY_SUCCESSFUL = Ok,
     }
 }

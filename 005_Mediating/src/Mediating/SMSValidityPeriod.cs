@@ -1,4 +1,4 @@
-namespace Calvalin.Mbm.Modem.Definitions
+namespace Calvalin.MBM
 {
     public enum SMSValidityPeriod
     {
@@ -6,7 +6,18 @@ namespace Calvalin.Mbm.Modem.Definitions
         TwelveHour = 60 * 60 * 12,
         OneDay = 60 * 60 * 24,
         OneWeek = 60 * 60 * 24 * 7,
-        NetworkMaximum = OneWeek * 63
+        NetworkMaximum = OneWeek * 63,
+        SMS_VALIDITY_PERIOD_1_HOUR = OneHour,
+        Hour_1 = OneHour,
+        SMS_VALIDITY_PERIOD_12_HOURS = TwelveHour,
+        Hours_12 = TwelveHour,
+        SMS_VALIDITY_PERIOD_1_DAY = OneDay,
+        Hours_24 = OneDay,
+        SMS_VALIDITY_PERIOD_1_WEEK = OneWeek,
+        Hours_168 = OneWeek,
+        SMS_VALIDITY_PERIOD_NETWORK_MAX = NetworkMaximum,
+        Hours_635 = NetworkMaximum,
+        EVERYTHING = NetworkMaximum,
 
     }
 }

@@ -1,6 +1,6 @@
 using System;
 
-namespace Calvalin.Mbm.Modem.Definitions
+namespace Calvalin.MBM
 {
     [Serializable]
     public enum ServiceType
@@ -13,6 +13,15 @@ namespace Calvalin.Mbm.Modem.Definitions
         Edge=5,
         ThreeG=6,
         HspaPlus=7,
-        LTE=8
+        LTE=8,
+        NONE = None,
+        NoService = None,
+        HSDPA_HSUPA_HSPA_PLUS_OLD = Unknown,
+        HSDPA = Hsdpa,
+        W_CDMA = Umts,
+        GPRS = Gprs,
+        EDGE = Edge,
+        HSDPA_HSUPA = ThreeG,
+        HSDPA_HSUPA_HSPA_PLUS = HspaPlus,
     }
 }

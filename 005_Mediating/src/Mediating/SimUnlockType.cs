@@ -1,6 +1,6 @@
 using System;
 
-namespace Calvalin.Mbm.Modem.Definitions
+namespace Calvalin.MBM
 {
   [Serializable]
   public enum SimUnlockType
@@ -13,5 +13,14 @@ namespace Calvalin.Mbm.Modem.Definitions
     ServiceProvider = 6,
     Corporate = 7,
     Extended = 8,
+    CODE_PIN = Pin,
+    NW = Pin,
+    CODE_PUK = Puk,
+    CODE_TERMINAL_SIM_LOCK = Phone,
+    CODE_NETWORK_LOCK = Network,
+    CODE_NETWORK_SUBSET_LOCK = NetworkSubset,
+    CODE_SERVICEPROVIDER_LOCK = ServiceProvider,
+    CODE_CORPORATE_LOCK = Corporate,
+    CODE_HP = Extended,
   }
 }

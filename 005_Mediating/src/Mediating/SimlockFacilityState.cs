@@ -1,9 +1,10 @@
-namespace Calvalin.Mbm.Modem.Definitions
+namespace Calvalin.MBM
 {
   public enum SimlockFacilityState
   {
     LockNotActive,
     LockActive,
     LockNotAvailable,
+    Activated = LockActive,
   }
 }

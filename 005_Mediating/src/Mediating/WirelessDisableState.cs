@@ -1,9 +1,10 @@
-namespace Calvalin.Mbm.Modem.Definitions
+namespace Calvalin.MBM
 {
     public enum WirelessDisableState
     {
         WirelessDisableNotActivated = 0,
         WirelessDisableActivated,
-        WirelessDisableUnknown  
+        WirelessDisableUnknown,
+        MBM_WIRELESS_DISABLE_OFF = WirelessDisableNotActivated,
     }
 }
