@@ -3,11 +3,8 @@ using System.Windows.Forms;
 using System.Windows;
 using System.Windows.Threading;
 using System.Windows.Interop;
-using MbmFramework;
-using MbmPresentation;
 using Calvalin.Mbm;
 using Calvalin.Mbm.Debug;
-using Calvalin.Mbm.Definitions;
 using Calvalin.Mbm.Native;
 using System.Threading;
 using System.Timers;
@@ -105,7 +102,7 @@ namespace Calvalin.Mbm.Controls
 
             Native.Point currentCursorPosition =  new Native.Point();
             MbmFramework.Native.GetCursorPosFx(ref currentCursorPosition);
-            WindowHelper.SetStatusWindowLocation(currentCursorPosition, mStatusWindow);
+            MbmPresentation.WindowHelper.SetStatusWindowLocation(currentCursorPosition, mStatusWindow);
             
             ShowStatusWindow();
 
@@ -191,7 +188,7 @@ namespace Calvalin.Mbm.Controls
                  // if the mouse pointer is still on the icon and the status window is hide show the status window
                  if (mCurrentCursorPosition.Equals(mLastCursorPositionOnIcon) && !mStatusWindow.IsVisible)
                  {
-                     WindowHelper.SetStatusWindowLocation(mCurrentCursorPosition, mStatusWindow);
+                     MbmPresentation.WindowHelper.SetStatusWindowLocation(mCurrentCursorPosition, mStatusWindow);
                      ShowStatusWindow();
                  }
                  // if the mouse pointer is not on the icon and is visible hide the status window

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Data;
-using Calvalin.Mbm.Modem.Definitions;
+using Calvalin.MBM;
 
 namespace Calvalin.Mbm.Converters
 {

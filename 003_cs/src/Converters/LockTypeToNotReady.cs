@@ -2,9 +2,8 @@ using System;
 using System.Windows.Data;
 using System.Windows;
 using Calvalin.Mbm;
-using Calvalin.Mbm.Modem.Definitions;
+using Calvalin.MBM;
 using Calvalin.Mbm.Debug;
-using MbmFramework;
 
 namespace Calvalin.Mbm.Converters
 {

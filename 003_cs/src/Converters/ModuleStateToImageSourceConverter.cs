@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Data;
 using Calvalin.Mbm.Enums;
-using MbmPresentation;
 using System.Windows.Media;
 using Calvalin.Mbm.Modem.Definitions;
 
@@ -30,38 +29,38 @@ namespace Calvalin.Mbm.Converters
             {
                 case ModuleState.Initializing:
                     if (parameter != null && parameter is ModuleStateInUserControl && (ModuleStateInUserControl)parameter == ModuleStateInUserControl.Disconnect)
-                        ReturnedImageSource = Customization.Modem.ImageInit;
+                        ReturnedImageSource = MbmPresentation.Customization.Modem.ImageInit;
                     break;
                 case ModuleState.NotFound:
-                    ReturnedImageSource = Customization.Modem.ImageModuleNotFound;
+                    ReturnedImageSource = MbmPresentation.Customization.Modem.ImageModuleNotFound;
                     break;
                 case ModuleState.NotResponding:
-                    ReturnedImageSource = Customization.Modem.ImageModuleNotResponding;
+                    ReturnedImageSource = MbmPresentation.Customization.Modem.ImageModuleNotResponding;
                     break;
                 case ModuleState.NotResponding_WMCore:
-                    ReturnedImageSource = Customization.Modem.ImageWarning;
+                    ReturnedImageSource = MbmPresentation.Customization.Modem.ImageWarning;
                     break;
                 case ModuleState.WDisabled:
-                    ReturnedImageSource = Customization.Modem.ImageWDisabled;
+                    ReturnedImageSource = MbmPresentation.Customization.Modem.ImageWDisabled;
                     break;
                 case ModuleState.RadioOff:
-                    ReturnedImageSource = Customization.Modem.ImageNoRadio;
+                    ReturnedImageSource = MbmPresentation.Customization.Modem.ImageNoRadio;
                     break;
                 case ModuleState.NoService:
                 case ModuleState.RadioNoRegNoData:
-                    ReturnedImageSource = Customization.Modem.ImageNoService;
+                    ReturnedImageSource = MbmPresentation.Customization.Modem.ImageNoService;
                     break;
                 case ModuleState.NoISP:
-                    ReturnedImageSource = Customization.Modem.ImageNoProfile;
+                    ReturnedImageSource = MbmPresentation.Customization.Modem.ImageNoProfile;
                     break;
                 case ModuleState.Searching:
-                    ReturnedImageSource = Customization.Modem.WMSearchingService;
+                    ReturnedImageSource = MbmPresentation.Customization.Modem.WMSearchingService;
                     break;
                 case ModuleState.SimLock:
-                    ReturnedImageSource = Customization.Modem.ImageSimLock;
+                    ReturnedImageSource = MbmPresentation.Customization.Modem.ImageSimLock;
                     break;
                 case ModuleState.SimAvailable:
-                    ReturnedImageSource = Customization.Modem.ImageSimFound;
+                    ReturnedImageSource = MbmPresentation.Customization.Modem.ImageSimFound;
                     break;
             }
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Data;
 using Calvalin.Mbm.Enums;
-using MbmPresentation;
 using System.Windows.Media;
 
 namespace Calvalin.Mbm.Converters
@@ -21,26 +20,26 @@ namespace Calvalin.Mbm.Converters
             {
                 case ModuleState.Initializing:
                 case ModuleState.SimAvailable:
-                    ReturnedImageSource = Customization.Messaging.SMSUpdating;
+                    ReturnedImageSource = MbmPresentation.Customization.Messaging.SMSUpdating;
                     break;
                 case ModuleState.NoSIM:
-                    ReturnedImageSource = Customization.Messaging.SMSNoSIMAvailable;
+                    ReturnedImageSource = MbmPresentation.Customization.Messaging.SMSNoSIMAvailable;
                     break;
                 case ModuleState.SimLock:
-                    ReturnedImageSource = Customization.Messaging.SMSLockedSIM;
+                    ReturnedImageSource = MbmPresentation.Customization.Messaging.SMSLockedSIM;
                     break;
                 case ModuleState.WDisabled:
                 case ModuleState.RadioOff:
-                    ReturnedImageSource = Customization.Messaging.SMSRadioOffIcon;
+                    ReturnedImageSource = MbmPresentation.Customization.Messaging.SMSRadioOffIcon;
                     break;
                 case ModuleState.NotResponding_WMCore:
                 default:
-                    ReturnedImageSource = Customization.Messaging.SMSRadioOffIcon;
+                    ReturnedImageSource = MbmPresentation.Customization.Messaging.SMSRadioOffIcon;
                     break;
                 case ModuleState.NoISP:
                 case ModuleState.Ready:
                 case ModuleState.RadioNoRegNoData:
-                    ReturnedImageSource = Customization.Messaging.SMSRadioOnIcon;
+                    ReturnedImageSource = MbmPresentation.Customization.Messaging.SMSRadioOnIcon;
                     break;
             }
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Data;
 using Calvalin.Mbm.Enums;
-using MbmPresentation;
 using Calvalin.Mbm.Modem.Definitions;
 
 namespace Calvalin.Mbm.Converters

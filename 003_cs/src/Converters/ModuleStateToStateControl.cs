@@ -4,7 +4,6 @@ using System.Windows;
 using Calvalin.Mbm;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Modem.UserControls;
-using MbmFramework;
 using Calvalin.Mbm.Debug;
 
 namespace Calvalin.Mbm.Converters

@@ -2,8 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Data;
 using Calvalin.Mbm.Enums;
-using MbmPresentation;
-using Calvalin.Mbm.Modem.Definitions;
+using Calvalin.MBM;
 
 namespace Calvalin.Mbm.Converters
 {

@@ -1,8 +1,7 @@
 using System;
 using System.Windows.Data;
 using Calvalin.Mbm.Enums;
-using MbmPresentation;
-using Calvalin.Mbm.Modem.Definitions;
+using Calvalin.MBM;
 
 namespace Calvalin.Mbm.Converters
 {
@@ -16,7 +15,7 @@ namespace Calvalin.Mbm.Converters
             ServiceType Service = (ServiceType)value;
             string returnValue = MbmPresentation.MbmMessage.ModemMessage.Unknown;
 
-            if (Customization.Modem.WMDisplayHSPAnot3G)
+            if (MbmPresentation.Customization.Modem.WMDisplayHSPAnot3G)
             {
                 switch (Service)
                 {
@@ -36,7 +35,7 @@ namespace Calvalin.Mbm.Converters
                         returnValue = MbmPresentation.MbmMessage.ModemMessage.ServiceThreeGText;
                         break;
                     case ServiceType.W_CDMA:
-                        if (Customization.Modem.WMDisplay3GWithUMTS)
+                        if (MbmPresentation.Customization.Modem.WMDisplay3GWithUMTS)
                         {
                             returnValue = MbmPresentation.MbmMessage.ModemMessage.Service3GUmtsText;
                         }

@@ -25,7 +25,7 @@ namespace Calvalin.Mbm.Modem.UserControls
             }
             catch (Exception ex)
             {
-                MbmFramework.Debug.Log(MbmFramework.Debug.Severity.Warning, "Failed to open link {0}. {1}", e.Uri.AbsoluteUri, ex.Message);
+                MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.Warning, "Failed to open link {0}. {1}", e.Uri.AbsoluteUri, ex.Message);
             }
         }
     }

@@ -2,7 +2,6 @@ using System.Reflection;
 using System.Resources;
 using System.Windows.Controls;
 using Calvalin.Mbm.Enums;
-using Calvalin.Mbm.Tools;
 
 namespace Calvalin.Mbm.Message
 {

@@ -5,7 +5,6 @@ using System.Resources;
 using System.Text;
 using System.Windows.Controls;
 using Calvalin.Mbm.Enums;
-using Calvalin.Mbm.Tools;
 
 namespace Calvalin.Mbm.Message
 {

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Xml.Linq;
 using System.Reflection;
-using MbmFramework;
 
 namespace Calvalin.Mbm.Message
 {
@@ -38,7 +37,7 @@ namespace Calvalin.Mbm.Message
             }
             catch (Exception o)
             {
-                Debug.LogException(o, "{0} Could not initialize user selected language.", CONFIG_FILE_NAME);
+                MbmFramework.Debug.LogException(o, "{0} Could not initialize user selected language.", CONFIG_FILE_NAME);
             }
         }
 
@@ -71,7 +70,7 @@ namespace Calvalin.Mbm.Message
                 }
                 catch (Exception e)
                 {
-                    Debug.LogException(e, "{0} xml file was corruped.", CONFIG_FILE_NAME);
+                    MbmFramework.Debug.LogException(e, "{0} xml file was corruped.", CONFIG_FILE_NAME);
                     CreateDefaultXmlFile();
                     return null;
                 }

@@ -4,8 +4,6 @@ namespace Calvalin.Mbm.Message
 
     using Calvalin.Mbm.Enums;
 
-    using MbmFramework.Data;
-    using MbmFramework.Log;
 
 
     public class DbgMessage

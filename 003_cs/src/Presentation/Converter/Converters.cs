@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Data;
 using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Enums;
-using Calvalin.Mbm.Modem.Definitions;
+using Calvalin.MBM;
 
 namespace Calvalin.Mbm.Converters
 {

@@ -3,6 +3,7 @@ namespace Calvalin.Mbm.Converters
     internal enum ModuleStateInUserControl
     {
         StatusWindow,
-        InfoControl
+        InfoControl,
+        Disconnect
     }
 }

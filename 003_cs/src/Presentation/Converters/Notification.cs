@@ -5,6 +5,8 @@ namespace Calvalin.Mbm.Converters
         ShowNotification,
         ShowGpsNotSupported,
         ShowModuleNotCommunicating,
-        ShowModuleInitializing
+        ShowModuleInitializing,
+        ShowModuleRestart,
+        ShowModuleNotRestarting
     }
 }

@@ -23,6 +23,11 @@ namespace Calvalin.Mbm.Converters
         /// <summary>
         /// Version number, for instance "R2A".
         /// </summary>
-        VersionNumber
+        VersionNumber,
+
+        /// <summary>
+        /// Format of the Wireless Manager status (about) information: as ProductVersionRState.
+        /// </summary>
+        WmStatus = ProductVersionRState
     }
 }

@@ -4,6 +4,7 @@ namespace Calvalin.Mbm.Converters
     {
         ModuleName,
         InstalledFWVersion,
-        NewFWVersion
+        NewFWVersion,
+        Model = ModuleName
     }
 }

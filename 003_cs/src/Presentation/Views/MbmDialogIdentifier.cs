@@ -7,5 +7,8 @@ namespace Calvalin.Mbm
         ImportContacts,
         CloseMainWindow,
         ExitApplication,
+        ExitWirelessManagerDialog = CloseMainWindow,
+        CopyContactsFromSim = ImportContacts,
+        WMRoamingMessageDialog = ConnectWhileRoaming,
     }
 }

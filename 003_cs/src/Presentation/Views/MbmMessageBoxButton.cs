@@ -36,5 +36,6 @@ namespace Calvalin.Mbm
         /// The message box displays Yes, No, and Cancel buttons.
         /// </summary>
         SaveChange,
+        Ok = OK,
     }
 }

@@ -52,5 +52,9 @@ namespace Calvalin.Mbm
         /// The message box contains a symbol consisting of a lowercase letter i in a circle.
         /// </summary>
         Asterisk,
+        OK = Information,
+        YesNo = Question,
+        Alert = Warning,
+        Detailed = Information,
     }
 }

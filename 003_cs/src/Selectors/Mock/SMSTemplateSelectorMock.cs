@@ -1,8 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Calvalin.Mbm.Searching;
-using Calvalin.Mbm.ESSAL;
-using Calvalin.Mbm.Contacts;
 
 namespace Calvalin.Mbm.Selectors.Mock
 {

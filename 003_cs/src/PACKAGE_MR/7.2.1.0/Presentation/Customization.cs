@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Media;
 using Calvalin.Mbm.Framework;
-using Calvalin.Mbm.Framework.Utils;
 using System.Windows;
 
 namespace Calvalin.Mbm.Customization

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Calvalin.Mbm.ESSAL;
 
 namespace Calvalin.Mbm.Positioning.UserControls
 {

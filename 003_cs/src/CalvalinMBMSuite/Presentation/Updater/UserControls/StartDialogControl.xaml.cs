@@ -3,7 +3,6 @@ using System.Windows.Controls;
 
 namespace Calvalin.Mbm.FirmwareUpdater.Usercontrols
 {
-    using Calvalin.Mbm.Presentation.Views.FirmwareUpdater;
 
     /// <summary>
     /// Interaction logic for StartDialogControl.xaml

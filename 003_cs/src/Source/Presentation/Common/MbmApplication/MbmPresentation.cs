@@ -10,7 +10,7 @@ namespace Calvalin.Mbm
     /// Contains references to classes that contain methods
     /// that executes core functionality.
     /// </summary>
-    public static class MbmPresentation
+    public static partial class MbmPresentation
     {
         #region User
         static IUserMessage mUserMessage;

@@ -3,12 +3,7 @@ using System.Windows;
 using System.Windows.Interop;
 
 using Calvalin.Mbm.Debug;
-using Calvalin.Mbm.MbmFramework;
-using Calvalin.Mbm.Modem.Gui;
 using Calvalin.Mbm.Modem.Windows;
-using Calvalin.Mbm.Plugin;
-using Calvalin.Mbm.Positioning.API;
-using Calvalin.Mbm.Positioning.Gui;
 using Calvalin.Mbm.Presentation.Updater;
 
 namespace Calvalin.Mbm.Positioning.Windows

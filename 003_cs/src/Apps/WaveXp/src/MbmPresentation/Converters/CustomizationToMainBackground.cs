@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Data;
-using MbmFramework;
 using System.Windows.Media;
 
 namespace Calvalin.Mbm.Converters

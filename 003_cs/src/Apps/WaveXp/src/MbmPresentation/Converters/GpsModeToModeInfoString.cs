@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Data;
-using Calvalin.Mbm.Modem.Definitions;
-using MbmPresentation.MbmMessage;
+using Calvalin.MBM;
 
 namespace Calvalin.Mbm.Converters
 {
@@ -13,14 +12,14 @@ namespace Calvalin.Mbm.Converters
             switch (mode)
             {
                 case GPSMode.Standalone:
-                    return PositioningMessage.StandaloneText;
+                    return MbmPresentation.MbmMessage.PositioningMessage.StandaloneText;
 
                 case GPSMode.Assisted:
                 case GPSMode.Combined:
-                    return PositioningMessage.LtoText;
+                    return MbmPresentation.MbmMessage.PositioningMessage.LtoText;
 
                 case GPSMode.MsBased:
-                    return PositioningMessage.SuplText;
+                    return MbmPresentation.MbmMessage.PositioningMessage.SuplText;
 
                 case GPSMode.Unknown:
                 default:

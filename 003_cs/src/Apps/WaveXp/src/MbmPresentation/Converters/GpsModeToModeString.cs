@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Data;
-using Calvalin.Mbm.Modem.Definitions;
+using Calvalin.MBM;
 
 namespace Calvalin.Mbm.Converters
 {

@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Globalization;
 using Calvalin.Mbm.Enums;
-using MbmPresentation;
-using MbmFramework;
 
 namespace Calvalin.Mbm.Converters
 {

@@ -4,8 +4,6 @@ using System.Windows;
 using System.Windows.Data;
 
 using Calvalin.Mbm.Enums;
-using MbmPresentation.MbmMessage;
-using MbmFramework;
 
 namespace Calvalin.Mbm.Converters
 {

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
-using Calvalin.Mbm.Modem.Definitions;
+using Calvalin.MBM;
 using Calvalin.Mbm.Enums;
 
 namespace Calvalin.Mbm.Converters

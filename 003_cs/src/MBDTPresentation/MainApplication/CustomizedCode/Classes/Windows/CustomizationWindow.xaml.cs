@@ -1,5 +1,4 @@
 using System.Windows;
-using Calvalin.Mbm.Communication;
 
 namespace Calvalin.Mbm.Customization.Windows
 {

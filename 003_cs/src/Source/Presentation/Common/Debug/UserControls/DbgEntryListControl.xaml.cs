@@ -2,7 +2,7 @@ using System.Collections;
 using System.Windows;
 using System.Windows.Controls;
 
-using Calvalin.Mbm.MbmFramework;
+using static Calvalin.Mbm.MbmFramework;
 
 namespace Calvalin.Mbm.Debug.UserControls
 {

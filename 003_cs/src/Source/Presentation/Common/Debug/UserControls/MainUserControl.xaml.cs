@@ -2,10 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Calvalin.Mbm.Debug.Windows;
-using Calvalin.Mbm.Transport.Gui;
-using Calvalin.Mbm.Debug.Gui;
 
-using Calvalin.Mbm.MbmFramework;
 namespace Calvalin.Mbm.Debug.UserControls
 {
     /// <summary>

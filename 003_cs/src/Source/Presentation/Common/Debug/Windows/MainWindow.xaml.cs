@@ -1,7 +1,5 @@
 using System.Windows;
 
-using Calvalin.Mbm.Debug.Gui;
-using Calvalin.Mbm.Transport.Gui;
 
 namespace Calvalin.Mbm.Debug.Windows
 {

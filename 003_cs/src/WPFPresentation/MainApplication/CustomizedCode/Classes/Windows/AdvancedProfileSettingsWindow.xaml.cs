@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using Calvalin.Mss.IPV6Library;
 
 namespace Calvalin.Mbm.Customization.Windows
 {

@@ -1,10 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using MbmFramework.Data;
 using Calvalin.Mbm.Customization;
-using Calvalin.Mbn.CustomerSpecificFeature;
 using Calvalin.Mbm.Debug;
-using Calvalin.Mbm.Protocols;
 
 namespace Calvalin.Mbm.Customization.Windows
 {

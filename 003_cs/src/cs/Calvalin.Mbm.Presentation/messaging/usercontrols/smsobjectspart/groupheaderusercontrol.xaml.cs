@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Calvalin.Mbm.Storage;
 
 namespace Calvalin.Mbm.Messaging.UserControls
 {
