@@ -6,7 +6,6 @@ namespace Calvalin.Mbm.DataAccess
     using System.Xml.Linq;
     using System.Text;
 
-    using Calvalin.Mbm.MbmFramework;
     using Calvalin.Mbm.DataAccess.Interface;
 
     public class ActivationNotificationDataSource : DataSourceBase, IActivationNotificationDataSource
@@ -21,10 +20,10 @@ namespace Calvalin.Mbm.DataAccess
         private const string ACTIVATION_NOTIFICATION_XML_FIRST_ACTIVATION_NOTIFICATION_DATE = "FirstActivationNotificationDate";
 
         // Activation notification Source file
-        private static string ACTIVATION_NOTIFICATION_FILE_NAME = FileSystem.DefaultUserDataPath + "ActivationNotification.xml";
+        private static string ACTIVATION_NOTIFICATION_FILE_NAME = MbmFramework.FileSystem.DefaultUserDataPath + "ActivationNotification.xml";
 
         // Activation notification Backup file
-        private static string ACTIVATION_NOTIFICATION_BACKUP_FILE_NAME = FileSystem.DefaultUserDataPath + "ActivationNotification.backup.xml";
+        private static string ACTIVATION_NOTIFICATION_BACKUP_FILE_NAME = MbmFramework.FileSystem.DefaultUserDataPath + "ActivationNotification.backup.xml";
         private object mLockObject = new object();
 
         /// <summary>
@@ -69,7 +68,7 @@ namespace Calvalin.Mbm.DataAccess
 
                 if (posts.Count() == 0)
                 {
-                    Debug.Log(Debug.Severity.WARNING, "The SIM card ICCID {0} does not exist in the data source.", ICCID);
+                    MbmFramework.Debug.Log(Debug.Severity.WARNING, "The SIM card ICCID {0} does not exist in the data source.", ICCID);
                     return new ActivationNotificationData();
                 }
                 if (posts.Count() != 1)
@@ -107,7 +106,7 @@ namespace Calvalin.Mbm.DataAccess
 
                 if (posts.Count() == 0)
                 {
-                    Debug.Log(Debug.Severity.WARNING, "The SIM card ICCID {0} does not exist in the data source.", ICCID);
+                    MbmFramework.Debug.Log(Debug.Severity.WARNING, "The SIM card ICCID {0} does not exist in the data source.", ICCID);
                 }
                 else if (posts.Count() > 1)
                 {
@@ -144,7 +143,7 @@ namespace Calvalin.Mbm.DataAccess
 
                 if (posts.Count() == 0)
                 {
-                    Debug.Log(Debug.Severity.WARNING, "The SIM card ICCID {0} does not exist in the data source.", ICCID);
+                    MbmFramework.Debug.Log(Debug.Severity.WARNING, "The SIM card ICCID {0} does not exist in the data source.", ICCID);
                 }
                 else if (posts.Count() != 1)
                 {

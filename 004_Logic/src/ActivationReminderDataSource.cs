@@ -6,7 +6,6 @@ namespace Calvalin.Mbm.DataAccess
     using System.Xml.Linq;
 
     using Calvalin.Mbm.DataAccess.Interface;
-    using Calvalin.Mbm.MbmFramework;
 
     public class ActivationReminderDataSource : DataSourceBase, IActivationReminderDataSource
     {
@@ -21,10 +20,10 @@ namespace Calvalin.Mbm.DataAccess
         private const string ACTIVATION_REMINDER_XML_NO_SIM = "NoSIM";
 
         // Activation reminder Source file
-        private string ACTIVATION_REMINDER_FILE_NAME = FileSystem.UserDataPath + "ActivationReminder.xml";
+        private string ACTIVATION_REMINDER_FILE_NAME = MbmFramework.FileSystem.UserDataPath + "ActivationReminder.xml";
 
         // Activation reminder Backup file
-        private string ACTIVATION_REMINDER_BACKUP_FILE_NAME = FileSystem.UserDataPath + "ActivationReminder.backup.xml";
+        private string ACTIVATION_REMINDER_BACKUP_FILE_NAME = MbmFramework.FileSystem.UserDataPath + "ActivationReminder.backup.xml";
         private object m_lock = new object();
 
         /// <summary>
@@ -105,7 +104,7 @@ namespace Calvalin.Mbm.DataAccess
                 }
                 catch (Exception e)
                 {
-                    Debug.Log(Debug.Severity.WARNING, "Unable to correctly parse {0}. {1}", GetDataSourceFileName(), e.Message);
+                    MbmFramework.Debug.Log(Debug.Severity.WARNING, "Unable to correctly parse {0}. {1}", GetDataSourceFileName(), e.Message);
                 }
             }
         }

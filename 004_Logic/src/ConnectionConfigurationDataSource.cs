@@ -6,15 +6,14 @@ namespace Calvalin.Mbm.DataAccess
     using System.Xml.Linq;
 
     using Calvalin.Mbm.DataAccess.Interface;
-    using Calvalin.Mbm.MbmFramework;
 
     public class ConnectionConfigurationDataSource : DataSourceBase, IConnectionConfigurationDataSource
     {
         private const string CONNECTION_CONFIGURATION_XML_ROOT_NAME = "ConnectionConfiguration";
         private const string CONNECTION_CONFIGURATION_XML_HAS_ALREADY_RUN = "HasAlreadyRun";
 
-        private static String CONNECTION_CONFIGURATION_FILE_NAME = FileSystem.UserDataPath + "ConnectionConfiguration.xml";
-        private static String CONNECTION_CONFIGURATION_BACKUP_FILE_NAME = FileSystem.UserDataPath + "ConnectionConfiguration.backup.xml";
+        private static String CONNECTION_CONFIGURATION_FILE_NAME = MbmFramework.FileSystem.UserDataPath + "ConnectionConfiguration.xml";
+        private static String CONNECTION_CONFIGURATION_BACKUP_FILE_NAME = MbmFramework.FileSystem.UserDataPath + "ConnectionConfiguration.backup.xml";
         private object mLockObject = new object();
 
         public ConnectionConfigurationDataSource()

@@ -1,6 +1,5 @@
 using Calvalin.Mbm.Modem;
 using Calvalin.Mbm.Debug;
-using Calvalin.Mbm.Devices;
 using Calvalin.Mbm.DataAccess;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Framework;
@@ -22,7 +21,6 @@ using System.Windows.Forms;
 using System.Collections.ObjectModel;
 using Calvalin.MBM;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.Wing;
 using Calvalin.Mbm.Customization;
 
 namespace Calvalin.Mbm.ModelComponent
@@ -1417,7 +1415,7 @@ namespace Calvalin.Mbm.ModelComponent
         {
             PhoneBookPostObject newPhoneBookPost = AddNewPost();
             newPhoneBookPost.MobileNumber = p_phoneNumber;
-            this.UserState.SelectedTab = (int)MessagingMenu.PhoneBook;
+            this.UserState.SelectedTab = (int)SMSGuiTabs.PhoneBook;
 
             this.OnNewPostInPhoneBook(newPhoneBookPost);
         }

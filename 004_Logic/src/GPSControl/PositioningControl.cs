@@ -209,7 +209,7 @@ namespace Calvalin.Mbm.ModelComponent
             {
                 m_gpsMode = value;
 
-                Mbm.MbmFramework.Debug.Log(Debug.Severity.INFORMATION, "GpsMode: {0}", this.m_gpsMode);
+                Mbm.MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.INFORMATION, "GpsMode: {0}", this.m_gpsMode);
 
                 if (m_gpsMode == MBM.GPSMode.T_GPS_SUPL)
                 {
@@ -242,7 +242,7 @@ namespace Calvalin.Mbm.ModelComponent
                         break;
                 }
 
-                Mbm.MbmFramework.Debug.Log(Debug.Severity.INFORMATION, "GpsStatus: {0}", this.m_gpsStatus);
+                Mbm.MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.INFORMATION, "GpsStatus: {0}", this.m_gpsStatus);
                 FirePropertyChanged("IsStartingGps");
                 FirePropertyChanged("GpsGuiStatusString");
                 FirePropertyChanged("IsLockedAndTracking");
@@ -258,7 +258,7 @@ namespace Calvalin.Mbm.ModelComponent
             set
             {
                 m_gpsTempStatus = value;
-                Mbm.MbmFramework.Debug.Log(Debug.Severity.INFORMATION, "GpsTempStatus: {0}", this.m_gpsTempStatus);
+                Mbm.MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.INFORMATION, "GpsTempStatus: {0}", this.m_gpsTempStatus);
                 FirePropertyChanged("GpsGuiStatusString");
             }
         }
@@ -269,7 +269,7 @@ namespace Calvalin.Mbm.ModelComponent
             set
             {
                 m_gpsAgpsStatus = value;
-                Mbm.MbmFramework.Debug.Log(Debug.Severity.INFORMATION, "GpsAgpsStatus: {0}", this.m_gpsAgpsStatus);
+                Mbm.MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.INFORMATION, "GpsAgpsStatus: {0}", this.m_gpsAgpsStatus);
             }
         }
 
@@ -343,7 +343,7 @@ namespace Calvalin.Mbm.ModelComponent
         {
         }
 
-        private void OnDeviceModuleStateUpdated(object sender, Modem.ModuleStateUpdatedEventArgs e)
+        private void OnDeviceModuleStateUpdated(object sender, Calvalin.Mbm.Modem.ModuleStateUpdatedEventArgs e)
         {
             if (this.Device.IsModuleStateFromNotCommunicatingToCommunicating(e.NewValue, e.OldValue))
             {
@@ -363,7 +363,7 @@ namespace Calvalin.Mbm.ModelComponent
         {
             lock (this)
             {
-                Mbm.MbmFramework.Debug.Log(Debug.Severity.INFORMATION, "OnGpsStateChangedEvent received, Status = {0}, Mode = {1}, FixInterval = {2}, AgpsStatus = {3}, GpsTemperatur = {4}", e.State.gpsStatus, e.State.gpsMode, e.State.fixInterval, e.State.gpsAgpsStatus, e.State.gpsTemperature);
+                Mbm.MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.INFORMATION, "OnGpsStateChangedEvent received, Status = {0}, Mode = {1}, FixInterval = {2}, AgpsStatus = {3}, GpsTemperatur = {4}", e.State.gpsStatus, e.State.gpsMode, e.State.fixInterval, e.State.gpsAgpsStatus, e.State.gpsTemperature);
                 GpsStatus = e.State.gpsStatus;
                 GpsMode = e.State.gpsMode;
                 GpsAgpsStatus = e.State.gpsAgpsStatus;
@@ -433,7 +433,7 @@ namespace Calvalin.Mbm.ModelComponent
 
         private void OnNoFixTimerElapsed(object sender, ElapsedEventArgs e)
         {
-            Mbm.MbmFramework.Debug.Log(Debug.Severity.INFORMATION, "OnNoFixTimerElapsed recived, IsFixTimerRunning = {0}, GpsStatus = {1}", this.m_isFixTimerStarted, this.GpsStatus);
+            Mbm.MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.INFORMATION, "OnNoFixTimerElapsed recived, IsFixTimerRunning = {0}, GpsStatus = {1}", this.m_isFixTimerStarted, this.GpsStatus);
 
             if (m_isFixTimerStarted)
             {
@@ -475,7 +475,7 @@ namespace Calvalin.Mbm.ModelComponent
 
                         m_noFixTimer.Elapsed += OnNoFixTimerElapsed;
                         m_noFixTimer.Start();
-                        Mbm.MbmFramework.Debug.Log(Debug.Severity.INFORMATION, "Start PositionFixTimer");
+                        Mbm.MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.INFORMATION, "Start PositionFixTimer");
                     }
                 }
             }
@@ -490,7 +490,7 @@ namespace Calvalin.Mbm.ModelComponent
                 m_noFixTimer.Dispose();
                 m_isFixTimerStarted = false;
                 m_noFixTimer = null;
-                Mbm.MbmFramework.Debug.Log(Debug.Severity.INFORMATION, "Stop PositionFixTimer");
+                Mbm.MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.INFORMATION, "Stop PositionFixTimer");
             }
         }
 
@@ -542,14 +542,14 @@ namespace Calvalin.Mbm.ModelComponent
                 }
                 
                 int err = Device.Interface.EnableGPS(gpsMode, interval);
-                Mbm.MbmFramework.Debug.Log(Debug.Severity.INFORMATION, "GPS Started, Mode = {0}, FixInterval = {1}, Error = {2}", gpsMode, interval, (MBM.Errors)err);
+                Mbm.MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.INFORMATION, "GPS Started, Mode = {0}, FixInterval = {1}, Error = {2}", gpsMode, interval, (MBM.Errors)err);
 
             }
             else
             {
                 int err = Device.Interface.DisableGPS();
                 this.Configuration.RejectAllChanges();                
-                Mbm.MbmFramework.Debug.Log(Debug.Severity.INFORMATION, "GPS Stoped, Error = {0}", (MBM.Errors)err);
+                Mbm.MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.INFORMATION, "GPS Stoped, Error = {0}", (MBM.Errors)err);
             }
         }
 

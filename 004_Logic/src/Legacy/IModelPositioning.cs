@@ -1,4 +1,3 @@
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.ModelComponent;
 using Calvalin.Mbm.Positioning.Style;
 

@@ -11,10 +11,8 @@ using System.IO;
 
 using Calvalin.MBM;
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.MbmPresentation;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Legacy;
-using Calvalin.Mbm.MbmFramework;
 using Calvalin.Mbm.Modem;
 using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Message;
@@ -70,7 +68,7 @@ namespace Calvalin.Mbm.ModelComponent
 
         private Calvalin.Mbm.Message.SmsMessage Message
         {
-            get { return MbmMessage.MessagingMessage; }
+            get { return MbmPresentation.MbmMessage.MessagingMessage; }
         }
 
         private ISendMessageComponent SendMessage
@@ -183,7 +181,7 @@ namespace Calvalin.Mbm.ModelComponent
 
             UpdateCounters(SMSStatus.SMSSTATUS_SMSC_PENDING);
 
-            if (Device.ModuleState > MbmFramework.ModuleState.ModuleNotAccessible)
+            if (Device.ModuleState > ModuleState.ModuleNotAccessible)
             {
                 SyncronizeComponent();
             }
@@ -474,9 +472,9 @@ namespace Calvalin.Mbm.ModelComponent
             {
                 bool imported = false;
 
-                if (File.Exists(FileSystem.NorviraMessageStorePath))
+                if (File.Exists(MbmFramework.FileSystem.NorviraMessageStorePath))
                 {
-                    MbmFramework.Debug.Log(Severity.INFO, "Importing WM5 SMS: {0}", FileSystem.NorviraMessageStorePath);
+                    MbmFramework.Debug.Log(Severity.INFO, "Importing WM5 SMS: {0}", MbmFramework.FileSystem.NorviraMessageStorePath);
                     ImportNorviraSms();
                     imported = true;
                 }
@@ -552,7 +550,7 @@ namespace Calvalin.Mbm.ModelComponent
         {
             MessageCenter smsList = null;
 
-            var fileStream = new FileStream(FileSystem.NorviraMessageStorePath, FileMode.Open, FileAccess.Read, FileShare.Read);
+            var fileStream = new FileStream(MbmFramework.FileSystem.NorviraMessageStorePath, FileMode.Open, FileAccess.Read, FileShare.Read);
             try
             {
                 var bf = new BinaryFormatter();
@@ -561,11 +559,11 @@ namespace Calvalin.Mbm.ModelComponent
             }
             catch (SerializationException error)
             {
-                MbmFramework.Debug.LogException(error, "Could not deserialize  WM5 SMS message list: {0}", FileSystem.NorviraMessageStorePath);
+                MbmFramework.Debug.LogException(error, "Could not deserialize  WM5 SMS message list: {0}", MbmFramework.FileSystem.NorviraMessageStorePath);
             }
             catch (Exception error)
             {
-                MbmFramework.Debug.LogException(error, "Could not deserialize  WM5 SMS message list: {0}", FileSystem.NorviraMessageStorePath);
+                MbmFramework.Debug.LogException(error, "Could not deserialize  WM5 SMS message list: {0}", MbmFramework.FileSystem.NorviraMessageStorePath);
             }
             finally
             {
@@ -587,7 +585,7 @@ namespace Calvalin.Mbm.ModelComponent
 
         public void ToggleSimStoredClick(SMSObject sms)
         {
-            Thread.ExecuteOnNewThread("ProcessToggleSimStored", delegate() 
+            MbmFramework.Thread.ExecuteOnNewThread("ProcessToggleSimStored", delegate() 
             {
                 sms.IsProcessing = true;
 
@@ -611,14 +609,14 @@ namespace Calvalin.Mbm.ModelComponent
                         switch (errorCode)
                         {
                             case 2203:
-                                UserMessage.Show(Message.SimSmsStorageIsFull, Message.Information, MbmMessageBoxButton.OK, MbmMessageBoxImage.Information);
+                                MbmPresentation.UserMessage.Show(Message.SimSmsStorageIsFull, Message.Information, MbmMessageBoxButton.OK, MbmMessageBoxImage.Information);
                                 break;
                         }
                     }
                 }
                 else
                 {
-                    UserMessage.Show(Message.SimSmsStorageIsFull, Message.Information, MbmMessageBoxButton.OK, MbmMessageBoxImage.Error);
+                    MbmPresentation.UserMessage.Show(Message.SimSmsStorageIsFull, Message.Information, MbmMessageBoxButton.OK, MbmMessageBoxImage.Error);
                 }
 
                 {
@@ -669,9 +667,9 @@ namespace Calvalin.Mbm.ModelComponent
                 if (UserState.SMSToShow != null && UserState.SMSToShow.IsReplyRequested 
                                             && !UserState.SMSToShow.HasReplied)
                 {
-                    var result = UserMessage.Show(
-                        MbmMessage.MessagingMessage.MessageBoxReplyRequestDeleteText,
-                        MbmMessage.MessagingMessage.MessageBoxReplyRequestHeading,
+                    var result = MbmPresentation.UserMessage.Show(
+                        MbmPresentation.MbmMessage.MessagingMessage.MessageBoxReplyRequestDeleteText,
+                        MbmPresentation.MbmMessage.MessagingMessage.MessageBoxReplyRequestHeading,
                         MbmMessageBoxButton.OKCancel,
                         MbmMessageBoxImage.Question);
 
@@ -876,7 +874,7 @@ namespace Calvalin.Mbm.ModelComponent
 
             if (showMessageBox)
             {
-                MbmDialogResult result = UserMessage.Show(question, heading, MbmMessageBoxButton.YesNo, img, 400, 150);
+                MbmDialogResult result = MbmPresentation.UserMessage.Show(question, heading, MbmMessageBoxButton.YesNo, img, 400, 150);
 
                 if (result != MbmDialogResult.Yes)
                 {
@@ -983,7 +981,7 @@ namespace Calvalin.Mbm.ModelComponent
 
             if (m_isSimStorageFull)
             {
-                UserMessage.Show(Message.MessageBoxOutOfMemoryText, Message.MessageBoxOutOfMemoryHeader, MbmMessageBoxButton.OK, MbmMessageBoxImage.Error);
+                MbmPresentation.UserMessage.Show(Message.MessageBoxOutOfMemoryText, Message.MessageBoxOutOfMemoryHeader, MbmMessageBoxButton.OK, MbmMessageBoxImage.Error);
             }
 
             Configuration.SMSMemoryLeft = String.Format("{0}/{1}", e.StorageStatus.nbrOfSMSOnSIM, e.StorageStatus.spaceOnSIM);
@@ -1051,7 +1049,7 @@ namespace Calvalin.Mbm.ModelComponent
         {
             SmsListOnDisk.UpdateSms(sms);
 
-            if (Process.IsProcessAlreadyStarted(MbmProcesses.MbmService))
+            if (MbmFramework.Process.IsProcessAlreadyStarted(MbmProcesses.MbmService))
             {
                 InterProcessEvent.TriggerSynchronizeSMSNotification(sms.SMSContent.phoneNumber, sms.SMSContent.text, sms.ID);
             }

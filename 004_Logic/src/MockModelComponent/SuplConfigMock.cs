@@ -3,11 +3,9 @@ using System.Collections.Generic;
 
 using Calvalin.Mbm.Settings;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.MbmFramework;
 using Calvalin.Mbm.Debug;
 
 using Severity = Calvalin.Mbm.Debug.Severity;
-using String = Calvalin.Mbm.MbmFramework.Text.String;
 
 namespace Calvalin.Mbm.ModelComponent.Mock
 {
@@ -72,7 +70,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 m_selectedIpType = value;
-                FirePropertyChanged(String.GetName(() => SelectedIpType));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => SelectedIpType));
             }
         }
 
@@ -83,7 +81,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mAllowNetworkInitiatedSupl = value;
-                FirePropertyChanged(String.GetName(() => AllowNetworkInitiatedSupl));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => AllowNetworkInitiatedSupl));
             }
         }
         public string APN
@@ -92,7 +90,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mAPN = value;
-                FirePropertyChanged(String.GetName(() => APN));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => APN));
             }
         }
 
@@ -118,7 +116,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mAuthenticationProtocols = value;
-                FirePropertyChanged(String.GetName(() => AuthenticationProtocols));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => AuthenticationProtocols));
             }
         }
 
@@ -128,7 +126,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mEnableSupl = value;
-                FirePropertyChanged(String.GetName(() => EnableSupl));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => EnableSupl));
             }
         }
         public bool IsAutoConfig
@@ -137,7 +135,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mIsAutoConfig = value;
-                FirePropertyChanged(String.GetName(() => IsAutoConfig));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => IsAutoConfig));
             }
         }
         public bool IsSlpAddressAutoConfig
@@ -146,7 +144,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mIsSlpAddressAutoConfig = value;
-                FirePropertyChanged(String.GetName(() => IsSlpAddressAutoConfig));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => IsSlpAddressAutoConfig));
             }
         }
 
@@ -156,7 +154,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mPassword = value;
-                FirePropertyChanged(String.GetName(() => Password));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => Password));
             }
         }
 
@@ -166,7 +164,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mSLPAddress = value;
-                FirePropertyChanged(String.GetName(() => SLPAddress));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => SLPAddress));
             }
         }
 
@@ -176,7 +174,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mUserName = value;
-                FirePropertyChanged(String.GetName(() => UserName));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => UserName));
             }
         }
 

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 
 using Severity = Calvalin.Mbm.Debug.Severity;
-using String = Calvalin.Mbm.MbmFramework.Text.String;
-using Calvalin.Mbm.MbmFramework;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.Manage;
 
 namespace Calvalin.Mbm.ModelComponent.Mock
 {
@@ -16,7 +13,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
 
         #region Model Component References
 
-        public Customization.GPSCustomization Customization
+        public Calvalin.Mbm.Customization.GPSCustomization Customization
         {
             get { return MbmPresentation.Customization.Positioning; }
         }
@@ -35,7 +32,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mHistory = value;
-                FirePropertyChanged(String.GetName(() => History));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => History));
             }
         }
 
@@ -46,7 +43,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mCurrentEvent = value;
-                FirePropertyChanged(String.GetName(() => CurrentEvent));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => CurrentEvent));
             }
         }
 
@@ -57,7 +54,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mHasCurrentEvent = value;
-                FirePropertyChanged(String.GetName(() => HasCurrentEvent));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => HasCurrentEvent));
             }
         }
 
@@ -68,7 +65,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mIsVisible = value;
-                FirePropertyChanged(String.GetName(() => IsVisible));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => IsVisible));
             }
         }
 
@@ -79,7 +76,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mWindowTitle = value;
-                FirePropertyChanged(String.GetName(() => WindowTitle));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => WindowTitle));
             }
         }
 

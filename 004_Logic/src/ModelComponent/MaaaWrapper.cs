@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 
-using Calvalin.Mbm.MbmFramework;
-using FileSystem = Calvalin.Mbm.MbmFramework.FileSystem;
 
 
 
@@ -234,9 +232,9 @@ namespace Calvalin.Mbm.ModelComponent
 
             try
             {
-                if ( !System.IO.File.Exists (FileSystem.ApplicationPath + "MaaaClient.dll") )
+                if ( !System.IO.File.Exists (MbmFramework.FileSystem.ApplicationPath + "MaaaClient.dll") )
                 {
-                    Debug.Log (Debug.Severity.Error, "MaaaClient.dll missing ({0})", FileSystem.ApplicationPath);
+                    MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Error, "MaaaClient.dll missing ({0})", MbmFramework.FileSystem.ApplicationPath);
                     return MaaaResult.DllFailure;
                 }
 
@@ -244,51 +242,51 @@ namespace Calvalin.Mbm.ModelComponent
                 bool bAgentPresent64 = System.IO.File.Exists (MaaaWrapper.IXNOTIA_AGENT_PATH_64 + MaaaWrapper.IXNOTIA_AGENT_EXE);
                 if ( !bAgentPresent32 && !bAgentPresent64 )
                 {
-                    Debug.Log (Debug.Severity.Error, "{0} missing ({1}, {2})", MaaaWrapper.IXNOTIA_AGENT_EXE, MaaaWrapper.IXNOTIA_AGENT_PATH_32, MaaaWrapper.IXNOTIA_AGENT_PATH_64);
+                    MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Error, "{0} missing ({1}, {2})", MaaaWrapper.IXNOTIA_AGENT_EXE, MaaaWrapper.IXNOTIA_AGENT_PATH_32, MaaaWrapper.IXNOTIA_AGENT_PATH_64);
                     return MaaaResult.DllFailure;
                 }
 
-                IntPtr hMaaaClient = Native.LoadLibrary (FileSystem.ApplicationPath + "MaaaClient.dll");
-                Debug.Log (Debug.Severity.Info, "MaaaClient.dll loaded ({0})", FileSystem.ApplicationPath);
+                IntPtr hMaaaClient = MbmFramework.Native.LoadLibrary (MbmFramework.FileSystem.ApplicationPath + "MaaaClient.dll");
+                MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Info, "MaaaClient.dll loaded ({0})", MbmFramework.FileSystem.ApplicationPath);
 
-                IntPtr intPtrMAAAAPI_Initalize = Native.GetProcAddress (hMaaaClient, "MAAA_API_Initalize");
+                IntPtr intPtrMAAAAPI_Initalize = MbmFramework.Native.GetProcAddress (hMaaaClient, "MAAA_API_Initalize");
                 this.fnMaaaInitalize = (MAAA_API_Initalize)Marshal.GetDelegateForFunctionPointer (intPtrMAAAAPI_Initalize, typeof (MAAA_API_Initalize));
 
-                IntPtr intPtrMAAAAPI_SetCallback = Native.GetProcAddress (hMaaaClient, "MAAA_API_SetCallBack");
+                IntPtr intPtrMAAAAPI_SetCallback = MbmFramework.Native.GetProcAddress (hMaaaClient, "MAAA_API_SetCallBack");
                 this.fnMaaaSetCallback = (MAAA_API_SetCallBack)Marshal.GetDelegateForFunctionPointer (intPtrMAAAAPI_SetCallback, typeof (MAAA_API_SetCallBack));
 
-                IntPtr intPtrMAAAAPI_Open = Native.GetProcAddress (hMaaaClient, "MAAA_API_Open");
+                IntPtr intPtrMAAAAPI_Open = MbmFramework.Native.GetProcAddress (hMaaaClient, "MAAA_API_Open");
                 this.fnMaaaOpen = (MAAA_API_Open)Marshal.GetDelegateForFunctionPointer (intPtrMAAAAPI_Open, typeof (MAAA_API_Open));
 
-                IntPtr intPtrMAAAAPI_Close = Native.GetProcAddress (hMaaaClient, "MAAA_API_Close");
+                IntPtr intPtrMAAAAPI_Close = MbmFramework.Native.GetProcAddress (hMaaaClient, "MAAA_API_Close");
                 this.fnMaaaClose = (MAAA_API_Close)Marshal.GetDelegateForFunctionPointer (intPtrMAAAAPI_Close, typeof (MAAA_API_Close));
 
-                IntPtr intPtrMAAAAPI_Terminate = Native.GetProcAddress (hMaaaClient, "MAAA_API_Terminate");
+                IntPtr intPtrMAAAAPI_Terminate = MbmFramework.Native.GetProcAddress (hMaaaClient, "MAAA_API_Terminate");
                 this.fnMaaaTerminate = (MAAA_API_Terminate)Marshal.GetDelegateForFunctionPointer (intPtrMAAAAPI_Terminate, typeof (MAAA_API_Terminate));
 
-                IntPtr intPtrMAAAAPI_Begin = Native.GetProcAddress (hMaaaClient, "MAAA_API_Begin");
+                IntPtr intPtrMAAAAPI_Begin = MbmFramework.Native.GetProcAddress (hMaaaClient, "MAAA_API_Begin");
                 this.fnMaaaBegin = (MAAA_API_Begin)Marshal.GetDelegateForFunctionPointer (intPtrMAAAAPI_Begin, typeof (MAAA_API_Begin));
 
-                IntPtr intPtrMAAAAPI_End = Native.GetProcAddress (hMaaaClient, "MAAA_API_End");
+                IntPtr intPtrMAAAAPI_End = MbmFramework.Native.GetProcAddress (hMaaaClient, "MAAA_API_End");
                 this.fnMaaaEnd = (MAAA_API_End)Marshal.GetDelegateForFunctionPointer (intPtrMAAAAPI_End, typeof (MAAA_API_End));
 
-                IntPtr intPtrMAAAAPI_GetStatus = Native.GetProcAddress (hMaaaClient, "MAAA_API_GetStatus");
+                IntPtr intPtrMAAAAPI_GetStatus = MbmFramework.Native.GetProcAddress (hMaaaClient, "MAAA_API_GetStatus");
                 this.fnMaaaGetStatus = (MAAA_API_GetStatus)Marshal.GetDelegateForFunctionPointer (intPtrMAAAAPI_GetStatus, typeof (MAAA_API_GetStatus));
 
-                IntPtr intPtrMAAAAPI_DataUpdated = Native.GetProcAddress (hMaaaClient, "MAAA_API_DataUpdated");
+                IntPtr intPtrMAAAAPI_DataUpdated = MbmFramework.Native.GetProcAddress (hMaaaClient, "MAAA_API_DataUpdated");
                 this.fnMaaaDataUpdated = (MAAA_API_DataUpdated)Marshal.GetDelegateForFunctionPointer (intPtrMAAAAPI_DataUpdated, typeof (MAAA_API_DataUpdated));
 
-                IntPtr intPtrMAAAAPI_SetActiveQueryStatus = Native.GetProcAddress (hMaaaClient, "MAAA_API_SetActiveQueryStatus");
+                IntPtr intPtrMAAAAPI_SetActiveQueryStatus = MbmFramework.Native.GetProcAddress (hMaaaClient, "MAAA_API_SetActiveQueryStatus");
                 this.fnMaaaSetActiveQueryStatus = (MAAA_API_SetActiveQueryStatus)Marshal.GetDelegateForFunctionPointer (intPtrMAAAAPI_SetActiveQueryStatus, typeof (MAAA_API_SetActiveQueryStatus));
 
-                IntPtr intPtrMAAAAPI_GetApnData = Native.GetProcAddress (hMaaaClient, "MAAA_API_GetApnData");
+                IntPtr intPtrMAAAAPI_GetApnData = MbmFramework.Native.GetProcAddress (hMaaaClient, "MAAA_API_GetApnData");
                 this.fnMaaaGetApnData = (MAAA_API_GetApnData)Marshal.GetDelegateForFunctionPointer (intPtrMAAAAPI_GetApnData, typeof (MAAA_API_GetApnData));
-                Debug.Log (Debug.Severity.Info, "MAAA SDK functions setup");
+                MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Info, "MAAA SDK functions setup");
 
 
                 MAAAAPI_RESULT iRetVal = fnMaaaInitalize ();
                 result = this.MapMaaaResult (iRetVal);
-                Debug.Log (Debug.Severity.Info, "MAAA SDK Initalize (result: {0})", result);
+                MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Info, "MAAA SDK Initalize (result: {0})", result);
 
                 if ( MaaaResult.Success != result )
                     return result;
@@ -300,18 +298,18 @@ namespace Calvalin.Mbm.ModelComponent
                 uint lpHardwareFilterGUID = 0; //Specify a hardware filter GUID of the hardware class you'd like to filter on. Passing 0 mean this is not used. 
                 iRetVal = fnMaaaSetCallback (hMAAA, this.fnCallback, ref lpHardwareFilterGUID);
                 result = this.MapMaaaResult (iRetVal);
-                Debug.Log (Debug.Severity.Info, "MAAA SDK SetCallback (result: {0})", result);
+                MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Info, "MAAA SDK SetCallback (result: {0})", result);
 
                 if ( MaaaResult.Success != result )
                     return result;
             }
             catch ( Exception e )
             {
-                Debug.Log (Debug.Severity.Error, e.Message);
+                MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Error, e.Message);
                 result = MaaaResult.DllFailure;
             }
 
-            Debug.Log (Debug.Severity.Info, "InitializeSDK (result: {0})", result);
+            MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Info, "InitializeSDK (result: {0})", result);
             return result;
         }
 
@@ -326,11 +324,11 @@ namespace Calvalin.Mbm.ModelComponent
             }
             catch ( Exception e )
             {
-                Debug.Log (Debug.Severity.Error, e.Message);
+                MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Error, e.Message);
                 result = MaaaResult.DllFailure;
             }
 
-            Debug.Log (Debug.Severity.Info, "OpenSession (result: {0})", result);
+            MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Info, "OpenSession (result: {0})", result);
 
             return result;
         }
@@ -346,11 +344,11 @@ namespace Calvalin.Mbm.ModelComponent
             }
             catch ( Exception e )
             {
-                Debug.Log (Debug.Severity.Error, e.Message);
+                MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Error, e.Message);
                 result = MaaaResult.DllFailure;
             }
 
-            Debug.Log (Debug.Severity.Info, "CloseSession (result: {0})", result);
+            MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Info, "CloseSession (result: {0})", result);
 
             return result;
         }
@@ -366,11 +364,11 @@ namespace Calvalin.Mbm.ModelComponent
             }
             catch ( Exception e )
             {
-                Debug.Log (Debug.Severity.Error, e.Message);
+                MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Error, e.Message);
                 result = MaaaResult.DllFailure;
             }
 
-            Debug.Log (Debug.Severity.Info, "TerminateSession (result: {0})", result);
+            MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Info, "TerminateSession (result: {0})", result);
 
             return result;
         }
@@ -387,11 +385,11 @@ namespace Calvalin.Mbm.ModelComponent
             }
             catch ( Exception e )
             {
-                Debug.Log (Debug.Severity.Error, e.Message);
+                MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Error, e.Message);
                 result = MaaaResult.DllFailure;
             }
 
-            Debug.Log (Debug.Severity.Info, "BeginActivation (result: {0})", result);
+            MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Info, "BeginActivation (result: {0})", result);
 
             return result;
         }
@@ -407,11 +405,11 @@ namespace Calvalin.Mbm.ModelComponent
             }
             catch ( Exception e )
             {
-                Debug.Log (Debug.Severity.Error, e.Message);
+                MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Error, e.Message);
                 result = MaaaResult.DllFailure;
             }
 
-            Debug.Log (Debug.Severity.Info, "EndActivation (result: {0})", result);
+            MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Info, "EndActivation (result: {0})", result);
 
             return result;
         }
@@ -429,11 +427,11 @@ namespace Calvalin.Mbm.ModelComponent
             }
             catch ( Exception e )
             {
-                Debug.Log (Debug.Severity.Error, e.Message);
+                MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Error, e.Message);
                 result = MaaaResult.DllFailure;
             }
 
-            Debug.Log (Debug.Severity.Info, "GetStatus (result: {0}, status [out]; {1})", result, status);
+            MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Info, "GetStatus (result: {0}, status [out]; {1})", result, status);
 
             return result;
         }
@@ -457,11 +455,11 @@ namespace Calvalin.Mbm.ModelComponent
             }
             catch ( Exception e )
             {
-                Debug.Log (Debug.Severity.Error, e.Message);
+                MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Error, e.Message);
                 result = MaaaResult.DllFailure;
             }
 
-            Debug.Log (Debug.Severity.Info, "DataUpdated (result: {0}, deviceData [in]: {1})", result, Text.String.StructMembersToString (deviceData));
+            MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Info, "DataUpdated (result: {0}, deviceData [in]: {1})", result, MbmFramework.Text.String.StructMembersToString (deviceData));
 
             return result;
         }
@@ -477,11 +475,11 @@ namespace Calvalin.Mbm.ModelComponent
             }
             catch ( Exception e )
             {
-                Debug.Log (Debug.Severity.Error, e.Message);
+                MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Error, e.Message);
                 result = MaaaResult.DllFailure;
             }
 
-            Debug.Log (Debug.Severity.Info, "SetActiveStatus (result: {0}, active [in]: {1})", result, bActive);
+            MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Info, "SetActiveStatus (result: {0}, active [in]: {1})", result, bActive);
 
             return result;
         }
@@ -500,11 +498,11 @@ namespace Calvalin.Mbm.ModelComponent
             }
             catch ( Exception ex )
             {
-                Debug.LogException (ex, "");
+                MbmFramework.Debug.LogException (ex, "");
                 result = MaaaResult.DllFailure;
             }
 
-            Debug.Log (Debug.Severity.Info, "GetApnData (result: {0})", result);
+            MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Info, "GetApnData (result: {0})", result);
 
             return apnData; ;
         }
@@ -615,7 +613,7 @@ namespace Calvalin.Mbm.ModelComponent
                     Marshal.StructureToPtr (maaaDataCS, pData, false);
                     int iSize = Marshal.SizeOf (maaaDataCS);
 
-                    Debug.Log (Debug.Severity.Info, "MaaaCallbackHandler: MAAAAPI_MESSAGE_DATA ({0})", Text.String.StructMembersToString (maaaDataCS));
+                    MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Info, "MaaaCallbackHandler: MAAAAPI_MESSAGE_DATA ({0})", MbmFramework.Text.String.StructMembersToString (maaaDataCS));
                 }
                 break;
 
@@ -636,18 +634,18 @@ namespace Calvalin.Mbm.ModelComponent
                     }
                     else
                     {
-                        Debug.Log (Debug.Severity.Error, "AT&T Agent missing ({0}, {1})", MaaaWrapper.IXNOTIA_AGENT_PATH_32 + MaaaWrapper.IXNOTIA_AGENT_EXE, MaaaWrapper.IXNOTIA_AGENT_PATH_64 + MaaaWrapper.IXNOTIA_AGENT_EXE);
+                        MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Error, "AT&T Agent missing ({0}, {1})", MaaaWrapper.IXNOTIA_AGENT_PATH_32 + MaaaWrapper.IXNOTIA_AGENT_EXE, MaaaWrapper.IXNOTIA_AGENT_PATH_64 + MaaaWrapper.IXNOTIA_AGENT_EXE);
                         maaaStartParams.strStartinDir = string.Empty;
                         maaaStartParams.strExePath = string.Empty;
                     }
 
                     Marshal.StructureToPtr (maaaStartParams, pData, false);
-                    Debug.Log (Debug.Severity.Info, "MaaaCallbackHandler: MAAAAPI_MESSAGE_START_PARAM ({0})", Text.String.StructMembersToString (maaaStartParams));
+                    MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Info, "MaaaCallbackHandler: MAAAAPI_MESSAGE_START_PARAM ({0})", MbmFramework.Text.String.StructMembersToString (maaaStartParams));
                 }
                 break;
 
                 case MaaaWrapper.MAAAAPI_MESSAGE.MAAAAPI_MESSAGE_FIND_DEVICES_COMPLETED:
-                    Debug.Log (Debug.Severity.Info, "MaaaCallbackHandler: MAAAAPI_MESSAGE_FIND_DEVICES_COMPLETED unhandled");
+                    MbmFramework.Debug.Log (Calvalin.Mbm.Debug.Severity.Info, "MaaaCallbackHandler: MAAAAPI_MESSAGE_FIND_DEVICES_COMPLETED unhandled");
                     break;
                 default:
                 {

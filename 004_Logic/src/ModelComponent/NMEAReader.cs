@@ -435,7 +435,7 @@ namespace Calvalin.Mbm.ModelComponent
             }
         }
 
-        private void OnDeviceModuleStateUpdated(object sender, Modem.ModuleStateUpdatedEventArgs e)
+        private void OnDeviceModuleStateUpdated(object sender, Calvalin.Mbm.Modem.ModuleStateUpdatedEventArgs e)
         {
             // check if the device has started to communicate.
             if (this.Device.IsModuleStateFromNotCommunicatingToCommunicating(e.NewValue, e.OldValue))

@@ -1,16 +1,12 @@
 using System;
 using System.Threading;
 using System.Windows;
-using Calvalin.Core;
-using Calvalin.Core.Logging;
 using Calvalin.MBM;
 using Calvalin.Mbm.Customization;
 using Calvalin.Mbm.Message;
 using Calvalin.Mbm.Modem;
 using Calvalin.Mbm.ModelComponent;
 using Calvalin.Mbm.Threading;
-using Calvalin.Mbm.Utility;
-using Calvalin.Mbm.ViewExecute;
 
 namespace Calvalin.Mbm.ModelComponent {
     internal class EnablePinComponent : ModelComponentBase, IEnablePinComponent {
@@ -115,7 +111,7 @@ namespace Calvalin.Mbm.ModelComponent {
         }
 
         public override void InitializeComponent() {
-            if (Device.ModuleState > ModuleState.UnlockedRestricted) {
+            if (Device.ModuleState > Enums.ModuleState.UnlockedRestricted) {
                 SyncronizeComponent();
             }
 

@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Calvalin.Core;
-using Calvalin.Core.Logging;
-using Calvalin.Core.Utility;
 using Calvalin.MBM;
 using Calvalin.Mbm.Customization;
 using Calvalin.Mbm.ModelObject;
 using Calvalin.Mbm.Modem;
-using Calvalin.Mbm.Utility;
-using Calvalin.Mbm.ViewExecute;
 
 namespace Calvalin.Mbm.ModelComponent {
     internal class FrequencyBandComponent : ModelComponentBase, IFrequencyBandComponent {
@@ -78,7 +73,7 @@ namespace Calvalin.Mbm.ModelComponent {
         }
 
         public override void InitializeComponent() {
-            if (Device.ModuleState > ModuleState.UnlockedRestricted) {
+            if (Device.ModuleState > Enums.ModuleState.UnlockedRestricted) {
                 SyncronizeComponent();
             }
             Device.ModuleStateUpdated += OnDeviceModuleStateUpdated;

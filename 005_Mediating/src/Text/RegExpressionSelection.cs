@@ -23,6 +23,9 @@ namespace Calvalin.Mbm.Text
     /// <summary>
     /// Contact names. All white space is removed.
     /// </summary>
-    ContactName
+    ContactName,
+
+    None = Own,
+    NoSelection = Own
   }
 }

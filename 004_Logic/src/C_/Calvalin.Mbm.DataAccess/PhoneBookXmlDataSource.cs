@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.MbmFramework;
 using System;
 using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.ModelComponent;
@@ -16,7 +15,7 @@ namespace Calvalin.Mbm.DataAccess
         private const string PHONE_BOOK_XML_ROOT_NAME = "PhoneBook";
         private const string PHONE_BOOK_XML_POST_NAME = "Post";
 
-        private string PHONE_BOOK_FILE_NAME = FileSystem.UserDataPath + "PhoneBook.xml";
+        private string PHONE_BOOK_FILE_NAME = MbmFramework.FileSystem.UserDataPath + "PhoneBook.xml";
 
         public PhoneBookXmlDataSource()
         {

@@ -3,18 +3,15 @@ using System.Windows.Forms;
 using hpcasl;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.MbmFramework;
 using Calvalin.Mbm.Model;
 using Calvalin.Mbm.ModelComponent;
 using Calvalin.Mbm.Settings;
 
 using Calvalin.MBM;
 
-using Calvalin.Mbm.MbmPresentation;
 using Calvalin.Mbm.Customization;
 using System.Collections.Generic;
 using Calvalin.Mbm.Debug;
-using Calvalin.Mbm.Control;
 
 namespace Calvalin.Mbm.ModelComponent
 {
@@ -269,7 +266,7 @@ namespace Calvalin.Mbm.ModelComponent
         private void SyncronizeComponent()
         {
             int handle = 0;
-            GpsSuplConfig data = Device.Interface.GetGpsSuplConfig(out handle);
+            GpsSuplConfig data = Device.Interface.GetGpsSuplConfig(ref handle);
             MbmFramework.Debug.Log(Severity.DEBUG, "data recived", "");
             SetGpsSuplConfigStruct(data);
 
@@ -351,7 +348,7 @@ namespace Calvalin.Mbm.ModelComponent
 
                 if ((SLPAddress.Trim() == string.Empty) && (!IsSlpAddressAutoConfig))
                 {
-                    UserMessage.Show(
+                    MbmPresentation.UserMessage.Show(
                         MbmPresentation.MbmMessage.PositioningMessage.MessageBoxServerAddressMissingText,
                         MbmPresentation.MbmMessage.ModemMessage.MessageBoxMissingInformationHeader,
                         MbmMessageBoxButton.OK,
@@ -362,7 +359,7 @@ namespace Calvalin.Mbm.ModelComponent
 
                 if (APN.Trim() == string.Empty)
                 {
-                    UserMessage.Show(MbmPresentation.MbmMessage.PositioningMessage.MessageBoxAPNMissingText,
+                    MbmPresentation.UserMessage.Show(MbmPresentation.MbmMessage.PositioningMessage.MessageBoxAPNMissingText,
                         MbmPresentation.MbmMessage.ModemMessage.MessageBoxMissingInformationHeader,
                         MbmMessageBoxButton.OK,
                         MbmMessageBoxImage.Information);
@@ -373,7 +370,7 @@ namespace Calvalin.Mbm.ModelComponent
             int returnError = Device.Interface.SetGpsSuplConfig(GetGpsSuplConfigStruct());
             if (returnError != (int)Errors.OK)
             {
-                UserMessage.Show(
+                MbmPresentation.UserMessage.Show(
                     Message.ErrorSavingGpsSuplConfig + " " + ((Errors)returnError).ToString(),
                     Message.MessageBoxErrorWhenSavingHeader,
                     MbmMessageBoxButton.OK,

@@ -5,12 +5,9 @@ using System.Windows;
 using Calvalin.Mbm.Customization;
 using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.MbmFramework;
-using Calvalin.Mbm.MbmPresentation;
 using Calvalin.Mbm.ModelComponent;
 using System.Linq;
 using Calvalin.MBM;
-using Calvalin.Mbm.UserState;
 
 namespace Calvalin.Mbm.ModelComponent
 {

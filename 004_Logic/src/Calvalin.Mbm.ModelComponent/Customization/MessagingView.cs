@@ -5,8 +5,6 @@ using System.Windows.Documents;
 using System.Windows.Threading;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.MbmFramework;
-using Calvalin.Mbm.MbmPresentation;
 using Calvalin.Mbm.Messaging.Windows;
 using Calvalin.Mbm.ModelComponent;
 using Calvalin.Mbm.ModelObject;
@@ -108,7 +106,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
         
         private SmsMessage Message
         {
-            get { return MbmMessage.MessagingMessage; }
+            get { return MbmPresentation.MbmMessage.MessagingMessage; }
         }
 
         private Dictionary<string, SMSGUIState> mSMSStates = null;
@@ -202,7 +200,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
             {
                 // Setup Views
                 SMS = ModelObjectFactory.Create<WindowView>();
-                SMS.Init(new MainWindow{DataContext = CustSMS});
+                SMS.Init(new Messaging.Windows.MainWindow{DataContext = CustSMS});
                 SMS.IsVisible = true;
 
                 SmsSettings = ModelObjectFactory.Create<WindowView>();

@@ -5,16 +5,12 @@ using System.Linq;
 using System.Windows.Forms;
 using Calvalin.Mbm.Model;
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.ModelObject.ServerConfig;
-using IfmPackage;
 using System.Runtime.CompilerServices;
 
 using Calvalin.Mbm.Debug;
 
 namespace Calvalin.Mbm.ModelComponent
 {
-    using Registry = Calvalin.Mbm.MbmFramework.Registry;
-    using Debug = Calvalin.Mbm.MbmFramework.Debug;
 
     /// <summary>
     /// SMSConfigObject represents a central container that stores
@@ -659,7 +655,7 @@ namespace Calvalin.Mbm.ModelComponent
             MbmPresentation.MbmMessage.MessagingMessage.LanguageChanged += Message_LanguageChanged;
 
             //Syncronize if connected from initialize.
-            if (Device.ModuleState > Calvalin.Mbm.Modem.ModuleState.wmsm_state_initializing)
+            if (Device.ModuleState > Calvalin.Mbm.Enums.ModuleState.wmsm_state_initializing)
             {
                 SyncronizeComponent();
             }
@@ -698,11 +694,11 @@ namespace Calvalin.Mbm.ModelComponent
             }
             if (m_dafaultConfigValues.ContainsKey("DeliveryReport"))
             {
-                m_dafaultConfigValues["DeliveryReport"] = Registry.DefaultIsSMSDeliveryReportEnabled;
+                m_dafaultConfigValues["DeliveryReport"] = MbmFramework.Registry.DefaultIsSMSDeliveryReportEnabled;
             }
             else
             {
-                m_dafaultConfigValues.Add("DeliveryReport", Registry.DefaultIsSMSDeliveryReportEnabled);
+                m_dafaultConfigValues.Add("DeliveryReport", MbmFramework.Registry.DefaultIsSMSDeliveryReportEnabled);
             }
             if (m_dafaultConfigValues.ContainsKey("RequestReply"))
             {
@@ -1164,7 +1160,7 @@ namespace Calvalin.Mbm.ModelComponent
             ConnectionType = (Calvalin.MBM.SMSConnectionType)m_dafaultConfigValues["ConnectionType"];
             ShowClassZeroSMS = (bool)m_dafaultConfigValues["ShowClassZeroSMS"];
             UseCustomDataPath = (bool)m_dafaultConfigValues["UseCustomDataPath"];
-            Debug.Log(Severity.Info,string.Concat("Using Default settings i ConfigTab"));
+            MbmFramework.Debug.Log(Severity.Info,string.Concat("Using Default settings i ConfigTab"));
             ApplyConfigTabSettings();
         }
 
@@ -1178,7 +1174,7 @@ namespace Calvalin.Mbm.ModelComponent
             RequestReply = (bool)m_dafaultConfigValues["RequestReply"];
             AutoRetrySending = (bool)m_dafaultConfigValues["AutoRetrySending"];
             IncludeSMSBodyInReply = (bool)m_dafaultConfigValues["IncludeSMSBodyInReply"];
-            Debug.Log(Severity.Info, string.Concat("Using Default settings i Send Tab"));
+            MbmFramework.Debug.Log(Severity.Info, string.Concat("Using Default settings i Send Tab"));
             ApplySendTabSettings();
         }
 
@@ -1192,7 +1188,7 @@ namespace Calvalin.Mbm.ModelComponent
             PlaySoundOnNewSMS = (bool)m_dafaultConfigValues["PlaySoundOnNewSMS"];
             UseCustomSound = (bool)m_dafaultConfigValues["UseCustomSound"];
             NewSMSSoundPath = (string)m_dafaultConfigValues["NewSMSSoundPath"];
-            Debug.Log(Severity.Info, string.Concat("Using Default settings i Receive Tab"));
+            MbmFramework.Debug.Log(Severity.Info, string.Concat("Using Default settings i Receive Tab"));
             ApplyReceiveTabSettings();
         }
 
@@ -1204,7 +1200,7 @@ namespace Calvalin.Mbm.ModelComponent
             //use default values
             ServiceCenter = (string)m_dafaultConfigValues["ServiceCenter"];
             UseSIMServiceCenterNumber = (bool)m_dafaultConfigValues["UseSIMServiceCenterNumber"];
-            Debug.Log(Severity.Info, string.Concat("Using Default settings i Number Tab"));
+            MbmFramework.Debug.Log(Severity.Info, string.Concat("Using Default settings i Number Tab"));
             ApplyNumberTabSettings();
         }
 
@@ -1337,7 +1333,7 @@ namespace Calvalin.Mbm.ModelComponent
             m_savedConfigValues["SmsDataPath"] = SmsDataPath;
 
             WriteConfiguration(m_savedConfigValues);
-            Debug.Log(Severity.Info, String.Concat("Saved: MaxConcatenated= ", MaxConcatenated, ", ValidityPeriod= ", ValidityPeriod, ", ConnectionType= ", ConnectionType, ", ShowClassZeroSMS= ", ShowClassZeroSMS, ", UseCustomDataPath= ", UseCustomDataPath, ", SmsDataPath= ", SmsDataPath));
+            MbmFramework.Debug.Log(Severity.Info, String.Concat("Saved: MaxConcatenated= ", MaxConcatenated, ", ValidityPeriod= ", ValidityPeriod, ", ConnectionType= ", ConnectionType, ", ShowClassZeroSMS= ", ShowClassZeroSMS, ", UseCustomDataPath= ", UseCustomDataPath, ", SmsDataPath= ", SmsDataPath));
             FirePropertyChanged("ConfigTabHasChanged");
             FirePropertyChanged("ConfigTabSettingsAreDefault");
 
@@ -1350,7 +1346,7 @@ namespace Calvalin.Mbm.ModelComponent
         {
             m_savedConfigValues["MaxConcatenated"] = MaxConcatenated;
             WriteConfiguration(m_savedConfigValues);
-            Debug.Log(Severity.Info, String.Concat("Saved: MaxConcatenated= ", MaxConcatenated));
+            MbmFramework.Debug.Log(Severity.Info, String.Concat("Saved: MaxConcatenated= ", MaxConcatenated));
             FirePropertyChanged("ConfigTabHasChanged");
             FirePropertyChanged("ConfigTabSettingsAreDefault");
         }
@@ -1366,7 +1362,7 @@ namespace Calvalin.Mbm.ModelComponent
             m_savedConfigValues["IncludeSMSBodyInReply"] = IncludeSMSBodyInReply;
 
             WriteConfiguration(m_savedConfigValues);
-            Debug.Log(Severity.Info, String.Concat("Saved: DeliveryReport= ", DeliveryReport, ", RequestReply= ", RequestReply, ", AutoRetrySending= ", AutoRetrySending, ", IncludeSMSBodyInReply= ", IncludeSMSBodyInReply));
+            MbmFramework.Debug.Log(Severity.Info, String.Concat("Saved: DeliveryReport= ", DeliveryReport, ", RequestReply= ", RequestReply, ", AutoRetrySending= ", AutoRetrySending, ", IncludeSMSBodyInReply= ", IncludeSMSBodyInReply));
             FirePropertyChanged("SendTabHasChanged");
             FirePropertyChanged("SendTabSettingsAreDefault");
         }
@@ -1382,7 +1378,7 @@ namespace Calvalin.Mbm.ModelComponent
             m_savedConfigValues["NewSMSSoundPath"] = NewSMSSoundPath;
 
             WriteConfiguration(m_savedConfigValues);
-            Debug.Log(Severity.Info, String.Concat("Saved: ShowAnimationOnNewSMS= ", ShowAnimationOnNewSMS, ", PlaySoundOnNewSMS= ", PlaySoundOnNewSMS, ", UseCustomSound= ", UseCustomSound, ", NewSMSSoundPath= ", NewSMSSoundPath));
+            MbmFramework.Debug.Log(Severity.Info, String.Concat("Saved: ShowAnimationOnNewSMS= ", ShowAnimationOnNewSMS, ", PlaySoundOnNewSMS= ", PlaySoundOnNewSMS, ", UseCustomSound= ", UseCustomSound, ", NewSMSSoundPath= ", NewSMSSoundPath));
             FirePropertyChanged("ReceiveTabHasChanged");
             FirePropertyChanged("ReceiveTabSettingsAreDefault");
         }
@@ -1396,7 +1392,7 @@ namespace Calvalin.Mbm.ModelComponent
             m_savedConfigValues["UseSIMServiceCenterNumber"] = UseSIMServiceCenterNumber;
 
             WriteConfiguration(m_savedConfigValues);
-            Debug.Log(Severity.Info, String.Concat("Saved: ServiceCenter= ", ServiceCenter, ", UseSIMServiceCenterNumber= ", UseSIMServiceCenterNumber));
+            MbmFramework.Debug.Log(Severity.Info, String.Concat("Saved: ServiceCenter= ", ServiceCenter, ", UseSIMServiceCenterNumber= ", UseSIMServiceCenterNumber));
             FirePropertyChanged("NumberTabHasChanged");
             FirePropertyChanged("NumberTabSettingsAreDefault");
         }
@@ -1447,7 +1443,7 @@ namespace Calvalin.Mbm.ModelComponent
             ShowClassZeroSMS = (bool)m_savedConfigValues["ShowClassZeroSMS"];
             UseCustomDataPath = (bool)m_savedConfigValues["UseCustomDataPath"];
             SmsDataPath = (string)m_savedConfigValues["SmsDataPath"];
-            Debug.Log(Severity.Info, String.Concat("Reject unsaved. Current: MaxConcatenated= ", MaxConcatenated, ", ValidityPeriod= ", ValidityPeriod, ", ConnectionType= ", ConnectionType, ", ShowClassZeroSMS= ", ShowClassZeroSMS, ", UseCustomDataPath= ", UseCustomDataPath, ", SmsDataPath= ", SmsDataPath));
+            MbmFramework.Debug.Log(Severity.Info, String.Concat("Reject unsaved. Current: MaxConcatenated= ", MaxConcatenated, ", ValidityPeriod= ", ValidityPeriod, ", ConnectionType= ", ConnectionType, ", ShowClassZeroSMS= ", ShowClassZeroSMS, ", UseCustomDataPath= ", UseCustomDataPath, ", SmsDataPath= ", SmsDataPath));
             FirePropertyChanged("ConfigTabHasChanged");
             FirePropertyChanged("ConfigTabSettingsAreDefault");
         }
@@ -1468,7 +1464,7 @@ namespace Calvalin.Mbm.ModelComponent
             RequestReply = (bool)m_savedConfigValues["RequestReply"];
             AutoRetrySending = (bool)m_savedConfigValues["AutoRetrySending"];
             IncludeSMSBodyInReply = (bool)m_savedConfigValues["IncludeSMSBodyInReply"];
-            Debug.Log(Severity.Info, String.Concat("Reject unsaved. Current: DeliveryReport= ", DeliveryReport, ", RequestReply= ", RequestReply, ", AutoRetrySending= ", AutoRetrySending, ", IncludeSMSBodyInReply= ", IncludeSMSBodyInReply));
+            MbmFramework.Debug.Log(Severity.Info, String.Concat("Reject unsaved. Current: DeliveryReport= ", DeliveryReport, ", RequestReply= ", RequestReply, ", AutoRetrySending= ", AutoRetrySending, ", IncludeSMSBodyInReply= ", IncludeSMSBodyInReply));
             FirePropertyChanged("SendTabHasChanged");
             FirePropertyChanged("SendTabSettingsAreDefault");
         }
@@ -1489,7 +1485,7 @@ namespace Calvalin.Mbm.ModelComponent
             PlaySoundOnNewSMS = (bool)m_savedConfigValues["PlaySoundOnNewSMS"];
             UseCustomSound = (bool)m_savedConfigValues["UseCustomSound"];
             NewSMSSoundPath = (string)m_savedConfigValues["NewSMSSoundPath"];
-            Debug.Log(Severity.Info, String.Concat("Reject unsaved. Current: ShowAnimationOnNewSMS= ", ShowAnimationOnNewSMS, ", PlaySoundOnNewSMS= ", PlaySoundOnNewSMS, ", UseCustomSound= ", UseCustomSound, ", NewSMSSoundPath= ", NewSMSSoundPath));
+            MbmFramework.Debug.Log(Severity.Info, String.Concat("Reject unsaved. Current: ShowAnimationOnNewSMS= ", ShowAnimationOnNewSMS, ", PlaySoundOnNewSMS= ", PlaySoundOnNewSMS, ", UseCustomSound= ", UseCustomSound, ", NewSMSSoundPath= ", NewSMSSoundPath));
             FirePropertyChanged("ReceiveTabHasChanged");
             FirePropertyChanged("ReceiveTabSettingsAreDefault");
         }
@@ -1508,7 +1504,7 @@ namespace Calvalin.Mbm.ModelComponent
             //use saved values
             ServiceCenter = (string)m_savedConfigValues["ServiceCenter"];
             UseSIMServiceCenterNumber = (bool)m_savedConfigValues["UseSIMServiceCenterNumber"];
-            Debug.Log(Severity.Info, String.Concat("Reject unsaved. Current: ServiceCenter= ", ServiceCenter, ", UseSIMServiceCenterNumber= ", UseSIMServiceCenterNumber));
+            MbmFramework.Debug.Log(Severity.Info, String.Concat("Reject unsaved. Current: ServiceCenter= ", ServiceCenter, ", UseSIMServiceCenterNumber= ", UseSIMServiceCenterNumber));
             FirePropertyChanged("NumberTabHasChanged");
             FirePropertyChanged("NumberTabSettingsAreDefault");
         }
@@ -1793,7 +1789,7 @@ namespace Calvalin.Mbm.ModelComponent
 
         void LongSmsSupport()
         {
-            Debug.Log(Severity.Info, "LongSmsSupportInitialized: {0}, SmsLongSmsSupportMaxConcatenated: {1}, SmsLongSmsSupportOperator: {2}",
+            MbmFramework.Debug.Log(Severity.Info, "LongSmsSupportInitialized: {0}, SmsLongSmsSupportMaxConcatenated: {1}, SmsLongSmsSupportOperator: {2}",
                 LongSmsSupportInitialized, Customization.SmsLongSmsSupportMaxConcatenated, Customization.SmsLongSmsSupportOperator);
             int error = 0;
             String simIMSI = Device.Interface.GetIMSI(ref error);
@@ -1803,7 +1799,7 @@ namespace Calvalin.Mbm.ModelComponent
             }
             if ((simIMSI != null) && (Customization.SmsLongSmsSupportMaxConcatenated >= 0) && (Customization.SmsLongSmsSupportOperator != ""))
             {
-                Debug.Log(Severity.Info, "IMSI: {0}", simIMSI);
+                MbmFramework.Debug.Log(Severity.Info, "IMSI: {0}", simIMSI);
 
                 string[] opNames = Customization.SmsLongSmsSupportOperator.Split(',');
                 foreach (var opName in opNames)
@@ -1813,7 +1809,7 @@ namespace Calvalin.Mbm.ModelComponent
                     {
                         if (simIMSI.StartsWith(checkOpName))
                         {
-                            Debug.Log(Severity.Info, "Updating MaxConcatenated.");
+                            MbmFramework.Debug.Log(Severity.Info, "Updating MaxConcatenated.");
                             SetLongSmsSupport(Customization.SmsLongSmsSupportMaxConcatenated);
                             break;
                         }
@@ -1826,7 +1822,7 @@ namespace Calvalin.Mbm.ModelComponent
                         }
                         else if (!simIMSI.StartsWith(checkOpName))
                         {
-                            Debug.Log(Severity.Info, "Reset MaxConcatenated, no customized SIM.");
+                            MbmFramework.Debug.Log(Severity.Info, "Reset MaxConcatenated, no customized SIM.");
                             ResetLongSmsSupport();
                         }
                     }

@@ -9,9 +9,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
     using Calvalin.Mbm.Debug;
     using Calvalin.Mbm.Enums;
     using Calvalin.Mbm.Message;
-    using Calvalin.Mbm.Utility;
 
-    using Reporting = Calvalin.Mbm.MbmFramework.Reporting;
     
     class ViewHandler : ModelComponentBase
     {

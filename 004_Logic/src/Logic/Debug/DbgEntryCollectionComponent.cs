@@ -16,8 +16,6 @@ namespace Calvalin.Mbm.ModelComponent.Debug
     using Calvalin.Mbm.Presentation;
     using Calvalin.Mbm.Utility;
 
-    using Reporting = Calvalin.Mbm.MbmFramework.Reporting;
-    using Text = Calvalin.Mbm.MbmFramework.Text;
 
     public class DbgEntryCollectionComponent : ModelComponentBase
     {
@@ -48,7 +46,7 @@ namespace Calvalin.Mbm.ModelComponent.Debug
             set
             {
                 mTimeDiff = value;
-                this.FirePropertyChanged(Text.String.GetName(() => TimeDiff));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => TimeDiff));
             }
         }
 
@@ -82,7 +80,7 @@ namespace Calvalin.Mbm.ModelComponent.Debug
             Calvalin.Mbm.MbmFramework.Thread.ExecuteOnMainThread(DispatcherPriority.Send, () =>
             {
                 mFilteredLog = new ObservableCollection<DbgEvent>();
-                this.FirePropertyChanged(Text.String.GetName(() => FilterLogg));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => FilterLogg));
             });
         }
 

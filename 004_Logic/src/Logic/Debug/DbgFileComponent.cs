@@ -12,8 +12,6 @@ namespace Calvalin.Mbm.ModelComponent.Debug
     using Calvalin.Mbm.Presentation;
     using Calvalin.Mbm.Utility;
 
-    using Reporting = Calvalin.Mbm.MbmFramework.Reporting;
-    using Text = Calvalin.Mbm.MbmFramework.Text;
 
     public class DbgFileComponent : ModelComponentBase
     {

@@ -6,7 +6,6 @@ using Calvalin.Mbm.Positioning.Style;
 using System;
 using System.Runtime.InteropServices;
 using System.Threading;
-using Calvalin.Mbm.GPS.Style;
 using Calvalin.Mbm.MbmSystem;
 
 namespace Calvalin.Mbm.Model
@@ -215,7 +214,7 @@ namespace Calvalin.Mbm.Model
                         // Give the process a handle to the window
                         IntPtr handle = processes[0].MainWindowHandle;
                         // Bring the window back to front
-                        MbmFramework.Native.ShowWindow(handle, MbmFramework.Native.SW_SHOWNORMAL);
+                        MbmFramework.Native.ShowWindow(handle, Native.NativeManager.SW_SHOWNORMAL);
                         // Give the process the focus over all other windows
                         MbmFramework.Native.SetForegroundWindow(handle);
                     }

@@ -247,7 +247,7 @@ namespace Calvalin.Mbm.ModelComponent
             EnablePin.InitializeComponent();
 
             //only sync when Modul is ready.
-            if (Device.ModuleState > Calvalin.Mbm.Modem.ModuleState.LowPowerMode)
+            if (Device.ModuleState > Calvalin.Mbm.Enums.ModuleState.LowPowerMode)
             {
                 SyncronizeComponent();
             }

@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using Calvalin.MBM;
 using Calvalin.Mbm.Debug;
-using Calvalin.Mbm.MbmFramework;
-using Calvalin.Mbm.MbmPresentation;
 using System.IO;
 using System.Threading;
 using System.Collections.Generic;
@@ -404,7 +402,7 @@ namespace Calvalin.Mbm.ModelComponent
 
         private void InitEvents()
         {
-            MbmMessage.ModemMessage.LanguageChanged += OnLanguageChanged;
+            MbmPresentation.MbmMessage.ModemMessage.LanguageChanged += OnLanguageChanged;
             // Register for data statistics and connection status events from the device
             this.Device.Interface.RegisterCallback(EventType.ConnectionStatistics, OnConnectionStatisticsEvent);
             this.Device.Interface.RegisterCallback(EventType.ConnectionStatus, OnConnectionStatusEvent);
@@ -518,7 +516,7 @@ namespace Calvalin.Mbm.ModelComponent
 
         private string GetFormatedByteRates(ulong byteRate)
         {
-            string returnString = MbmMessage.ModemMessage.ConnectionStatisticsZeroBitsPerSecond;
+            string returnString = MbmPresentation.MbmMessage.ModemMessage.ConnectionStatisticsZeroBitsPerSecond;
             ulong bitRate = byteRate * 8;
 
             if (showDataRates == Visibility.Hidden)
@@ -527,38 +525,38 @@ namespace Calvalin.Mbm.ModelComponent
             }
             else if (bitRate < cKiloByte)
             {
-                returnString = Math.Round((double)bitRate, 1).ToString() + " " + MbmMessage.ModemMessage.ConnectionStatisticsBitsPerSecond;
+                returnString = Math.Round((double)bitRate, 1).ToString() + " " + MbmPresentation.MbmMessage.ModemMessage.ConnectionStatisticsBitsPerSecond;
             }
             else if (bitRate < cMegaByte)
             {
-                returnString = FormatStatisticsString(bitRate, cKiloByte, 1) + " " + MbmMessage.ModemMessage.ConnectionStatisticsKiloBitsPerSecond;
+                returnString = FormatStatisticsString(bitRate, cKiloByte, 1) + " " + MbmPresentation.MbmMessage.ModemMessage.ConnectionStatisticsKiloBitsPerSecond;
             }
             else
             {
-                returnString = FormatStatisticsString(bitRate, cMegaByte, 1) + " " + MbmMessage.ModemMessage.ConnectionStatisticsMegaBitsPerSecond;
+                returnString = FormatStatisticsString(bitRate, cMegaByte, 1) + " " + MbmPresentation.MbmMessage.ModemMessage.ConnectionStatisticsMegaBitsPerSecond;
             }
             return returnString;
         }
 
         private string GetFormatedBytes(ulong bytes)
         {
-            string returnString = MbmMessage.ModemMessage.ConnectionStatisticsZeroBytes;
+            string returnString = MbmPresentation.MbmMessage.ModemMessage.ConnectionStatisticsZeroBytes;
             //formate return string conserning MBS
             if (bytes < cKiloByte)
             {
-                returnString = bytes + " " + MbmMessage.ModemMessage.ConnectionStatisticsBytes;
+                returnString = bytes + " " + MbmPresentation.MbmMessage.ModemMessage.ConnectionStatisticsBytes;
             }
             else if (bytes < cMegaByte)
             {
-                returnString = FormatStatisticsString(bytes, cKiloByte, 1) + " " + MbmMessage.ModemMessage.ConnectionStatisticsKiloBytes;
+                returnString = FormatStatisticsString(bytes, cKiloByte, 1) + " " + MbmPresentation.MbmMessage.ModemMessage.ConnectionStatisticsKiloBytes;
             }
             else if (bytes < cGigaByte)
             {
-                returnString = FormatStatisticsString(bytes, cMegaByte, 1) + " " + MbmMessage.ModemMessage.ConnectionStatisticsMegaBytes;
+                returnString = FormatStatisticsString(bytes, cMegaByte, 1) + " " + MbmPresentation.MbmMessage.ModemMessage.ConnectionStatisticsMegaBytes;
             }
             else
             {
-                returnString = FormatStatisticsString(bytes, cGigaByte, 1) + " " + MbmMessage.ModemMessage.ConnectionStatisticsGigaBytes;
+                returnString = FormatStatisticsString(bytes, cGigaByte, 1) + " " + MbmPresentation.MbmMessage.ModemMessage.ConnectionStatisticsGigaBytes;
             }
             return returnString;
         }
@@ -584,7 +582,7 @@ namespace Calvalin.Mbm.ModelComponent
         {
             if (cashedHistoryFilePath == null)
             {
-                cashedHistoryFilePath = Registry.WMCorePath + Path.DirectorySeparatorChar + HISTORY_DAT_FILE_NAME;
+                cashedHistoryFilePath = MbmFramework.Registry.WMCorePath + Path.DirectorySeparatorChar + HISTORY_DAT_FILE_NAME;
             }
             if (!File.Exists(cashedHistoryFilePath))
             {

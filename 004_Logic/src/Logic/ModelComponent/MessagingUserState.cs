@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Calvalin.Mbm.Enums;
-using Calvalin.Mbm.MbmFramework.Text;
-using Calvalin.Mbm.MbmPresentation;
 using Calvalin.Mbm.Message;
 using Calvalin.MBM;
 using Calvalin.Mbm.Model;
@@ -23,7 +21,7 @@ namespace Calvalin.Mbm.ModelComponent
 
         private SmsMessage Message
         {
-            get { return MbmMessage.MessagingMessage; }
+            get { return MbmPresentation.MbmMessage.MessagingMessage; }
         }
 
         #region References
@@ -58,7 +56,7 @@ namespace Calvalin.Mbm.ModelComponent
             set
             {
                 mShowInit = value;
-                FirePropertyChanged(String.GetName(() => ShowInit));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => ShowInit));
             }
         }
 
@@ -69,7 +67,7 @@ namespace Calvalin.Mbm.ModelComponent
             {
                 m_showAddNbrFromPhoneBook = value;
 
-                FirePropertyChanged(String.GetName(() => ShowAddNbrFromPhoneBook));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => ShowAddNbrFromPhoneBook));
             }
         }
 
@@ -92,7 +90,7 @@ namespace Calvalin.Mbm.ModelComponent
             set
             {
                 mShowNewSms = value;
-                FirePropertyChanged(String.GetName(() => ShowNewSms));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => ShowNewSms));
             }
         }
 
@@ -102,7 +100,7 @@ namespace Calvalin.Mbm.ModelComponent
             set
             {
                 mShowSingleSms = value;
-                FirePropertyChanged(String.GetName(() => ShowSingleSms));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => ShowSingleSms));
             }
         }
 
@@ -112,7 +110,7 @@ namespace Calvalin.Mbm.ModelComponent
             set
             {
                 mShowClassZeroSms = value;
-                FirePropertyChanged(String.GetName(() => ShowClassZeroSms));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => ShowClassZeroSms));
             }
         }
 
@@ -122,7 +120,7 @@ namespace Calvalin.Mbm.ModelComponent
             set
             {
                 mSMSToShow = value;
-                FirePropertyChanged(String.GetName(() => SMSToShow));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => SMSToShow));
             }
         }
 
@@ -132,7 +130,7 @@ namespace Calvalin.Mbm.ModelComponent
             set
             {
                 mClassZeroSMSToShow = value;
-                FirePropertyChanged(String.GetName(() => ClassZeroSMSToShow));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => ClassZeroSMSToShow));
             }
         }
 
@@ -167,7 +165,7 @@ namespace Calvalin.Mbm.ModelComponent
 
                     m_selectedTab = value;
                     FirePropertyChanged("NewSMS");
-                    FirePropertyChanged(String.GetName(() => SelectedTab));
+                    FirePropertyChanged(MbmFramework.Text.String.GetName(() => SelectedTab));
                 }
             }
         }
@@ -181,7 +179,7 @@ namespace Calvalin.Mbm.ModelComponent
                 {
                     m_selectedMessageTab = value;
                     SMSList.UpdateLists((SMSGuiTabs)SelectedTab, (SMSMessageTabs)SelectedMessageTab);
-                    FirePropertyChanged(String.GetName(() => SelectedMessageTab));
+                    FirePropertyChanged(MbmFramework.Text.String.GetName(() => SelectedMessageTab));
                 }
             }
         }
@@ -192,7 +190,7 @@ namespace Calvalin.Mbm.ModelComponent
             set
             {
                 m_selectedContactTab = value;
-                FirePropertyChanged(String.GetName(() => SelectedContactTab));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => SelectedContactTab));
             }
         }
 
@@ -202,7 +200,7 @@ namespace Calvalin.Mbm.ModelComponent
             set
             {
                 m_selectedSettingsTab = value;
-                FirePropertyChanged(String.GetName(() => SelectedSettingsTab));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => SelectedSettingsTab));
             }
         }
 
@@ -232,7 +230,7 @@ namespace Calvalin.Mbm.ModelComponent
             set
             {
                 mNbrOfSelectedItems = value;
-                FirePropertyChanged(String.GetName(() => NbrOfSelectedItems));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => NbrOfSelectedItems));
             }
         }
 
@@ -255,8 +253,8 @@ namespace Calvalin.Mbm.ModelComponent
                 this.UpdateSMSStatus();
                 if ((SMSToShow.IsReplyRequested && !SMSToShow.HasReplied))
                 {
-                    MbmDialogResult dialogResult = UserMessage.Show(MbmMessage.MessagingMessage.MessageBoxReplyRequestReplyText,
-                                                                     MbmMessage.MessagingMessage.MessageBoxReplyRequestHeading,
+                    MbmDialogResult dialogResult = MbmPresentation.UserMessage.Show(MbmPresentation.MbmMessage.MessagingMessage.MessageBoxReplyRequestReplyText,
+                                                                     MbmPresentation.MbmMessage.MessagingMessage.MessageBoxReplyRequestHeading,
                                                                      MbmMessageBoxButton.YesNo,
                                                                      MbmMessageBoxImage.Question);
                     if (dialogResult == MbmDialogResult.Yes)
@@ -288,8 +286,8 @@ namespace Calvalin.Mbm.ModelComponent
             SMSList.UpdateLists((SMSGuiTabs)SelectedTab, (SMSMessageTabs)SelectedMessageTab);
             SMSToShow = null;
             ShowSingleSms = false;
-            FirePropertyChanged(String.GetName(() => ShowSingleSms));
-            FirePropertyChanged(String.GetName(() => SMSToShow));
+            FirePropertyChanged(MbmFramework.Text.String.GetName(() => ShowSingleSms));
+            FirePropertyChanged(MbmFramework.Text.String.GetName(() => SMSToShow));
         }
 
         #region Private methods
@@ -302,7 +300,7 @@ namespace Calvalin.Mbm.ModelComponent
         void OnMessageLanguageChanged()
         {
             m_cashedSmsSortOrders = null;
-            FirePropertyChanged(String.GetName(() => SmsSortOrders));
+            FirePropertyChanged(MbmFramework.Text.String.GetName(() => SmsSortOrders));
         }
 
         #endregion Private methods
@@ -396,13 +394,13 @@ namespace Calvalin.Mbm.ModelComponent
         public void ShowSMS(SMSObject sms)
         {
             SMSToShow = null;
-            FirePropertyChanged(String.GetName(() => SMSToShow));
+            FirePropertyChanged(MbmFramework.Text.String.GetName(() => SMSToShow));
             this.ShowSingleSms = true;
             this.SMSToShow = sms;
             this.SMSToShow.IsAcknowledged = true;
 
-            FirePropertyChanged(String.GetName(() => ShowSingleSms));
-            FirePropertyChanged(String.GetName(() => SMSToShow));
+            FirePropertyChanged(MbmFramework.Text.String.GetName(() => ShowSingleSms));
+            FirePropertyChanged(MbmFramework.Text.String.GetName(() => SMSToShow));
         }
 
         public void CloseReplySMS()

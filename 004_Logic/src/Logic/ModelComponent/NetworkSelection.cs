@@ -2,20 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calvalin.Mbm;
-using Calvalin.Mbm.Configuration;
-using Calvalin.Mbm.MbmFramework;
-using Calvalin.Mbm.MbmPresentation;
-using Calvalin.Mbm.MbmPresentation.Utility;
 using Calvalin.Mbm.Message;
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.MbmScript.Command;
 using Calvalin.MBM;
-using Calvalin.MBM.Device.AT;
 using Message = Calvalin.Mbm.Message.Message;
-using Calvalin.Mbm.SourceControl;
-using Calvalin.Mbm.Update;
 
-using Debug = Calvalin.Mbm.Debug.Console;
 using Calvalin.Mbm.Threading;
 using Calvalin.Mbm.Modem;
 using Calvalin.Mbm.Debug;
@@ -307,7 +298,7 @@ namespace Calvalin.Mbm.ModelComponent
         {
             get
             {
-                return MbmMessage.ModemMessage;
+                return MbmPresentation.MbmMessage.ModemMessage;
             }
         }
         public ServiceType Service
@@ -359,7 +350,7 @@ namespace Calvalin.Mbm.ModelComponent
                 {
                     return true;
                 }
-                return Customization.Modem.ShowOperatorLogoInRoaming;
+                return MbmPresentation.Customization.Modem.ShowOperatorLogoInRoaming;
             }
             set { }
         }
@@ -409,14 +400,14 @@ namespace Calvalin.Mbm.ModelComponent
         {
             if (Device.Interface != null)
             {
-                Device.Interface.RegisterCallback(EventType.DeviceInserted, (sender, e) =>
+                Device.Interface.RegisterCallback(EventType.DeviceInserted, (object sender, DeviceInsertedEventArgs e) =>
                 {
                     if (!e.IsInserted) IsUpdatingNetworkList = false;// Command will be setting this to true
                 });
             }
 
             // If connected, synchronize with module
-            if (Device.ModuleState > ModuleState.Search)
+            if (Device.ModuleState > Enums.ModuleState.Search)
             {
                 SyncronizeComponent();
             }
@@ -502,7 +493,7 @@ namespace Calvalin.Mbm.ModelComponent
                 // Sync since this is when new callbacks are registered and we want all necessary data
                 SyncronizeComponent();
             }
-            else if (ModuleState.Search > e.NewValue) // Means no network available
+            else if (Enums.ModuleState.Search > e.NewValue) // Means no network available
             {
                 Registration = RegistrationType.NotRegistered;
                 Service = ServiceType.NoService;

@@ -5,7 +5,6 @@ using Calvalin.Mbm;
 using Calvalin.Mbm.Customization;
 using Calvalin.MBM;
 using Calvalin.Mbm.Model;
-using Calvalin.Mbm.MbmFramework.UMTS;
 
 namespace Calvalin.Mbm.ModelObject
 {

@@ -1,12 +1,9 @@
 using System;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.Document;
 using Calvalin.Mbm.Customization;
 using System.Xml.Linq;
 using Calvalin.MBM;
 using Calvalin.Mbm.Model;
-using Calvalin.Mbm.Style;
-using Calvalin.Mbm.Message.UI;
 using Calvalin.Mbm.Messaging.Style;
 
 namespace Calvalin.Mbm.ModelObject

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 
-using Calvalin.Mbm.Framework.Helpers;
 using Calvalin.Mbm.Framework;
 using Calvalin.Mbm.ModelComponent;
 using Calvalin.Mbm.Threading;

@@ -11,7 +11,7 @@ namespace Calvalin.Mbm.ModelObject
         public bool UseOtherNumber { set; get; }
 
         public Message.SmsMessage Message { get => MbmPresentation.MbmMessage.MessagingMessage; }
-        public Customization.SMSCustomization Customization { get => MbmPresentation.Customization.Messaging; }
+        public Calvalin.Mbm.Customization.SMSCustomization Customization { get => MbmPresentation.Customization.Messaging; }
 
         public ContactGroupPost() : base() { }
 

@@ -49,7 +49,7 @@ namespace Calvalin.Mbm.ModelObject
         public bool HomeNumberStated { get; set; }
         public bool OtherNumberStated { get; set; }
 
-        public Customization.SMSCustomization Customization { get => MbmPresentation.Customization.Messaging; }
+        public Calvalin.Mbm.Customization.SMSCustomization Customization { get => MbmPresentation.Customization.Messaging; }
         public ContactGroupObject ContactGroup { set; get; }
 
         public GroupsHelper() : base() { }

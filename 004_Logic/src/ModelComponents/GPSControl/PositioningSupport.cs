@@ -36,7 +36,7 @@ namespace Calvalin.Mbm.ModelComponent
             {
                 m_gpsSupport = value;
 
-                Mbm.MbmFramework.Debug.Log(Debug.Severity.INFORMATION, "GpsSupport: Standalone = {0}, LTO = {1}, SUPL = {2}", this.m_gpsSupport.standAlone, this.m_gpsSupport.lto, this.m_gpsSupport.supl);
+                Mbm.MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.INFORMATION, "GpsSupport: Standalone = {0}, LTO = {1}, SUPL = {2}", this.m_gpsSupport.standAlone, this.m_gpsSupport.lto, this.m_gpsSupport.supl);
 
                 
                 FirePropertyChanged("IsSupportingAssistedGps");
@@ -184,7 +184,7 @@ namespace Calvalin.Mbm.ModelComponent
             {
                 this.GpsSupport = gpsSupport;
 
-                Mbm.MbmFramework.Debug.Log(Debug.Severity.INFORMATION, "Synchronized GPS support with WmCore");
+                Mbm.MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.INFORMATION, "Synchronized GPS support with WmCore");
                 this.hasSynchronizedWithWmCore = true;
                 if (this.SynchronizedWithWmCore != null)
                 {
@@ -198,7 +198,7 @@ namespace Calvalin.Mbm.ModelComponent
         {
         }
 
-        private void OnDeviceModuleStateUpdated(object sender, Modem.ModuleStateUpdatedEventArgs e)
+        private void OnDeviceModuleStateUpdated(object sender, Calvalin.Mbm.Modem.ModuleStateUpdatedEventArgs e)
         {
             if (this.Device.IsModuleStateFromNotCommunicatingToCommunicating(e.NewValue, e.OldValue))
             {

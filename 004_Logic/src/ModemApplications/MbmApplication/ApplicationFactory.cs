@@ -1,5 +1,4 @@
 using System.Windows;
-using Calvalin.Mbm.MbmPresentation;
 
 namespace Calvalin.Mbm.MbmApplication
 {
@@ -14,7 +13,7 @@ namespace Calvalin.Mbm.MbmApplication
         /// </summary>
         public static void ShowErrorWithSystem()
         {
-            UserMessage.ShowErrorWithSystem();
+            MbmPresentation.UserMessage.ShowErrorWithSystem();
         }
 
         /// <summary>

@@ -3,12 +3,10 @@ using System.Windows.Threading;
 using System.ComponentModel;
 using Calvalin.Mbm.Customization.Windows;
 using Calvalin.Mbm.Enums;
-using Calvalin.Mbm.Logger;
 using Calvalin.Mbm.Model;
 using Calvalin.Mbm.Model.Mock;
 using Calvalin.Mbm.ModelComponent;
 using Calvalin.Mbm.ModelComponent.Mock;
-using Calvalin.Mbm.Theme.MbmResources;
 
 namespace Calvalin.Mbm.MbmApplication
 {

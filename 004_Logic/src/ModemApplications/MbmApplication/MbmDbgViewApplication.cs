@@ -6,8 +6,6 @@ using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Debug.UserControls;
 using Calvalin.Mbm.Debug.Windows;
 using Calvalin.Mbm.Model;
-using Calvalin.Mbm.Theme.MbmResources;
-using Calvalin.Mbm.Utilities;
 using System.IO;
 using System.Collections.Generic;
 

@@ -7,16 +7,11 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Input;
-using Calvalin.Mbm.Logger;
 using Calvalin.Mbm.Messaging.UserControls;
 using Calvalin.Mbm.Messaging.Windows;
-using Calvalin.Mbm.MessagingProvider;
 using Calvalin.Mbm.Model;
 using Calvalin.Mbm.ModelComponent;
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.MbmPresentation;
-using Calvalin.Mbm.Theme.MbmResources;
-using Calvalin.Mbm.Utilities;
 using Microsoft.Win32;
 
 namespace Calvalin.Mbm.MbmApplication
@@ -51,7 +46,7 @@ namespace Calvalin.Mbm.MbmApplication
         /// </summary>
         private void InitializeUiElements()
         {
-            Resources = MbmStyle.MessagingStyle.GetGlobalResources();
+            Resources = MbmPresentation.MbmStyle.MessagingStyle.GetGlobalResources();
 
             mMainWindow = new MainWindow();
             mMainWindow.Loaded += OnWindowLoadedSetRenderMode;
@@ -101,7 +96,7 @@ namespace Calvalin.Mbm.MbmApplication
         {
             if (e.Mode == PowerModes.Suspend)
             {
-                UserMessage.CloseMessageBoxes(CloseMessageBoxOnEvent.OnMessagingSuspendRestore);
+                MbmPresentation.UserMessage.CloseMessageBoxes(CloseMessageBoxOnEvent.OnMessagingSuspendRestore);
             }
         }
 
@@ -186,7 +181,7 @@ namespace Calvalin.Mbm.MbmApplication
                         break;
                     }
                 case "ShowClassZeroSms":
-                    UserMessage.ShowClassZeroSms(e.Param);
+                    MbmPresentation.UserMessage.ShowClassZeroSms(e.Param);
                     break;
             }
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Calvalin.Mbm.Debug;
-using Calvalin.Mbm.MbmFramework;
 using Calvalin.Mbm.Message;
 using Calvalin.Mbm.Presentation;
 

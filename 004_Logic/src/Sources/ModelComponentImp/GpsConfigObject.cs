@@ -3,8 +3,6 @@ using Calvalin.MBM;
 using Calvalin.Mbm.Message;
 using Calvalin.Mbm.Model;
 using Calvalin.Mbm.Modem;
-using Calvalin.Mbm.MbmFramework;
-using Calvalin.Mbm.MbmFramework.Text;
 using Calvalin.Mbm.Presentation;
 
 namespace Calvalin.Mbm.ModelComponent
@@ -200,7 +198,7 @@ namespace Calvalin.Mbm.ModelComponent
         private void UpdateIntervals()
         {
             cashedIntervals = null;
-            FirePropertyChanged(String.GetName(() => Intervals));
+            FirePropertyChanged(MbmFramework.Text.String.GetName(() => Intervals));
         }
 
         private void UpdateGpsMode()

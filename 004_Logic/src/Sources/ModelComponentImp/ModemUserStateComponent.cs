@@ -1,6 +1,5 @@
 using System;
 using Calvalin.Mbm.Enums;
-using Calvalin.Mbm.MbmFramework;
 using Calvalin.Mbm.Modem;
 using Calvalin.Mbm.Presentation;
 

@@ -5,9 +5,6 @@ using System.Windows;
 using System.Windows.Input;
 using Calvalin.Mbm.Message;
 using Calvalin.Mbm.Presentation;
-using Process = Calvalin.Mbm.MbmFramework.Process;
-using UserMessage = Calvalin.Mbm.MbmPresentation.UserMessage;
-using Calvalin.Mbm.MbmFramework;
 using System.Globalization;
 using Calvalin.Mbm.Debug;
 
@@ -37,7 +34,7 @@ namespace Calvalin.Mbm.ModelComponent
             get { return ModelComponentFactory.GetInstance<IDeviceComponent>(); }
         }
 
-        private Customization.IWMCustomization Customization
+        private Calvalin.Mbm.Customization.IWMCustomization Customization
         {
             get { return MbmPresentation.Customization.Modem; }
         }       
@@ -241,13 +238,13 @@ namespace Calvalin.Mbm.ModelComponent
         private void CommandShowHelp(string applicationPart)
         {
             string language = ((Message.Message)MbmPresentation.MbmMessage.ModemMessage).GetCurrentLanguageName();
-            string application = (Process.CurrentProcess == MbmSystem.MbmProcesses.GPS) ? "GPS" : "WM";
+            string application = (MbmFramework.Process.CurrentProcess == MbmSystem.MbmProcesses.GPS) ? "GPS" : "WM";
             string filePath = GetHelpFilePath(language, application);
 
             if (File.Exists(filePath))
             {
                 string pathAndChapter = GetHelpFileChapter(applicationPart, filePath);
-                UserMessage.ShowHelpFiles(pathAndChapter);
+                MbmPresentation.UserMessage.ShowHelpFiles(pathAndChapter);
             }
             else
             {
@@ -264,7 +261,7 @@ namespace Calvalin.Mbm.ModelComponent
                 if (File.Exists(filePath))
                 {
                     string pathAndChapter = GetHelpFileChapter(applicationPart, filePath);
-                    UserMessage.ShowHelpFiles(pathAndChapter);
+                    MbmPresentation.UserMessage.ShowHelpFiles(pathAndChapter);
                 }
                 else
                 {
@@ -278,12 +275,12 @@ namespace Calvalin.Mbm.ModelComponent
             string helpIndexHtmlPath = string.Empty;
             if (application.Equals("GPS"))
             {
-                helpIndexHtmlPath = FileSystem.ApplicationPath + language + "_GPS\\index.html";
+                helpIndexHtmlPath = MbmFramework.FileSystem.ApplicationPath + language + "_GPS\\index.html";
                 MbmFramework.Debug.Log(Severity.Debug, "Application and path to help files: " + application + ": " + helpIndexHtmlPath);
             }
             else
             {
-                helpIndexHtmlPath = FileSystem.ApplicationPath + language + "\\index.html";
+                helpIndexHtmlPath = MbmFramework.FileSystem.ApplicationPath + language + "\\index.html";
                 MbmFramework.Debug.Log(Severity.Debug, "Application and path to help files: " + application + ": " + helpIndexHtmlPath);
             }
             return helpIndexHtmlPath;

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Message;
 using Calvalin.Mbm.Presentation;
-using Calvalin.Mbm.MbmFramework;
-using Calvalin.Mbm.MbmFramework.Text;
 
 namespace Calvalin.Mbm.ModelComponent.Mock
 {
@@ -16,19 +14,19 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             get { return Calvalin.Mbm.MbmPresentation.Customization.Positioning; }
         }
         private bool mIsVisible;
-        public bool IsVisible { get { return mIsVisible; } set { mIsVisible = value; FirePropertyChanged(String.GetName(() => IsVisible)); } }
+        public bool IsVisible { get { return mIsVisible; } set { mIsVisible = value; FirePropertyChanged(MbmFramework.Text.String.GetName(() => IsVisible)); } }
 
         private SuplEventObject mCurrentEvent;
-        public SuplEventObject CurrentEvent { get { return mCurrentEvent; } set { mCurrentEvent = value; FirePropertyChanged(String.GetName(() => CurrentEvent)); } }
+        public SuplEventObject CurrentEvent { get { return mCurrentEvent; } set { mCurrentEvent = value; FirePropertyChanged(MbmFramework.Text.String.GetName(() => CurrentEvent)); } }
 
         private string mWindowTitle;
-        public string WindowTitle { get { return mWindowTitle; } set { mWindowTitle = value; FirePropertyChanged(String.GetName(() => WindowTitle)); } }
+        public string WindowTitle { get { return mWindowTitle; } set { mWindowTitle = value; FirePropertyChanged(MbmFramework.Text.String.GetName(() => WindowTitle)); } }
 
         private bool mHasCurrentEvent;
-        public bool HasCurrentEvent { get { return mHasCurrentEvent; } set { mHasCurrentEvent = value; FirePropertyChanged(String.GetName(() => HasCurrentEvent)); } }
+        public bool HasCurrentEvent { get { return mHasCurrentEvent; } set { mHasCurrentEvent = value; FirePropertyChanged(MbmFramework.Text.String.GetName(() => HasCurrentEvent)); } }
 
         private List<SuplEventObject> mHistory;
-        public List<SuplEventObject> History { get { return mHistory; } set { mHistory = value; FirePropertyChanged(String.GetName(() => History)); } }
+        public List<SuplEventObject> History { get { return mHistory; } set { mHistory = value; FirePropertyChanged(MbmFramework.Text.String.GetName(() => History)); } }
 
 
         public void FinishCurrentEvent(string response)

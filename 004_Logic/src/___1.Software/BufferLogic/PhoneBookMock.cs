@@ -6,7 +6,6 @@ using System.Windows.Data;
 using Calvalin.Mbm.DataAccess;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.ModelObject;
-using ExceptionHandling;
 
 namespace Calvalin.Mbm.ModelComponent.Mock
 {

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using System.Windows.Media.Animation;
 using Calvalin.Mbm.DataAccess;
-using Calvalin.Mbm.MbmFramework.Sound;
 using Calvalin.Mbm.ModelObject;
 
 

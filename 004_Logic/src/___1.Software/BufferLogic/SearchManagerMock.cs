@@ -7,11 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using Calvalin.Mbm.DataAccess;
 using Calvalin.Mbm.Enums;
-using Calvalin.Mbm.MbmFramework;
-using Calvalin.Mbm.MbmFramework.Timer;
 using Calvalin.Mbm.ModelObject;
-using ExceptionHandling;
-using Calvalin.Mbm.MbmPresentation.MbmMessage;
 
 namespace Calvalin.Mbm.ModelComponent.Mock
 {
@@ -281,7 +277,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
                 foreach (PhoneBookPostObject pbo in pboLst)
                 {
                     SearchResultObject sro = ModelObjectFactory.Create<SearchResultObject>();
-                    sro.Type = MessagingMessage.Contacts;
+                    sro.Type = MbmPresentation.MbmMessage.MessagingMessage.Contacts;
                     sro.Value = pbo;
                     sro.ObjectType = SearchResultObjectType.Contact.ToString();
                     m_result.Add(sro);
@@ -295,7 +291,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
                 foreach (ContactGroupObject cgo in cboLst)
                 {
                     SearchResultObject sro = ModelObjectFactory.Create<SearchResultObject>();
-                    sro.Type = MessagingMessage.Groups;
+                    sro.Type = MbmPresentation.MbmMessage.MessagingMessage.Groups;
                     sro.Value = cgo;
                     sro.ObjectType = SearchResultObjectType.Group.ToString();
                     m_result.Add(sro);
@@ -312,7 +308,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
                 foreach (ContactGroupObject cgo in cboLst)
                 {
                     SearchResultObject sro = ModelObjectFactory.Create<SearchResultObject>();
-                    sro.Type = MessagingMessage.Groups;
+                    sro.Type = MbmPresentation.MbmMessage.MessagingMessage.Groups;
                     sro.Value = cgo;
                     sro.ObjectType = SearchResultObjectType.Group.ToString();
                     m_result.Add(sro);

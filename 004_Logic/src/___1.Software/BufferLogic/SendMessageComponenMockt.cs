@@ -5,7 +5,6 @@ using Calvalin.Mbm.DataAccess;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Model;
 using Calvalin.Mbm.ModelObject;
-using ExceptionHandling;
 
 namespace Calvalin.Mbm.ModelComponent.Mock
 {

@@ -1,8 +1,6 @@
 using System;
 using Calvalin.Mbm.Framework.Gui.Command;
-using Calvalin.Mbm.MbmFramework.Text;
 using Calvalin.MBM;
-using String = Calvalin.Mbm.MbmFramework.Text.String;
 
 namespace Calvalin.Mbm.ModelComponent.Mock
 {
@@ -25,7 +23,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mGpsFixInterval = value;
-                this.FirePropertyChanged(String.GetName(() => GpsFixInterval));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => GpsFixInterval));
             }
         }
 

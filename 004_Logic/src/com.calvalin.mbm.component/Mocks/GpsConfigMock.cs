@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using Calvalin.Mbm.Framework.Gui.Command;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.MbmFramework.Text;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.MbmPresentation;
-using String = Calvalin.Mbm.MbmFramework.Text.String;
 
 namespace Calvalin.Mbm.ModelComponent.Mock
 {
@@ -54,7 +51,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
         {
             get
             {
-                return MbmMessage.PositioningMessage;
+                return MbmPresentation.MbmMessage.PositioningMessage;
             }
         }
 
@@ -89,7 +86,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
         private void Message_LanguageChanged()
         {
             cashedIntervals = null;
-            FirePropertyChanged(String.GetName(() => Intervals));
+            FirePropertyChanged(MbmFramework.Text.String.GetName(() => Intervals));
         }
 
         /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Text;
 using Calvalin.Mbm.Framework.Gui.Command;
-using Calvalin.Mbm.MbmFramework.Text;
-using String = Calvalin.Mbm.MbmFramework.Text.String;
 
 namespace Calvalin.Mbm.ModelComponent.Mock
 {
@@ -27,7 +25,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mAltitude = value;
-                this.FirePropertyChanged(String.GetName(() => Altitude));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => Altitude));
             }
         }
 
@@ -42,7 +40,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mCourse = value;
-                this.FirePropertyChanged(String.GetName(() => Course));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => Course));
             }
         }
 
@@ -57,7 +55,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mGPSTime = value;
-                this.FirePropertyChanged(String.GetName(() => GPSTime));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => GPSTime));
             }
         }
 
@@ -72,7 +70,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mHorizontalDilution = value;
-                this.FirePropertyChanged(String.GetName(() => HorizontalDilution));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => HorizontalDilution));
             }
         }
 

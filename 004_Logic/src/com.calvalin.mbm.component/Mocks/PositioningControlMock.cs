@@ -1,12 +1,9 @@
 using System;
 using Calvalin.Mbm.Framework.Gui.Command;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.MbmFramework.Text;
 using Calvalin.MBM;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.MbmPresentation;
 using Calvalin.Mbm.Presentation.Utility;
-using String = Calvalin.Mbm.MbmFramework.Text.String;
 
 namespace Calvalin.Mbm.ModelComponent.Mock
 {
@@ -16,7 +13,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
         {
             get
             {
-                return MbmMessage.PositioningMessage;
+                return MbmPresentation.MbmMessage.PositioningMessage;
             }
         }
         private GPSAgpsStatus mGpsAgpsStatus;
@@ -31,7 +28,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mGpsAgpsStatus = value;
-                this.FirePropertyChanged(String.GetName(() => GpsAgpsStatus));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => GpsAgpsStatus));
             }
         }
 
@@ -120,7 +117,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mGpsGuiStatusString = value;
-                this.FirePropertyChanged(String.GetName(() => GpsGuiStatusString));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => GpsGuiStatusString));
             }
         }
 
@@ -178,7 +175,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mGpsTempStatus = value;
-                this.FirePropertyChanged(String.GetName(() => GpsTempStatus));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => GpsTempStatus));
             }
         }
 
@@ -241,7 +238,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set 
             { 
                 mIsSearching = value;
-                this.FirePropertyChanged(String.GetName(() => IsSearching)); 
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => IsSearching)); 
             }
         }
 
@@ -256,7 +253,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set     
             {
                 mIsStartingGps = value;
-                this.FirePropertyChanged(String.GetName(() => IsStartingGps)); 
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => IsStartingGps)); 
             } 
         }
 

@@ -1,8 +1,6 @@
 using System;
 using Calvalin.Mbm.Framework.Gui.Command;
-using Calvalin.Mbm.MbmFramework.Text;
 using Calvalin.MBM;
-using String = Calvalin.Mbm.MbmFramework.Text.String;
 
 namespace Calvalin.Mbm.ModelComponent.Mock
 {
@@ -24,7 +22,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mHasAcceptedLicense = value;
-                this.FirePropertyChanged(String.GetName(() => HasAcceptedLicense));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => HasAcceptedLicense));
             }
         }
 

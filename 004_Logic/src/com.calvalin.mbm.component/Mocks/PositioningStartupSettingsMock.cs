@@ -1,7 +1,5 @@
 using System;
 using Calvalin.Mbm.Framework.Gui.Command;
-using Calvalin.Mbm.MbmFramework.Text;
-using String = Calvalin.Mbm.MbmFramework.Text.String;
 
 namespace Calvalin.Mbm.ModelComponent.Mock
 {
@@ -22,7 +20,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mIsAutoSensingEnabled = value;
-                this.FirePropertyChanged(String.GetName(() => IsAutoSensingEnabled));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => IsAutoSensingEnabled));
             }
         }
 
@@ -38,7 +36,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mStartGpsAtStartup = value;
-                this.FirePropertyChanged(String.GetName(() => StartGpsAtStartup));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => StartGpsAtStartup));
             }
         }
 

@@ -1,8 +1,6 @@
 using System;
 using Calvalin.Mbm.Framework.Gui.Command;
 using Calvalin.MBM;
-using Calvalin.Mbm.MbmFramework.Text;
-using String = Calvalin.Mbm.MbmFramework.Text.String;
 
 namespace Calvalin.Mbm.ModelComponent.Mock
 {
@@ -18,7 +16,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mGpsSupport = value;
-                this.FirePropertyChanged(String.GetName(() => GpsSupport));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => GpsSupport));
             }
         }
 
@@ -29,7 +27,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mIsAutoSensingSupported = value;
-                this.FirePropertyChanged(String.GetName(() => IsAutoSensingSupported));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => IsAutoSensingSupported));
             }
         }
 
@@ -40,7 +38,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mIsGpsSupported = value;
-                this.FirePropertyChanged(String.GetName(() => IsGpsSupported));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => IsGpsSupported));
             }
         }
 
@@ -51,7 +49,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mIsLtoSupported = value;
-                this.FirePropertyChanged(String.GetName(() => IsLtoSupported));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => IsLtoSupported));
             }
         }
 
@@ -62,7 +60,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mIsPgpsSupported = value;
-                this.FirePropertyChanged(String.GetName(() => IsPgpsSupported));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => IsPgpsSupported));
             }
         }
 
@@ -73,7 +71,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mIsSingleShotSupported = value;
-                this.FirePropertyChanged(String.GetName(() => IsSingleShotSupported));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => IsSingleShotSupported));
             }
         }
 
@@ -84,7 +82,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mIsSuplSupported = value;
-                this.FirePropertyChanged(String.GetName(() => IsSuplSupported));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => IsSuplSupported));
             }
         }
 

@@ -1,18 +1,15 @@
 using System;
 using System.Collections.Generic;
 using Calvalin.Mbm.Framework.Gui.Command;
-using Calvalin.Mbm.MbmFramework.Text;
 using Calvalin.MBM;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.MbmPresentation;
 using Calvalin.Mbm.Message;
-using String = Calvalin.Mbm.MbmFramework.Text.String;
 
 namespace Calvalin.Mbm.ModelComponent.Mock
 {
     internal class PositioningUserStateMock : ModelComponentBase, IPositioningUserState
     {
-        private GpsMessage Message { get { return MbmMessage.PositioningMessage; } }
+        private GpsMessage Message { get { return MbmPresentation.MbmMessage.PositioningMessage; } }
         private IPositioningSupport Support { get { return ModelComponentFactory.GetInstance<IPositioningSupport>(); } }
 
         Dictionary<GPSMode, string> cashedChoseStandaloneOrAssisted = null;
@@ -41,7 +38,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mSelectedGuiTab = value;
-                this.FirePropertyChanged(String.GetName(() => SelectedGuiTab));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => SelectedGuiTab));
             }
         }
 
@@ -52,7 +49,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mSelectedPositionsTab = value;
-                this.FirePropertyChanged(String.GetName(() => SelectedPositionsTab));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => SelectedPositionsTab));
             }
         }
 
@@ -63,7 +60,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mSelectedSettingsTab = value;
-                this.FirePropertyChanged(String.GetName(() => SelectedSettingsTab));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => SelectedSettingsTab));
             }
         }
 
@@ -75,7 +72,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mShowNotify = value;
-                this.FirePropertyChanged(String.GetName(() => ShowNotify));
+                this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => ShowNotify));
             }
         }
 
@@ -85,10 +82,10 @@ namespace Calvalin.Mbm.ModelComponent.Mock
         /// </summary>
         public PositioningUserStateMock()
         {
-            MbmMessage.PositioningMessage.LanguageChanged += delegate()
+            MbmPresentation.MbmMessage.PositioningMessage.LanguageChanged += delegate()
             {
                 cashedChoseStandaloneOrAssisted = null;
-                FirePropertyChanged(String.GetName(() => ChoseStandaloneOrAssisted));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => ChoseStandaloneOrAssisted));
             };
         }
 

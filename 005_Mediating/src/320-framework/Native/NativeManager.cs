@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using MbmFramework;
 
 namespace Calvalin.Mbm.Native
 {
@@ -81,6 +80,12 @@ namespace Calvalin.Mbm.Native
 			INTERNET_CONNECTION_PROXY = 0x4,
 			INTERNET_RAS_INSTALLED = 0x10,
 			INTERNET_CONNECTION_OFFLINE = 0x20,
+			CONNECTION_MODEM = INTERNET_CONNECTION_MODEM,
+			CONNECTION_LAN = INTERNET_CONNECTION_LAN,
+			CONNECTION_PROXY = INTERNET_CONNECTION_PROXY,
+			RAS_INSTALLED = INTERNET_RAS_INSTALLED,
+			CONNECTION_OFFLINE = INTERNET_CONNECTION_OFFLINE,
+			CONNECTION_CONFIGURED = INTERNET_CONNECTION_CONFIGURED,
 			INTERNET_CONNECTION_CONFIGURED = 0x40
 		} 
 
@@ -97,7 +102,7 @@ namespace Calvalin.Mbm.Native
 			try {
 				retVal = NativeCalls.GetCursorPos(ref pt);
 			} catch (Exception E) {
-				Debug.LogException(E, "Exception Getting taskbar position: ");
+				MbmFramework.Debug.LogException(E, "Exception Getting taskbar position: ");
 			}
 			return retVal;
 		}
@@ -109,7 +114,7 @@ namespace Calvalin.Mbm.Native
 			try {
 				NativeCalls.SHAppBarMessage(ABM_GETTASKBARPOS, ref appBarData);
 			} catch (Exception E) {
-				Debug.LogException(E, "Exception Getting taskbar position: ");
+				MbmFramework.Debug.LogException(E, "Exception Getting taskbar position: ");
 			}
 
 			return appBarData.rc;

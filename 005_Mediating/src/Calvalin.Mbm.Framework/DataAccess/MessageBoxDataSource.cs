@@ -4,7 +4,6 @@ using System.Xml.Linq;
 using System.IO;
 
 using Calvalin.Mbm;
-using MbmFramework;
 
 namespace Calvalin.Mbm.DataAccess
 {

@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Collections.Specialized;
 using System.Runtime.InteropServices;
 using Calvalin.Mbm.Native;
-using MbmFramework;
 
 namespace Calvalin.Mbm.Debug
 {

@@ -13,7 +13,6 @@ using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Input;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.MbmPresentation;
 using Calvalin.Mbm.MbmProcess;
 using Calvalin.Mbm.MbmSystem;
 using Calvalin.Mbm.Model;
@@ -242,7 +241,7 @@ namespace Calvalin.Mbm.MbmApplication
                     HandleShowGUI();
                     break;
                 case "ShowClassZeroSms":
-                    UserMessage.ShowClassZeroSms( e.Param );
+                    MbmPresentation.UserMessage.ShowClassZeroSms( e.Param );
                     break;
                 case "SynchronizeSmsNotification":
                     HandleSynchronizeSmsNotification( e.Param );
@@ -611,7 +610,7 @@ namespace Calvalin.Mbm.MbmApplication
             mConnectionHistoryWindow.Info = new UsageControl();
             mConnectionHistoryWindow.Height = 255;
             mConnectionHistoryWindow.Width = 430;
-            mConnectionHistoryWindow.Title = MbmMessage.ModemMessage.WindowTitleUsageStatistics;
+            mConnectionHistoryWindow.Title = MbmPresentation.MbmMessage.ModemMessage.WindowTitleUsageStatistics;
             mConnectionHistoryWindow.Owner = mMainWindow;
             if (Application.Current != null)
             {
@@ -640,7 +639,7 @@ namespace Calvalin.Mbm.MbmApplication
            e.Cancel = true;
             
             MbmFramework.Thread.ExecuteOnMainThread(() =>{
-                UserMessage.Show( MbmMessage.ModemMessage.MessageBoxCloseWMText, MbmMessage.ModemMessage.MessageBoxCloseWMHeader, MbmMessageBoxButton.YesNo, MbmMessageBoxImage.Question, 400, 200, MbmDialogIdentifier.ExitWirelessManagerDialog );
+                MbmPresentation.UserMessage.Show( MbmPresentation.MbmMessage.ModemMessage.MessageBoxCloseWMText, MbmPresentation.MbmMessage.ModemMessage.MessageBoxCloseWMHeader, MbmMessageBoxButton.YesNo, MbmMessageBoxImage.Question, 400, 200, MbmDialogIdentifier.ExitWirelessManagerDialog );
                 mMainWindow.Hide();
             }); 
         }
@@ -750,7 +749,7 @@ namespace Calvalin.Mbm.MbmApplication
             // Create a basic context menus for the proces icon.
             mOpenWMContextMenuItem = new MenuItem
             {
-                Text = MbmMessage.ModemMessage.ContextMenuOpenWM + " " + MbmPresentation.Customization.Modem.WMApplicationTitle,
+                Text = MbmPresentation.MbmMessage.ModemMessage.ContextMenuOpenWM + " " + MbmPresentation.Customization.Modem.WMApplicationTitle,
                 Index = 0
             };
             mOpenWMContextMenuItem.Click += OnOpenWmMenuItemClick;
@@ -762,7 +761,7 @@ namespace Calvalin.Mbm.MbmApplication
 
             mExitContextMenuItem = new MenuItem
             {
-                Text = MbmMessage.ModemMessage.ContextMenuExitWM + " " + MbmPresentation.Customization.Modem.WMApplicationTitle ,
+                Text = MbmPresentation.MbmMessage.ModemMessage.ContextMenuExitWM + " " + MbmPresentation.Customization.Modem.WMApplicationTitle ,
                 Index = 4
             };
             mExitContextMenuItem.Click += OnExitMenuItemClick;
@@ -898,7 +897,7 @@ namespace Calvalin.Mbm.MbmApplication
             {
                 mModel.SmsNotification.Disable();
 
-                UserMessage.CloseMessageBoxes(CloseMessageBoxOnEvent.StandbyMode);
+                MbmPresentation.UserMessage.CloseMessageBoxes(CloseMessageBoxOnEvent.StandbyMode);
             }
         }
 
@@ -1121,7 +1120,7 @@ namespace Calvalin.Mbm.MbmApplication
 
                 Point curPos = default(Point);
                 MbmFramework.Native.GetCursorPosFx(ref curPos);
-                WindowHelper.SetStatusWindowLocation(curPos, mSmsNotifcationWindow);
+                MbmPresentation.WindowHelper.SetStatusWindowLocation(curPos, mSmsNotifcationWindow);
             }
 
             // Show if not already visible

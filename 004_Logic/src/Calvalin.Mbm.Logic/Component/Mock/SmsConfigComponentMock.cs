@@ -1,13 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Calvalin.Mbm.MbmFramework.Debug;
-using Calvalin.Mbm.MbmFramework.Eventbus;
-using Calvalin.Mbm.MbmPresentation;
-using Calvalin.Mbm.MbmFramework.Text;
 using Calvalin.Mbm.ModelComponent;
 using Calvalin.MBM;
-using Calvalin.MBM.Model.Communication;
-using Calvalin.Mbm.Utility.WMGUtility;
 using Calvalin.Mbm.Model;
 
 namespace Calvalin.Mbm.ModelComponent.Mock
@@ -423,7 +417,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
         {
             get
             {
-                return MbmMessage.MessagingMessage;
+                return MbmPresentation.MbmMessage.MessagingMessage;
             }
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.MbmFramework;
 
 namespace Calvalin.Mbm.DataAccess.Mock
 {

@@ -22,7 +22,7 @@ namespace Calvalin.Mbm.ModelComponent
             lRequest.ProtocolVersion = HttpVersion.Version11;
             lRequest.Timeout = 7000; //7s
 
-            MbmFramework.Debug.Log(Debug.Severity.NORMAL, "HTTP protocol version: {0}", lRequest.ProtocolVersion.ToString());
+            MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.NORMAL, "HTTP protocol version: {0}", lRequest.ProtocolVersion.ToString());
 
             string postData = message.ToString();
             byte[] bytearray = System.Text.Encoding.UTF8.GetBytes(postData);
@@ -34,7 +34,7 @@ namespace Calvalin.Mbm.ModelComponent
 
             HttpWebResponse lResponse = (HttpWebResponse)lRequest.GetResponse();
             mMessageSent = true;
-            MbmFramework.Debug.Log(Debug.Severity.HIPHOP, "Partner server status: " + lResponse.StatusDescription);
+            MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.HIPHOP, "Partner server status: " + lResponse.StatusDescription);
 
             lResponse.Close();
             mMessageSent = false;

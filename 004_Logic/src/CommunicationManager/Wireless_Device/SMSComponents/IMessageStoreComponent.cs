@@ -1,11 +1,8 @@
 using System.Collections.Generic;
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Framework;
-using Calvalin.Mbm.Language;
 using Calvalin.Mbm.Message;
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.SettingsManager;
 
 namespace Calvalin.Mbm.ModelComponent
 {

@@ -1,8 +1,5 @@
-using Calvalin.Mbm.Common;
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.Framework;
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.SettingsManager;
 using Calvalin.MBM;
 
 namespace Calvalin.Mbm.ModelComponent

@@ -9,13 +9,9 @@ using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Framework;
 using Calvalin.Mbm.Modem;
-using Calvalin.Mbm.Resources;
 using Calvalin.Mbm.Settings;
-using Calvalin.Mbm.Views;
 
 using Calvalin.MBM;
-using Calvalin.MBM.Core;
-using Calvalin.MBM.WMCore;
 
 #endregion Using Directives
 

@@ -7,14 +7,10 @@ using System.Linq;
 using Calvalin.Mbm.Controls;
 using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Framework;
-using Calvalin.Mbm.EventManager;
 using Calvalin.Mbm.Modem;
-using Calvalin.Mbm.Resources;
 using Calvalin.Mbm.Settings;
 
 using Calvalin.MBM;
-using Calvalin.MBM.Core;
-using Calvalin.MBM.WMCore;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

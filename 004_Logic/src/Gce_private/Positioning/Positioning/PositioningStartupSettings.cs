@@ -6,12 +6,9 @@ using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Framework;
 
 using Calvalin.Mbm.Modem;
-using Calvalin.Mbm.Resources;
 using Calvalin.Mbm.Settings;
 
 using Calvalin.MBM;
-using Calvalin.MBM.Core;
-using Calvalin.MBM.WMCore;
 
 #endregion Using Directives
 

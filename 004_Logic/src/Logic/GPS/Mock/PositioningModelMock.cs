@@ -2,7 +2,6 @@ using Calvalin.Mbm.Positioning.Style;
 using Calvalin.Mbm.Message;
 using Calvalin.Mbm.Customization;
 using Calvalin.Mbm.MbmSystem;
-using Calvalin.Mbm.GPS.Style;
 using Calvalin.Mbm.ModelComponent;
 
 namespace Calvalin.Mbm.Model.Mock

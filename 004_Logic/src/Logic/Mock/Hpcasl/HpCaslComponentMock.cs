@@ -1,5 +1,4 @@
 using Calvalin.Mbm.Customization;
-using Calvalin.Mbm.MbmFramework.Text;
 using System.Linq.Expressions;
 using System.ComponentModel;
 
@@ -38,7 +37,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock {
             set
             {
                 this.mHasChanged = value;
-                FirePropertyChanged(String.GetName(() => this.HasChanged));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => this.HasChanged));
             }
         }
 
@@ -52,7 +51,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock {
             set
             {
                 this.mIsCaslSupported = value;
-                FirePropertyChanged(String.GetName(() => this.IsCaslSupported));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => this.IsCaslSupported));
             }
         }
 
@@ -66,7 +65,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock {
             set
             {
                 this.mIsWwanControllable = value;
-                FirePropertyChanged(String.GetName(() => this.IsWwanControllable));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => this.IsWwanControllable));
             }
         }
 
@@ -80,7 +79,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock {
             set
             {
                 this.mIsWwanRadioOnGui = value;
-                FirePropertyChanged(String.GetName(() => this.IsWwanRadioOnGui));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => this.IsWwanRadioOnGui));
             }
         }
 

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.MbmFramework.Text;
 using System.Linq.Expressions;
-using Calvalin.Mbm.MbmFramework;
 using Calvalin.Mbm;
 
 namespace Calvalin.Mbm.ModelComponent.Mock {

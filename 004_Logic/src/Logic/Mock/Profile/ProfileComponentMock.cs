@@ -2,17 +2,11 @@ using System;
 using System.Collections.Generic;
 
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.MbmFramework;
 using Calvalin.Mbm.Profile;
 using Calvalin.Mbm.Enums;
 using System.Windows;
-using Calvalin.Mbm.MbmFramework.Text;
 using Calvalin.Mbm.Customization;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.MbmPresentation;
-using Calvalin.Mbm.ModelObject.XmlReaders.Cirpack;
-using Calvalin.Mbm.MbmFramework.Xml;
-using Customization = Calvalin.Mbm.MbmPresentation.Customization;
 
 namespace Calvalin.Mbm.ModelComponent.Mock {
     #region ProfileComponentMock

@@ -7,6 +7,7 @@ namespace Calvalin.Mbm.ModelObject.Customization {
     // Only the objects generated inside it are later placed in the cusotmization class. 
     // These are placed inside specific folders.
 
+#if CUSTOMERS_SETTINGS_XML_MODEL
     /// <summary>
     /// WindowViews. data model for customization file
     /// </summary>
@@ -50,6 +51,7 @@ namespace Calvalin.Mbm.ModelObject.Customization {
         public String NeIconFile { get; set; }
         public String IconFile { get; set; }
     }
+#endif
 
     public class Country
     {
@@ -58,6 +60,7 @@ namespace Calvalin.Mbm.ModelObject.Customization {
 
     }
 
+#if CUSTOMERS_SETTINGS_XML_MODEL
     /// <summary>
     /// CustomizationProperty. data model for customization file
     /// </summary>
@@ -85,6 +88,7 @@ namespace Calvalin.Mbm.ModelObject.Customization {
         }
 
     }
+#endif
 
     /// <summary>
     /// ProfileManager. data model for customization file

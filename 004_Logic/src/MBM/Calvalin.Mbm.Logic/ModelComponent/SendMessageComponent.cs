@@ -5,9 +5,7 @@ using System.Text;
 using Calvalin.MBM;
 using Calvalin.Mbm.ModelObject;
 using Calvalin.Mbm.Debug;
-using Calvalin.Mbm.MbmFramework.Text;
 using Calvalin.Mbm.Model;
-using Calvalin.Mbm.MbmPresentation;
 using Calvalin.Mbm.Enums;
 using System.Text.RegularExpressions;
 
@@ -171,7 +169,7 @@ namespace Calvalin.Mbm.ModelComponent
                     smsContactList.Add(smsContactItem);
                 }
             }
-            Regex regex = new Regex(PhoneNumberValidator.PhoneNumberRegexStr);
+            Regex regex = new Regex(MbmFramework.Text.PhoneNumberValidator.PhoneNumberRegexStr);
 
             foreach (string contact in contactArray)
             {
@@ -301,7 +299,7 @@ namespace Calvalin.Mbm.ModelComponent
 
         Calvalin.Mbm.Message.SmsMessage Message
         { 
-            get { return MbmMessage.MessagingMessage; } 
+            get { return MbmPresentation.MbmMessage.MessagingMessage; } 
         }
 
          public static SendMessageComponent Instance
@@ -334,12 +332,12 @@ namespace Calvalin.Mbm.ModelComponent
 
         private void InitEvents()
         {
-            Device.ModuleStateUpdated += new Modem.ModuleStateUpdatedEventHandler(HandleDeviceModuleStateUpdated);
+            Device.ModuleStateUpdated += new Calvalin.Mbm.Modem.ModuleStateUpdatedEventHandler(HandleDeviceModuleStateUpdated);
             this.Device.Interface.RegisterCallback(MBM.EventType.SMS_SENT, new MBM.SMSSentEventhandler(OnSMSSentEvent));
             this.Device.Interface.StartNotify(MBM.EventType.SMS_SENT);
         }
 
-        private void HandleDeviceModuleStateUpdated(object sender, Modem.ModuleStateUpdatedEventArgs e)
+        private void HandleDeviceModuleStateUpdated(object sender, Calvalin.Mbm.Modem.ModuleStateUpdatedEventArgs e)
         {
             if (this.Device.IsModuleStateFromNoServiceToService(e.NewValue, e.OldValue))
             {
@@ -606,7 +604,7 @@ namespace Calvalin.Mbm.ModelComponent
             m_sendToNumbers = numbers;
             if (SendToNumbers.Equals(string.Empty) || SendToNumbers.Trim().Equals(";"))
             {
-                UserMessage.Show(this.Message.ErrorMessageNoReciever, this.Message.MessageBoxMissingInformationHeader, MbmMessageBoxButton.OK, MbmMessageBoxImage.Information);
+                MbmPresentation.UserMessage.Show(this.Message.ErrorMessageNoReciever, this.Message.MessageBoxMissingInformationHeader, MbmMessageBoxButton.OK, MbmMessageBoxImage.Information);
                 SendToNumbers = string.Empty;
                 return false;
             }
@@ -702,7 +700,7 @@ namespace Calvalin.Mbm.ModelComponent
         {
             if (p_sms.IsMessageLongerThenAllowedToSend)
             {
-                MbmDialogResult result = UserMessage.Show(this.Message.MessageBoxMessageTooLongText, this.Message.MessageBoxMessageExceedsLimitHeader, 
+                MbmDialogResult result = MbmPresentation.UserMessage.Show(this.Message.MessageBoxMessageTooLongText, this.Message.MessageBoxMessageExceedsLimitHeader, 
                                                 MbmMessageBoxButton.OKCancel, MbmMessageBoxImage.Alert);
                 if (result != MbmDialogResult.OK)
                 {
@@ -1196,13 +1194,13 @@ namespace Calvalin.Mbm.ModelComponent
         {
 
             SMSObject newMessage = PrepereToSaveToDraft();
-            int err;
+            int err = 0;
 
             if (newMessage.IsSMSSavedOnSIM)
             {
-                UserMessage.Show(Message.MessageBoxSavedLocallyText, Message.MessageBoxSavedLocallyHeading
+                MbmPresentation.UserMessage.Show(Message.MessageBoxSavedLocallyText, Message.MessageBoxSavedLocallyHeading
                             , MbmMessageBoxButton.OK, MbmMessageBoxImage.None);
-                Device.Interface.DeleteSMS(newMessage.SIMIndex, out err);
+                Device.Interface.DeleteSMS(newMessage.SIMIndex, ref err);
                 if (0 == err) newMessage.IsSMSSavedOnSIM = false;
                 // Saving the draft locally, removing it from SIM. Uses tmp new sms holding message.
                 if (!newMessage.IsSMSSavedOnSIM) newMessage.SIMIndex = 0;
@@ -1363,7 +1361,7 @@ namespace Calvalin.Mbm.ModelComponent
             }
             else
             {
-                UserMessage.Show(Message.EmptyContactListMessage, Message.EmptyContactList,
+                MbmPresentation.UserMessage.Show(Message.EmptyContactListMessage, Message.EmptyContactList,
                          MbmMessageBoxButton.OK, MbmMessageBoxImage.None);
             }
         }

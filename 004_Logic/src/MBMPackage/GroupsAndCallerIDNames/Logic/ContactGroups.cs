@@ -12,14 +12,10 @@ using System.Windows;
 
 
 using Calvalin.Mbm.Framework;
-using Calvalin.Mbm.Windows;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.MbmPresentation;
-using Calvalin.Mbm.MbmFramework;
 
 namespace Calvalin.Mbm.ModelComponent
 {
-    using _KernelEnum = Calvalin.Mbm.FrameworkEnum;
 
     internal partial class ContactGroups : ModelComponentBase, IContactGroups
     {
@@ -36,7 +32,7 @@ namespace Calvalin.Mbm.ModelComponent
         }
 
         private ISearchManager Search { get { return ModelComponentFactory.GetInstance<ISearchManager>(); } }
-        private Calvalin.Mbm.Message.SmsMessage Message { get { return MbmMessage.MessagingMessage; } }
+        private Calvalin.Mbm.Message.SmsMessage Message { get { return MbmPresentation.MbmMessage.MessagingMessage; } }
 
         /// <summary>
         /// Constructor for this class.
@@ -249,7 +245,7 @@ namespace Calvalin.Mbm.ModelComponent
                 title = Message.DeleteGroup;
             }
 
-            MbmDialogResult result = UserMessage.Show(question, title, MbmMessageBoxButton.YesNo, MbmMessageBoxImage.Question);
+            MbmDialogResult result = MbmPresentation.UserMessage.Show(question, title, MbmMessageBoxButton.YesNo, MbmMessageBoxImage.Question);
             if (result == MbmDialogResult.Yes)
             {
                 List<int> selectedGroups = new List<int>();

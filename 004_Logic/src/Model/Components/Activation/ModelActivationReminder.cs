@@ -1,4 +1,3 @@
-using Calvalin.Mbm.Core;
 
 namespace Calvalin.Mbm.ModelComponent
 {

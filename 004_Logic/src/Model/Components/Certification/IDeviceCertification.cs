@@ -1,12 +1,8 @@
 using System.Collections.Generic;
 using System.Windows;
-using Calvalin.Mbm.Common;
-using Calvalin.Mbm.Control;
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.Customization;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Framework;
-using Calvalin.Mbm.Language;
 using Calvalin.Mbm.Message;
 using Calvalin.Mbm.ModelObject;
 

@@ -1,5 +1,4 @@
 using System.Windows;
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.Customization;
 using Calvalin.Mbm.Framework;
 using Calvalin.Mbm.ModelObject;

@@ -1,12 +1,6 @@
 using System.Windows;
-using Calvalin.Mbm.Common;
-using Calvalin.Mbm.Control;
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.Framework;
-using Calvalin.Mbm.IO;
-using Calvalin.Mbm.Language;
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.SettingsManager;
 
 namespace Calvalin.Mbm.ModelComponent
 {

@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using System.Windows;
-using Calvalin.Mbm.Common;
-using Calvalin.Mbm.Control;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Framework;
 using Calvalin.Mbm.Modem;
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.SettingsManager;
 
 namespace Calvalin.Mbm.ModelComponent
 {

@@ -1,5 +1,4 @@
 using System.Windows;
-using Calvalin.Mbm.Common;
 using Calvalin.Mbm.Framework;
 using Calvalin.Mbm.Modem;
 

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Calvalin.Mbm.Common;
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.DataAccess;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Framework;

@@ -1,5 +1,4 @@
 using System;
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.Customization;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Framework;
@@ -48,7 +47,7 @@ namespace Calvalin.Mbm.ModelComponent
         
         ModuleState ModuleState { get; set; }
         
-        event Modem.ModuleStateUpdatedEventHandler ModuleStateUpdated;
+        event Calvalin.Mbm.Modem.ModuleStateUpdatedEventHandler ModuleStateUpdated;
 
         LockType SimLockState { get; set; }
         

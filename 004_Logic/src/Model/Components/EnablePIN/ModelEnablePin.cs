@@ -1,9 +1,7 @@
 using System.Windows;
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.Customization;
 using Calvalin.Mbm.Framework;
 using Calvalin.Mbm.ModelObject;
-using Language = Calvalin.Mbm.Language;
 
 namespace Calvalin.Mbm.ModelComponent
 {

@@ -1,8 +1,6 @@
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.DataAccess.Interface;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Framework;
-using Calvalin.Mbm.Language;
 using Calvalin.Mbm.Message;
 using Calvalin.Mbm.ModelObject;
 

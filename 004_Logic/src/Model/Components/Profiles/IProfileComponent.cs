@@ -1,17 +1,10 @@
 using System.Collections.Generic;
 using System.Windows;
-using Calvalin.Mbm.Common;
-using Calvalin.Mbm.Common.Logging;
-using Calvalin.Mbm.Control;
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.Customization;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Framework;
-using Calvalin.Mbm.Internals;
-using Calvalin.Mbm.Language;
 using Calvalin.Mbm.ModelObject;
 using Calvalin.Mbm.Modem;
-using Calvalin.Mbm.SettingsManager;
 
 namespace Calvalin.Mbm.ModelComponent
 {

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Calvalin.Mbm.Core;
 using System.Collections;
 using Calvalin.Mbm.Framework;
 

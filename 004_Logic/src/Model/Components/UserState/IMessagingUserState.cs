@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Framework;
 using Calvalin.Mbm.ModelObject;

@@ -1,13 +1,12 @@
 using System;
 using System.Threading;
 using System.Collections.Generic;
-using Calvalin.Mbm.MbmPresentation;
 using Calvalin.MBM;
 
 namespace Calvalin.Mbm.ModelComponent
 {
     using Message;
-    using Modem;
+    using Calvalin.Mbm.Modem;
     using Model;
     using Threading;
     using DataAccess;
@@ -70,7 +69,7 @@ namespace Calvalin.Mbm.ModelComponent
         {
             get
             {
-                return MbmMessage.ModemMessage;
+                return MbmPresentation.MbmMessage.ModemMessage;
             }
         }
 
@@ -629,7 +628,7 @@ namespace Calvalin.Mbm.ModelComponent
 
         public override void Dispose()
         {
-            MbmFramework.Debug.Log(Debug.Severity.INFORMATION, "ConnectionConfiguration Disposed");
+            MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.INFORMATION, "ConnectionConfiguration Disposed");
         }
 
         #region Basic properties funtions
@@ -721,7 +720,7 @@ namespace Calvalin.Mbm.ModelComponent
                 FirePropertyChanged("HasRadioChanged");
                 FirePropertyChanged("IsRadioNotDefault");
 
-                MbmFramework.Debug.Log(Debug.Severity.DEBUG, "ApplyRadioConfig thread finished");
+                MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.DEBUG, "ApplyRadioConfig thread finished");
             });
         }
 

@@ -1,4 +1,4 @@
-using Calvalin.Mbm.Modem.Definitions;
+using Calvalin.MBM;
 using Calvalin.Mbm.Enums;
 
 namespace Calvalin.Mbm.ModelComponent

@@ -1,6 +1,4 @@
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.MbmPresentation;
-using Calvalin.Mbm.MbmFramework;
 
 
 

@@ -4,15 +4,9 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows;
 using Calvalin.Mbm.Debug;
-using Calvalin.Mbm.Diagnostics;
 using Calvalin.Mbm.Message;
 using Calvalin.Mbm.ModelComponent;
-using Calvalin.Mbm.MbmFramework;
-using Calvalin.Mbm.Mvp.View;
 using Calvalin.Mbm.Updater.Style;
-using Calvalin.Mbm.Updater.View;
-using Calvalin.Mbm.MbmPresentation;
-using Calvalin.Mbm.Display;
 using Calvalin.Mbm.Customization;
 using Calvalin.Mbm.Modem;
 
@@ -105,12 +99,12 @@ namespace Calvalin.Mbm.Model
         /// <summary>
         /// Gets the updater style.
         /// </summary>
-        public UpdaterStyle Style { get { return MbmStyle.UpdaterStyle; } }
+        public UpdaterStyle Style { get { return MbmPresentation.MbmStyle.UpdaterStyle; } }
 
         /// <summary>
         /// Gets the updater messages.
         /// </summary>
-        public UpdaterMessage Message { get { return MbmMessage.UpdaterMessage; } }
+        public UpdaterMessage Message { get { return MbmPresentation.MbmMessage.UpdaterMessage; } }
 
         /// <summary>
         /// Get the customization object.

@@ -1,9 +1,7 @@
 using System;
 using System.Linq.Expressions;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.MbmFramework;
-using Calvalin.Mbm.MbmPresentation;
-using Calvalin.Mbm.Modem.Definitions;
+using Calvalin.MBM;
 using Calvalin.Mbm.Modem.Interface;
 using Calvalin.Mbm.Modem;
 using Calvalin.Mbm.Model;
@@ -76,7 +74,7 @@ namespace Calvalin.Mbm.ModelComponent
                     FirePropertyChanged(MbmFramework.Text.String.GetName(() => UpdateProgressText));
                 }
                 else
-                    MbmFramework.Debug.Log(Debug.Severity.Warning, "Progress time moving backwards");
+                    MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.Warning, "Progress time moving backwards");
             }
         }
 
@@ -108,9 +106,9 @@ namespace Calvalin.Mbm.ModelComponent
         /// The single instance of the component.
         /// </summary>
         private static UpgradeComponent mInstance;
-        private ModuleUpgradeType mUpgradeType = Modem.Definitions.ModuleUpgradeType.None;
+        private ModuleUpgradeType mUpgradeType = Calvalin.MBM.ModuleUpgradeType.None;
         private Calvalin.Mbm.Enums.ModuleUpgradeState mUpgradeState = Calvalin.Mbm.Enums.ModuleUpgradeState.NotStarted;
-        private Modem.Definitions.ModuleUpgradeResultType mResultType;
+        private Calvalin.MBM.ModuleUpgradeResultType mResultType;
 
         internal static UpgradeComponent Instance
         {
@@ -200,35 +198,35 @@ namespace Calvalin.Mbm.ModelComponent
 
             switch (UpgradeType)
             {
-                case Modem.Definitions.ModuleUpgradeType.Update:
+                case Calvalin.MBM.ModuleUpgradeType.Update:
 
                     switch (ResultType)
                     {
-                        case Modem.Definitions.ModuleUpgradeResultType.RebootExpected:
+                        case Calvalin.MBM.ModuleUpgradeResultType.RebootExpected:
 
                             FireModelEvent("", MUpdaterModel.ModelEvents.ShowPopup);
                             FireModelEvent("", MUpdaterModel.ModelEvents.ShowDialogWindow);
                             break;
 
 
-                        case Modem.Definitions.ModuleUpgradeResultType.GenericError:
-                        case Modem.Definitions.ModuleUpgradeResultType.Success:
+                        case Calvalin.MBM.ModuleUpgradeResultType.GenericError:
+                        case Calvalin.MBM.ModuleUpgradeResultType.Success:
 
                             FireModelEvent("", MUpdaterModel.ModelEvents.HideDialogWindow);
-                            UserMessage.Show(MbmMessage.UpdaterMessage.UpdateComplete, MbmMessage.UpdaterMessage.MobileBroadbandUpdater, MbmMessageBoxButton.OK, MbmMessageBoxImage.Information);
+                            MbmPresentation.UserMessage.Show(MbmPresentation.MbmMessage.UpdaterMessage.UpdateComplete, MbmPresentation.MbmMessage.UpdaterMessage.MobileBroadbandUpdater, MbmMessageBoxButton.OK, MbmMessageBoxImage.Information);
                             FireModelEvent("", MUpdaterModel.ModelEvents.ExitApplication);
                             break;
                     }
                     break;
 
 
-                case Modem.Definitions.ModuleUpgradeType.SelfActivation:
+                case Calvalin.MBM.ModuleUpgradeType.SelfActivation:
 
-                    if (ResultType == Modem.Definitions.ModuleUpgradeResultType.Success)
+                    if (ResultType == Calvalin.MBM.ModuleUpgradeResultType.Success)
                     {
                         FireModelEvent("", MUpdaterModel.ModelEvents.HideDialogWindow);
 
-                        UserMessage.Show(MbmMessage.UpdaterMessage.UpdateComplete, MbmMessage.UpdaterMessage.MobileBroadbandUpdater, MbmMessageBoxButton.OK, MbmMessageBoxImage.Information);
+                        MbmPresentation.UserMessage.Show(MbmPresentation.MbmMessage.UpdaterMessage.UpdateComplete, MbmPresentation.MbmMessage.UpdaterMessage.MobileBroadbandUpdater, MbmMessageBoxButton.OK, MbmMessageBoxImage.Information);
                     }
                     else
                     {
@@ -321,7 +319,7 @@ namespace Calvalin.Mbm.ModelComponent
 
                 case MBM.ModuleUpgradeType.InvalidUpdate:
 
-                    UserMessage.Show(MbmMessage.UpdaterMessage.InvalidUpdatePackage.Replace("<<model>>",Model), MbmMessage.UpdaterMessage.MobileBroadbandUpdater, MbmMessageBoxButton.OK, MbmMessageBoxImage.Error);
+                    MbmPresentation.UserMessage.Show(MbmPresentation.MbmMessage.UpdaterMessage.InvalidUpdatePackage.Replace("<<model>>",Model), MbmPresentation.MbmMessage.UpdaterMessage.MobileBroadbandUpdater, MbmMessageBoxButton.OK, MbmMessageBoxImage.Error);
 
                     FireModelEvent(String.Empty, MUpdaterModel.ModelEvents.ExitApplication);
 
@@ -330,7 +328,7 @@ namespace Calvalin.Mbm.ModelComponent
 
                 case MBM.ModuleUpgradeType.NoUpdate:
 
-                    UserMessage.Show(MbmMessage.UpdaterMessage.NoNewUpdatesFound.Replace("<<model>>", Model), MbmMessage.UpdaterMessage.MobileBroadbandUpdater, MbmMessageBoxButton.OK, MbmMessageBoxImage.Information);
+                    MbmPresentation.UserMessage.Show(MbmPresentation.MbmMessage.UpdaterMessage.NoNewUpdatesFound.Replace("<<model>>", Model), MbmPresentation.MbmMessage.UpdaterMessage.MobileBroadbandUpdater, MbmMessageBoxButton.OK, MbmMessageBoxImage.Information);
 
                     FireModelEvent(String.Empty, MUpdaterModel.ModelEvents.ExitApplication);
 
@@ -368,7 +366,7 @@ namespace Calvalin.Mbm.ModelComponent
                         case Calvalin.Mbm.Enums.ModuleUpgradeState.UpgradeComplete:
                             switch (ResultType)
                             { 
-                                case Modem.Definitions.ModuleUpgradeResultType.RebootExpected:
+                                case Calvalin.MBM.ModuleUpgradeResultType.RebootExpected:
                                     Device.Interface.ModuleUpgrade.VerifyUpgradeActivation(true);
                                     FireModelEvent(String.Empty, MUpdaterModel.ModelEvents.ExitApplication);
                                     break;
@@ -404,13 +402,13 @@ namespace Calvalin.Mbm.ModelComponent
                             switch (ResultType)
                             {
 
-                                case Modem.Definitions.ModuleUpgradeResultType.RebootExpected:
+                                case Calvalin.MBM.ModuleUpgradeResultType.RebootExpected:
                                     Device.Interface.ModuleUpgrade.VerifyUpgradeActivation(false);
                                     FireModelEvent(String.Empty, MUpdaterModel.ModelEvents.HideDialogWindow);
                                     break;
 
-                                case Modem.Definitions.ModuleUpgradeResultType.GenericError:
-                                case Modem.Definitions.ModuleUpgradeResultType.Success:
+                                case Calvalin.MBM.ModuleUpgradeResultType.GenericError:
+                                case Calvalin.MBM.ModuleUpgradeResultType.Success:
                                 default:
                                     FireModelEvent(String.Empty, MUpdaterModel.ModelEvents.HideDialogWindow);
                                     break;

@@ -7,13 +7,10 @@ using System.Xml;
 using System.Xml.Linq;
 using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.MbmFramework;
-using Calvalin.Mbm.MbmPresentation;
 using hpCasl;
 
 namespace Calvalin.Mbm.ModelComponent
 {
-    using Debug = Calvalin.Mbm.MbmFramework.Debug;
 
     internal class HpCaslComponent : ModelComponentBase, IHpCaslComponent
     {
@@ -66,7 +63,7 @@ namespace Calvalin.Mbm.ModelComponent
 
         public WMMessage Message
         {
-            get { return MbmMessage.ModemMessage; }
+            get { return MbmPresentation.MbmMessage.ModemMessage; }
         }
 
         public bool IsWwanRadioOnGui
@@ -78,8 +75,8 @@ namespace Calvalin.Mbm.ModelComponent
             set
             {
                 mIsWwanRadioOnGui = value;
-                FirePropertyChanged(Text.String.GetName((() => IsWwanRadioOnGui)));
-                FirePropertyChanged(Text.String.GetName(() => HasChanged));
+                FirePropertyChanged(MbmFramework.Text.String.GetName((() => IsWwanRadioOnGui)));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => HasChanged));
             }
         }
 
@@ -92,7 +89,7 @@ namespace Calvalin.Mbm.ModelComponent
             set
             {
                 mIsCaslSupported = value;
-                FirePropertyChanged(Text.String.GetName((() => IsCaslSupported)));
+                FirePropertyChanged(MbmFramework.Text.String.GetName((() => IsCaslSupported)));
             }
         }
 
@@ -105,7 +102,7 @@ namespace Calvalin.Mbm.ModelComponent
             set
             {
                 mIsWwanControllable = value;
-                FirePropertyChanged(Text.String.GetName(() => IsWwanControllable));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => IsWwanControllable));
             }
         }
 
@@ -137,7 +134,7 @@ namespace Calvalin.Mbm.ModelComponent
             set
             {
                 mIsWwanRadioOnCasl = value;
-                FirePropertyChanged(Text.String.GetName(() => HasChanged));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => HasChanged));
             }
         }
 
@@ -195,7 +192,7 @@ namespace Calvalin.Mbm.ModelComponent
         public override void InitializeComponent()
         {
             IsCaslSupported = false;
-            if (Customization.Modem.WMIsHpCaslEnabled)
+            if (MbmPresentation.Customization.Modem.WMIsHpCaslEnabled)
             {
                 try
                 {
@@ -203,17 +200,17 @@ namespace Calvalin.Mbm.ModelComponent
                 }
                 catch (FileNotFoundException ex)
                 {
-                    Debug.Log(Severity.Error, "Could not load .dll: " + ex.Message);
+                    MbmFramework.Debug.Log(Severity.Error, "Could not load .dll: " + ex.Message);
                     IsCaslSupported = false;
                 }
                 catch (TypeLoadException ex)
                 {
-                    Debug.Log(Severity.Error, "Could not load type: " + ex.Message);
+                    MbmFramework.Debug.Log(Severity.Error, "Could not load type: " + ex.Message);
                     IsCaslSupported = false;
                 }
                 catch (MissingMethodException ex)
                 {
-                    Debug.Log(Severity.Error, "Could not load method: " + ex.Message);
+                    MbmFramework.Debug.Log(Severity.Error, "Could not load method: " + ex.Message);
                     IsCaslSupported = false;
                 }
             }
@@ -226,17 +223,17 @@ namespace Calvalin.Mbm.ModelComponent
                 enReturnCode retCode = Event.Register(CASL_COMMAND_WIRELESS_GLOBAL_CHANGED, enEventType.CASL_EVENT_TYPE_CONSTANT, OnWirelessGlobalChangedEvent);
                 if (retCode == enReturnCode.CASL_OK)
                 {
-                    Debug.Log(Severity.Info, "Event registered successfully");
+                    MbmFramework.Debug.Log(Severity.Info, "Event registered successfully");
                     IsCaslSupported = true;
                 }
                 else
                 {
-                    Debug.Log(Severity.Error, "Event failed to register: {0}", retCode.ToString());
+                    MbmFramework.Debug.Log(Severity.Error, "Event failed to register: {0}", retCode.ToString());
                 }
             }
             catch (FileNotFoundException ex)
             {
-                Debug.Log(Severity.Error, "Could not load .dll: " + ex.Message);
+                MbmFramework.Debug.Log(Severity.Error, "Could not load .dll: " + ex.Message);
             }
 
             if (IsCaslSupported)
@@ -244,17 +241,17 @@ namespace Calvalin.Mbm.ModelComponent
                 PrintCaslInfo();
                 PrintPlatformInfo();
                 UpdateStateFromCASL();
-                Debug.Log(Severity.Info, "CASL initialized");
+                MbmFramework.Debug.Log(Severity.Info, "CASL initialized");
             }
             else
             {
-                Debug.Log(Severity.Error, "CASL enabled, but not supported!");
+                MbmFramework.Debug.Log(Severity.Error, "CASL enabled, but not supported!");
             }
         }
 
         public override void Dispose()
         {
-            Debug.Log(Severity.Info, "HpCaslComponent Disposed");
+            MbmFramework.Debug.Log(Severity.Info, "HpCaslComponent Disposed");
         }
 
         #endregion
@@ -269,32 +266,32 @@ namespace Calvalin.Mbm.ModelComponent
                     {
                         if (e.data.GetType() != typeof(XmlDocument))
                         {
-                            Debug.Log(Severity.Error, "Invalid data type: {0}", e.data.GetType().ToString());
+                            MbmFramework.Debug.Log(Severity.Error, "Invalid data type: {0}", e.data.GetType().ToString());
                             return;
                         }
 
-                        Debug.Log(Severity.Info, "Received CASL wireless event: " + e);
+                        MbmFramework.Debug.Log(Severity.Info, "Received CASL wireless event: " + e);
                         ParseWirelessGlobalDeviceInfo((XmlDocument)e.data);
                     }
                     else
                     {
-                        Debug.Log(Severity.Error, "e.data is null");
+                        MbmFramework.Debug.Log(Severity.Error, "e.data is null");
                     }
                 }
                 catch (CaslException caslExepction)
                 {
-                    Debug.Log(Severity.Error, "{0}, {1}, {2}", caslExepction.GetType(), caslExepction.Message, caslExepction.ToString());
+                    MbmFramework.Debug.Log(Severity.Error, "{0}, {1}, {2}", caslExepction.GetType(), caslExepction.Message, caslExepction.ToString());
                 }
                 catch (Exception exception)
                 {
-                    Debug.Log(Severity.Error, "{0}, {1}, {2}", exception.GetType(), exception.Message, exception.ToString());
+                    MbmFramework.Debug.Log(Severity.Error, "{0}, {1}, {2}", exception.GetType(), exception.Message, exception.ToString());
                 }
             }
         }
 
         public void RejectHpCaslConfig()
         {
-            if (Customization.Modem.WMIsHpCaslEnabled)
+            if (MbmPresentation.Customization.Modem.WMIsHpCaslEnabled)
             {
                 IsWwanRadioOnGui = IsWwanRadioOnCasl;
             }
@@ -320,21 +317,21 @@ namespace Calvalin.Mbm.ModelComponent
                         }
                         else
                         {
-                            Debug.Log(Severity.Error, "hpCasl.Command.Get Failed: Invalid data type: {0}", globalDeviceInfo.GetType().ToString());
+                            MbmFramework.Debug.Log(Severity.Error, "hpCasl.Command.Get Failed: Invalid data type: {0}", globalDeviceInfo.GetType().ToString());
                         }
                     }
                     else
                     {
-                        Debug.Log(Severity.Error, "hpCasl.Command.Get Failed: retCode: {0}", retCode);
+                        MbmFramework.Debug.Log(Severity.Error, "hpCasl.Command.Get Failed: retCode: {0}", retCode);
                     }
                 }
                 catch (CaslException caslExepction)
                 {
-                    Debug.Log(Severity.Error, "Failed to update state from CASL {0}", caslExepction.eRetCode);
+                    MbmFramework.Debug.Log(Severity.Error, "Failed to update state from CASL {0}", caslExepction.eRetCode);
                 }
                 catch (Exception exception)
                 {
-                    Debug.Log(Severity.Error, "{0}, {1}, {2}", exception.GetType(), exception.Message, exception.ToString());
+                    MbmFramework.Debug.Log(Severity.Error, "{0}, {1}, {2}", exception.GetType(), exception.Message, exception.ToString());
                 }
             }
         }
@@ -344,18 +341,18 @@ namespace Calvalin.Mbm.ModelComponent
             try
             {
                 XElement rootElement = XElement.Parse(wirelessGlobalDeviceInfo.OuterXml);
-                Debug.Log(Severity.Info, "Got WirelessGlobalDeviceInfo: {0}", wirelessGlobalDeviceInfo.OuterXml);
+                MbmFramework.Debug.Log(Severity.Info, "Got WirelessGlobalDeviceInfo: {0}", wirelessGlobalDeviceInfo.OuterXml);
 
                 var deviceElements = from s in rootElement.Descendants(CASL_SCHEMAS_HP_COM_CASL_WITH_CURLY_BRACKETS + CASL_DEVICE) where s.Element(((XName)(CASL_SCHEMAS_HP_COM_CASL_WITH_CURLY_BRACKETS + CASL_TECHNOLOGY_TYPE))) != null && s.Element(((XName)(CASL_SCHEMAS_HP_COM_CASL_WITH_CURLY_BRACKETS + CASL_TECHNOLOGY_TYPE))).Value.Equals(CASL_WWAN) select s;
                 if (deviceElements.Count() == 0)
                 {
-                    Debug.Log(Severity.Error, "No WWAN device found in WirelessGlobalDeviceInfo.xml");
+                    MbmFramework.Debug.Log(Severity.Error, "No WWAN device found in WirelessGlobalDeviceInfo.xml");
                     IsWwanRadioOnGui = IsWwanRadioOnCasl = IsWwanControllable = false;
                     return;
                 }
                 else if (deviceElements.Count() != 1)
                 {
-                    Debug.Log(Severity.Error, "More than one WWAN device found in WirelessGlobalDeviceInfo.xml. XmlDocument is corrupt.");
+                    MbmFramework.Debug.Log(Severity.Error, "More than one WWAN device found in WirelessGlobalDeviceInfo.xml. XmlDocument is corrupt.");
                     IsWwanRadioOnGui = IsWwanRadioOnCasl = IsWwanControllable = false;
                     return;
                 }
@@ -375,17 +372,17 @@ namespace Calvalin.Mbm.ModelComponent
                     // The IsWwanControllable property determines whether the user should be able to control the state of the WWan device
                     IsWwanControllable = (isWwanPresent && f10BiosIsOn && hardwareButtonIsOn && !simCardAccessIsOn);
                     PowerSource = (element.Element(((XName)(CASL_SCHEMAS_HP_COM_CASL_WITH_CURLY_BRACKETS + CASL_POWER_SOURCE))).Value);
-                    Debug.Log(Severity.Info, "State updated from Casl. Current state: {0}, WwanPresent: {1}, WMI: {2}, F10 BIOS: {3}, Hardware button: {4}, Power source: {5}, Sim card access: {6}", IsWwanRadioOnCasl, isWwanPresent, wmiIsOn, f10BiosIsOn, hardwareButtonIsOn, PowerSource, simCardAccessIsOn);
+                    MbmFramework.Debug.Log(Severity.Info, "State updated from Casl. Current state: {0}, WwanPresent: {1}, WMI: {2}, F10 BIOS: {3}, Hardware button: {4}, Power source: {5}, Sim card access: {6}", IsWwanRadioOnCasl, isWwanPresent, wmiIsOn, f10BiosIsOn, hardwareButtonIsOn, PowerSource, simCardAccessIsOn);
                     IsCaslSupported = true;
                 }
             }
             catch (CaslException caslExepction)
             {
-                Debug.Log(Severity.Error, "{0}, {1}, {2}", caslExepction.GetType(), caslExepction.Message, caslExepction.ToString());
+                MbmFramework.Debug.Log(Severity.Error, "{0}, {1}, {2}", caslExepction.GetType(), caslExepction.Message, caslExepction.ToString());
             }
             catch (Exception exception)
             {
-                Debug.Log(Severity.Error, "{0}, {1}, {2}", exception.GetType(), exception.Message, exception.ToString());
+                MbmFramework.Debug.Log(Severity.Error, "{0}, {1}, {2}", exception.GetType(), exception.Message, exception.ToString());
             }
         }
         
@@ -411,23 +408,23 @@ namespace Calvalin.Mbm.ModelComponent
                     caslParameterFile.LoadXml(rootElement.ToString());
                     caslParameterFile.CreateXmlDeclaration(CASL_XML_VERSION_1_0, CASL_XML_ENCODING_UTF_8, null);
 
-                    Debug.Log(Severity.Info, "Setting device state: {0}", caslParameterFile.OuterXml);
+                    MbmFramework.Debug.Log(Severity.Info, "Setting device state: {0}", caslParameterFile.OuterXml);
 
                     var result = Command.Set(CASL_COMMAND_WIRELESS_SET_DEVICE_STATE, caslParameterFile);
 
                     if (result == enReturnCode.CASL_OK)
                     {
                         IsWwanRadioOnCasl = IsWwanRadioOnGui;
-                        Debug.Log(Severity.Info, "State updated to CASL. RadioOnInGui: {0}", IsWwanRadioOnGui);
+                        MbmFramework.Debug.Log(Severity.Info, "State updated to CASL. RadioOnInGui: {0}", IsWwanRadioOnGui);
                     }
                     else
                     {
-                        Debug.Log(Severity.Error, "CASL command Failed: {0}", result.ToString());
+                        MbmFramework.Debug.Log(Severity.Error, "CASL command Failed: {0}", result.ToString());
                     }
                 }
                 catch (CaslException caslExepction)
                 {
-                    Debug.Log(Severity.Error, "Failed to update state to CASL {0}", caslExepction.eRetCode);
+                    MbmFramework.Debug.Log(Severity.Error, "Failed to update state to CASL {0}", caslExepction.eRetCode);
                 }
             }
         }
@@ -436,16 +433,16 @@ namespace Calvalin.Mbm.ModelComponent
         {
             try
             {
-                Debug.Log(Severity.Info, "============ CASL information ============");
-                Debug.Log(Severity.Info, "CASL library full name: {0}", Casl.Fullname);
-                Debug.Log(Severity.Info, "CASL library assembly version: {0}", Casl.Version);
-                Debug.Log(Severity.Info, "CASL library file version: {0}", Casl.FileVersion);
-                Debug.Log(Severity.Info, "CASL library file location: {0}", Casl.Location);
-                Debug.Log(Severity.Info, "====================================");
+                MbmFramework.Debug.Log(Severity.Info, "============ CASL information ============");
+                MbmFramework.Debug.Log(Severity.Info, "CASL library full name: {0}", Casl.Fullname);
+                MbmFramework.Debug.Log(Severity.Info, "CASL library assembly version: {0}", Casl.Version);
+                MbmFramework.Debug.Log(Severity.Info, "CASL library file version: {0}", Casl.FileVersion);
+                MbmFramework.Debug.Log(Severity.Info, "CASL library file location: {0}", Casl.Location);
+                MbmFramework.Debug.Log(Severity.Info, "====================================");
             }
             catch (CaslException caslExepction)
             {
-                Debug.Log(Severity.Info, "Failed {0}", caslExepction.eRetCode);
+                MbmFramework.Debug.Log(Severity.Info, "Failed {0}", caslExepction.eRetCode);
             }
         }
 
@@ -453,18 +450,18 @@ namespace Calvalin.Mbm.ModelComponent
         {
             try
             {
-                Debug.Log(Severity.Info, "============ Platform information ============");
-                Debug.Log(Severity.Info, "System id: {0}", Platform.MachineID);
-                Debug.Log(Severity.Info, "System model name: {0}", Platform.ModelName);
-                Debug.Log(Severity.Info, "System family: {0}", Platform.Family);
-                Debug.Log(Severity.Info, "System manufacturer: {0}", Platform.Manufacturer);
-                Debug.Log(Severity.Info, "BIOS release date: {0}", Platform.BIOSReleaseDate);
-                Debug.Log(Severity.Info, "BIOS long version: {0}", Platform.BIOSVersionLong);
-                Debug.Log(Severity.Info, "======================================");
+                MbmFramework.Debug.Log(Severity.Info, "============ Platform information ============");
+                MbmFramework.Debug.Log(Severity.Info, "System id: {0}", Platform.MachineID);
+                MbmFramework.Debug.Log(Severity.Info, "System model name: {0}", Platform.ModelName);
+                MbmFramework.Debug.Log(Severity.Info, "System family: {0}", Platform.Family);
+                MbmFramework.Debug.Log(Severity.Info, "System manufacturer: {0}", Platform.Manufacturer);
+                MbmFramework.Debug.Log(Severity.Info, "BIOS release date: {0}", Platform.BIOSReleaseDate);
+                MbmFramework.Debug.Log(Severity.Info, "BIOS long version: {0}", Platform.BIOSVersionLong);
+                MbmFramework.Debug.Log(Severity.Info, "======================================");
             }
             catch (CaslException caslExepction)
             {
-                Debug.Log(Severity.Info, "Failed {0}", caslExepction.eRetCode);
+                MbmFramework.Debug.Log(Severity.Info, "Failed {0}", caslExepction.eRetCode);
             }
         }
 
@@ -472,29 +469,29 @@ namespace Calvalin.Mbm.ModelComponent
         {
             try
             {
-                Debug.Log(Severity.Info, "============ Long platform information ============");
-                Debug.Log(Severity.Info, "System id: {0}", Platform.MachineID);
-                Debug.Log(Severity.Info, "System model name: {0}", Platform.ModelName);
-                Debug.Log(Severity.Info, "System family: {0}", Platform.Family);
-                Debug.Log(Severity.Info, "System manufacturer: {0}", Platform.Manufacturer);
-                Debug.Log(Severity.Info, "System is portable: {0}", Platform.IsPortable);
-                Debug.Log(Severity.Info, "System is tablet: {0}", Platform.IsTablet);
-                Debug.Log(Severity.Info, "System serial number: {0}", Platform.SerialNumber);
-                Debug.Log(Severity.Info, "System processor name: {0}", Platform.ProcessorName);
-                Debug.Log(Severity.Info, "System SKU number: {0}", Platform.SKUNumber);
-                Debug.Log(Severity.Info, "System total memory: {0}", Platform.TotalMemory);
-                Debug.Log(Severity.Info, "System UMA memory: {0}", Platform.UMAMemory);
-                Debug.Log(Severity.Info, "BIOS Asset Tag: {0}", Platform.AssetTag);
-                Debug.Log(Severity.Info, "BIOS release date: {0}", Platform.BIOSReleaseDate);
-                Debug.Log(Severity.Info, "BIOS long version: {0}", Platform.BIOSVersionLong);
-                Debug.Log(Severity.Info, "BIOS version: {0}", Platform.BIOSVersionShort);
-                Debug.Log(Severity.Info, "BIOS KBC version: {0}", Platform.KBCVersion);
-                Debug.Log(Severity.Info, "BIOS unique id: {0}", Platform.UUID);
-                Debug.Log(Severity.Info, "==============================================");
+                MbmFramework.Debug.Log(Severity.Info, "============ Long platform information ============");
+                MbmFramework.Debug.Log(Severity.Info, "System id: {0}", Platform.MachineID);
+                MbmFramework.Debug.Log(Severity.Info, "System model name: {0}", Platform.ModelName);
+                MbmFramework.Debug.Log(Severity.Info, "System family: {0}", Platform.Family);
+                MbmFramework.Debug.Log(Severity.Info, "System manufacturer: {0}", Platform.Manufacturer);
+                MbmFramework.Debug.Log(Severity.Info, "System is portable: {0}", Platform.IsPortable);
+                MbmFramework.Debug.Log(Severity.Info, "System is tablet: {0}", Platform.IsTablet);
+                MbmFramework.Debug.Log(Severity.Info, "System serial number: {0}", Platform.SerialNumber);
+                MbmFramework.Debug.Log(Severity.Info, "System processor name: {0}", Platform.ProcessorName);
+                MbmFramework.Debug.Log(Severity.Info, "System SKU number: {0}", Platform.SKUNumber);
+                MbmFramework.Debug.Log(Severity.Info, "System total memory: {0}", Platform.TotalMemory);
+                MbmFramework.Debug.Log(Severity.Info, "System UMA memory: {0}", Platform.UMAMemory);
+                MbmFramework.Debug.Log(Severity.Info, "BIOS Asset Tag: {0}", Platform.AssetTag);
+                MbmFramework.Debug.Log(Severity.Info, "BIOS release date: {0}", Platform.BIOSReleaseDate);
+                MbmFramework.Debug.Log(Severity.Info, "BIOS long version: {0}", Platform.BIOSVersionLong);
+                MbmFramework.Debug.Log(Severity.Info, "BIOS version: {0}", Platform.BIOSVersionShort);
+                MbmFramework.Debug.Log(Severity.Info, "BIOS KBC version: {0}", Platform.KBCVersion);
+                MbmFramework.Debug.Log(Severity.Info, "BIOS unique id: {0}", Platform.UUID);
+                MbmFramework.Debug.Log(Severity.Info, "==============================================");
             }
             catch (CaslException caslExepction)
             {
-                Debug.Log(Severity.Info, "Failed {0}", caslExepction.eRetCode);
+                MbmFramework.Debug.Log(Severity.Info, "Failed {0}", caslExepction.eRetCode);
             }
         }
 

@@ -48,7 +48,7 @@ namespace Calvalin.Mbm.ModelComponent
         /// </summary>
         public override void InitializeComponent()
         {
-            if (Device.ModuleState > MODULE_STATE.MS_NOT_AUTHENTICATED)
+            if (Device.ModuleState > Enums.ModuleState.MS_NOT_AUTHENTICATED)
             {
                 SyncronizeComponent();
             }

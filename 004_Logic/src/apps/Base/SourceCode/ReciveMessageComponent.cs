@@ -3,8 +3,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.MbmPresentation;
-using Calvalin.Mbm.MbmFramework;
 using Calvalin.Mbm.MbmProcess;
 using Calvalin.MBM;
 using WMCoreAPI.Lib;
@@ -29,7 +27,7 @@ namespace Calvalin.Mbm.ModelComponent
         private ISendMessageComponent SendMessage { get { return ModelComponentFactory.GetInstance<ISendMessageComponent>(); } }
         private IMessageStoreComponent SMSList { get { return ModelComponentFactory.GetInstance<IMessageStoreComponent>(); } }
         private IContactGroups Groups { get { return ModelComponentFactory.GetInstance<IContactGroups>(); } }
-        private Customization.SMSCustomization Customization { get { return MbmPresentation.Customization.Messaging; } }
+        private Calvalin.Mbm.Customization.SMSCustomization Customization { get { return MbmPresentation.Customization.Messaging; } }
         private IPhoneBook PhoneBook { get { return ModelComponentFactory.GetInstance<IPhoneBook>(); } }
 
         private static ReciveMessageComponent mInstance;
@@ -119,15 +117,15 @@ namespace Calvalin.Mbm.ModelComponent
         /// </summary>
         public void PlayNewSmsSound()
         {
-            MbmFramework.Debug.Log(Debug.Severity.DEBUG, "UseCustomSound: {0} SoundPath: {1} File Exists: {2}", Configuration.UseCustomSound, Customization.SMSShowNewSmsSoundPath, System.IO.File.Exists(Configuration.NewSMSSoundPath));
+            MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.DEBUG, "UseCustomSound: {0} SoundPath: {1} File Exists: {2}", Configuration.UseCustomSound, Customization.SMSShowNewSmsSoundPath, System.IO.File.Exists(Configuration.NewSMSSoundPath));
             if (Customization.SMSShowNewSmsSoundPath && Configuration.UseCustomSound && System.IO.File.Exists(Configuration.NewSMSSoundPath))
             {
-                MbmFramework.Debug.Log(Debug.Severity.DEBUG, "Playing custom sound");
+                MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.DEBUG, "Playing custom sound");
                 PlaySound(Configuration.NewSMSSoundPath, 0, (long)(Win32.PlaySoundOptions.SND_ASYNC));
             }
             else //Else play system sound
             {
-                MbmFramework.Debug.Log(Debug.Severity.DEBUG, "Playing system sound");
+                MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.DEBUG, "Playing system sound");
                 SystemSounds.Beep.Play();
             }
         }
@@ -167,9 +165,9 @@ namespace Calvalin.Mbm.ModelComponent
                 int nError = 0;
                 Device.Interface.DeleteSMS(SMS.SIMIndex,
                                          ref nError);
-                MbmFramework.Debug.Log(Debug.Severity.DEBUG, "Sms deleted from module. Index: {0} Error: {1}", (object)SMS.SIMIndex, (Errors)nError);
+                MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.DEBUG, "Sms deleted from module. Index: {0} Error: {1}", (object)SMS.SIMIndex, (Errors)nError);
             }
-            if (UserState.SelectedMessageTab == (int)SMSViewType.Incoming)
+            if (UserState.SelectedMessageTab == (int)Enums.SMSMessageTabs.Incoming)
             {
                 SMSList.UpdateFilter(Enums.SMSGuiStatus.SMS_INCOMING);
             }

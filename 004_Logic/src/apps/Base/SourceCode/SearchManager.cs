@@ -6,9 +6,7 @@ using System.Windows.Data;
 using System.ComponentModel;
 
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.MbmFramework.Text;
 using Calvalin.Mbm.ModelComponent;
-using Calvalin.Mbm.MbmPresentation;
 
 namespace Calvalin.Mbm.ModelComponent
 {
@@ -255,7 +253,7 @@ namespace Calvalin.Mbm.ModelComponent
                 foreach (PhoneBookPostObject pbo in m_contacts.ThePhoneBook.Where(contact => isContactInFilter(contact)))
                 {
                     SearchResultObject sro = ModelObjectFactory.Create<SearchResultObject>();
-                    sro.Type = MbmMessage.MessagingMessage.Contacts;
+                    sro.Type = MbmPresentation.MbmMessage.MessagingMessage.Contacts;
                     sro.Value = pbo;
                     sro.ObjectType = SearchResultObjectType.Contact.ToString();
                     m_result.Add(sro);
@@ -267,7 +265,7 @@ namespace Calvalin.Mbm.ModelComponent
                 foreach (ContactGroupObject cgo in m_groups.Groups.Where(groups => isGroupContactInFilter(groups)))
                 {
                     SearchResultObject sro = ModelObjectFactory.Create<SearchResultObject>();
-                    sro.Type = MbmMessage.MessagingMessage.Groups;
+                    sro.Type = MbmPresentation.MbmMessage.MessagingMessage.Groups;
                     sro.Value = cgo;
                     sro.ObjectType = SearchResultObjectType.Group.ToString();
                     m_result.Add(sro);
@@ -282,7 +280,7 @@ namespace Calvalin.Mbm.ModelComponent
                 foreach (ContactGroupObject cgo in m_groups.Groups.Where(groups => groups.Name.StartsWith(m_searchString,StringComparison.CurrentCultureIgnoreCase)))
                 {
                     SearchResultObject sro = ModelObjectFactory.Create<SearchResultObject>();
-                    sro.Type = MbmMessage.MessagingMessage.Groups;
+                    sro.Type = MbmPresentation.MbmMessage.MessagingMessage.Groups;
                     sro.Value = cgo;
                     sro.ObjectType = SearchResultObjectType.Group.ToString();
                     m_result.Add(sro);

@@ -3,17 +3,12 @@ using System.Threading;
 using Calvalin.Mbm.Customization;
 using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Enums;
-using Calvalin.Mbm.MbmPresentation;
-using Calvalin.Mbm.MbmFramework;
 using Calvalin.Mbm.Model;
 using Calvalin.Mbm.Modem;
-using Calvalin.Mbm.UserInterface;
-using Calvalin.Mbm.UserInterface.Component.Navigation;
 using System.Timers;
 
 namespace Calvalin.Mbm.ModelComponent
 {
-    using Debug = Calvalin.Mbm.MbmFramework.Debug;
 
     internal class SimToolkitComponent : ModelComponentBase, ISimToolkitComponent
     {
@@ -128,7 +123,7 @@ namespace Calvalin.Mbm.ModelComponent
             mAtHandler.MenuRecived = (title, menu) =>
             {
                 StopResetTimer();
-                Debug.Log(Severity.Debug, "MenuRecived");
+                MbmFramework.Debug.Log(Severity.Debug, "MenuRecived");
                 Menu = menu;
                 ToolkitTitle = title;
                 MenuTitle = string.Empty;
@@ -138,7 +133,7 @@ namespace Calvalin.Mbm.ModelComponent
             mAtHandler.ItemMenuRecived = (title, menu) =>
             {
                 StopResetTimer();
-                Debug.Log(Severity.Debug, "ItemMenuRecived");
+                MbmFramework.Debug.Log(Severity.Debug, "ItemMenuRecived");
                 Menu = menu;
                 MenuTitle = title;
                 mActiveMenuType = SimToolkitUnsolicitedType.Item;
@@ -146,7 +141,7 @@ namespace Calvalin.Mbm.ModelComponent
             mAtHandler.DisplayRecived = (title) =>
             {
                 StopResetTimer();
-                Debug.Log(Severity.Debug, "DisplayRecived");
+                MbmFramework.Debug.Log(Severity.Debug, "DisplayRecived");
                 MbmPresentation.UserMessage.Show(title, "", MbmMessageBoxButton.OK, MbmMessageBoxImage.Detailed);
                 SendAtCommandAsync(mAtHandler.GetSelectFromItemMenuCommand(0));
             };

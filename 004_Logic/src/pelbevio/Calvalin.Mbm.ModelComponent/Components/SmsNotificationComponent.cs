@@ -5,15 +5,12 @@ using Calvalin.Mbm.Customization;
 using Calvalin.Mbm.DataAccess;
 using Calvalin.Mbm.Debug;
 using Calvalin.MBM;
-using Calvalin.Mbm.MbmFramework;
-using Calvalin.Mbm.MbmPresentation;
 using Calvalin.Mbm.MbmSystem;
 using Calvalin.Mbm.Modem;
 using Calvalin.Mbm.ModelObject;
 
 namespace Calvalin.Mbm.ModelComponent
 {
-    using Debug = Calvalin.Mbm.MbmFramework.Debug;
 
     internal class SmsNotificationComponent : ModelComponentBase, ISmsNotificationComponent
     {
@@ -45,7 +42,7 @@ namespace Calvalin.Mbm.ModelComponent
                 if (value != m_enabled)
                 {
                     m_enabled = value;
-                    Debug.Log(Severity.Debug, "IsEnabled: {0}", m_enabled);
+                    MbmFramework.Debug.Log(Severity.Debug, "IsEnabled: {0}", m_enabled);
                     FirePropertyChanged("IsEnabled");
                 }
             }
@@ -187,7 +184,7 @@ namespace Calvalin.Mbm.ModelComponent
                     HandleCloseMessage();
                     break;
                 default:
-                    Debug.Log(Severity.Error, "No handler found: {0}", message);
+                    MbmFramework.Debug.Log(Severity.Error, "No handler found: {0}", message);
                     break;
             }
         }
@@ -232,7 +229,7 @@ namespace Calvalin.Mbm.ModelComponent
 
         public override void Dispose()
         {
-            Debug.Log(Severity.Debug, "SmsNotificationComponent disposed");
+            MbmFramework.Debug.Log(Severity.Debug, "SmsNotificationComponent disposed");
         }
 
         public bool HasUnacknowledgedSMS()
@@ -269,12 +266,12 @@ namespace Calvalin.Mbm.ModelComponent
         {
             lock (m_moduleLock)
             {
-                if (!Process.IsProcessAlreadyStarted(MbmProcesses.SmsReceived))
+                if (!MbmFramework.Process.IsProcessAlreadyStarted(MbmProcesses.SmsReceived))
                 {
                     int error = 0;
                     List<SMSContent> smsModule = Device.Interface.GetSMSList(ref error);
 
-                    Debug.Log(Severity.Debug, "Retreived {0} sms from the module. Error: {1}", smsModule.Count, (Errors)error);
+                    MbmFramework.Debug.Log(Severity.Debug, "Retreived {0} sms from the module. Error: {1}", smsModule.Count, (Errors)error);
 
 
                     List<SMSObject> smsDisk = SmsListOnDisk.GetSmsOnDisk();
@@ -310,7 +307,7 @@ namespace Calvalin.Mbm.ModelComponent
                 int error = 0;
 
                 Device.Interface.DeleteSMS(sms.index, ref error);
-                Debug.Log(Severity.Debug, "Sms deleted from module. Index: {0} Error: {1}", sms.index, (Errors)error);
+                MbmFramework.Debug.Log(Severity.Debug, "Sms deleted from module. Index: {0} Error: {1}", sms.index, (Errors)error);
 
                 if (smsObject.IsSMSSavedOnSIM || smsObject.SIMIndex != 0)
                 {
@@ -336,7 +333,7 @@ namespace Calvalin.Mbm.ModelComponent
                     mQueue.Enqueue(message);
                 }
             }
-            Debug.Log(Severity.Debug, "{0} messages in SMS Notification queue", mQueue.Count);
+            MbmFramework.Debug.Log(Severity.Debug, "{0} messages in SMS Notification queue", mQueue.Count);
         }
     }
 }

@@ -4,8 +4,6 @@ namespace Calvalin.Mbm.ModelComponent.Customization
     using Calvalin.Mbm.Customization.Logic;
     using Calvalin.Mbm.Customization.Windows;
     using Calvalin.Mbm.Enums;
-    using Calvalin.Mbm.MbmFramework;
-    using Calvalin.Mbm.MbmPresentation;
     using Calvalin.Mbm.Message;
     using Calvalin.Mbm.Modem.UserControls;
     using Calvalin.Mbm.Modem.Windows;
@@ -19,8 +17,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
     using System.Threading;
     using System.Windows;
     using System.Windows.Controls;
-    using MbmThread = Calvalin.Mbm.MbmFramework.Thread;
-    using String = Calvalin.Mbm.MbmFramework.Text.String;
+    using FrequencyBand = Calvalin.Mbm.ModelObject.FrequencyBand;
 
     /// <summary>
     /// This class holds the visualisation and controlling for the Modem.
@@ -161,7 +158,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
             set
             {
                 mWMWindow = value;
-                FirePropertyChanged(String.GetName(() => WMWindow));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => WMWindow));
             }
         }
 
@@ -178,7 +175,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
             set
             {
                 mWMStatus = value;
-                FirePropertyChanged(String.GetName(() => WMStatus));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => WMStatus));
             }
         }
 
@@ -195,7 +192,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
             set
             {
                 mWMAbout = value;
-                FirePropertyChanged(String.GetName(() => WMAbout));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => WMAbout));
             }
         }
 
@@ -212,7 +209,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
             set
             {
                 mWMUsageHistoryMore = value;
-                FirePropertyChanged(String.GetName(() => WMUsageHistoryMore));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => WMUsageHistoryMore));
             }
         }
 
@@ -229,7 +226,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
             set
             {
                 mWMSettings = value;
-                FirePropertyChanged(String.GetName(() => WMSettings));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => WMSettings));
             }
         }
 
@@ -246,7 +243,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
             set
             {
                 mWMMultiple = value;
-                FirePropertyChanged(String.GetName(() => WMMultiple));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => WMMultiple));
             }
         }
 
@@ -263,7 +260,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
             set
             {
                 mWMFrequencyBand = value;
-                FirePropertyChanged(String.GetName(() => WMFrequencyBand));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => WMFrequencyBand));
             }
         }
 
@@ -280,7 +277,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
             set
             {
                 mWmAdvancedSettings = value;
-                FirePropertyChanged(String.GetName(() => WmAdvancedSettings));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => WmAdvancedSettings));
             }
         }
 
@@ -297,7 +294,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
             set
             {
                 mTrayContextMenu = value;
-                FirePropertyChanged(String.GetName(() => TrayContextMenu));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => TrayContextMenu));
             }
         }
 
@@ -314,7 +311,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
             set
             {
                 mActivationReminder = value;
-                FirePropertyChanged(String.GetName(() => ActivationReminder));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => ActivationReminder));
             }
         }
 
@@ -347,7 +344,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
         {
             get
             {
-                return MbmMessage.ModemMessage;
+                return MbmPresentation.MbmMessage.ModemMessage;
             }
         }
         #endregion Properties
@@ -443,7 +440,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
         public override void InitializeComponent()
         {
             // Event handler when Language is changed
-            MbmMessage.MessagingMessage.LanguageChanged += HandleLanguageChanged; 
+            MbmPresentation.MbmMessage.MessagingMessage.LanguageChanged += HandleLanguageChanged; 
          
             HandleLanguageChanged();
 
@@ -479,7 +476,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
             CustWM.FrequencyBand.IsSupported = true;
 
             // Windows are created on the main thread
-            MbmThread.ExecuteOnMainThread(new ThreadStart(() =>
+            MbmFramework.Thread.ExecuteOnMainThread(new ThreadStart(() =>
             {
                 WMWindow = ModelObjectFactory.Create<WindowView>();
                 WMWindow.Init(new MainWindow() { DataContext = CustWM });
@@ -594,7 +591,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
             this.CustWM.SIM.ICCID = Message.DummyStringNumber;
 
             // Use main thread as adding this will change GUI i.e. itslefd(tab header)
-            MbmThread.ExecuteOnMainThread(new ThreadStart(() =>
+            MbmFramework.Thread.ExecuteOnMainThread(new ThreadStart(() =>
              {
                  this.CustWM.Profile.CurrentProfile = new CustomProfile();
                  this.CustWM.Profile.CurrentProfile.ProfileName = Message.DummyMyConnectionProfile;

@@ -4,13 +4,6 @@ using System.Linq;
 using System.Xml.Linq;
 using System.IO;
 
-using FileSystem = Calvalin.Mbm.MbmFramework.FileSystem;
-using FileSystemItemType = Calvalin.Mbm.MbmFramework.FileSystemItemType;
-using FileSystemReadException = Calvalin.Mbm.MbmFramework.FileSystemReadException;
-using FileSystemWriteException = Calvalin.Mbm.MbmFramework.FileSystemWriteException;
-using Log = Calvalin.Mbm.EventLogging.Log;
-using Settings = Calvalin.Mbm.MbmFramework.Settings;
-using Utilities = Calvalin.Mbm.MbmFramework.Utilities;
 using System.Collections.ObjectModel;
 using Calvalin.Mbm.ModelObject;
 
@@ -316,7 +309,7 @@ namespace Calvalin.Mbm.DataAccess
 
         #region Private Members
 
-        private static String GROUPS_FILE_NAME = FileSystem.UserDataPath + "ContactGroups.xml";
+        private static String GROUPS_FILE_NAME = MbmFramework.FileSystem.UserDataPath + "ContactGroups.xml";
 
         private static readonly object m_lock = new object();
 

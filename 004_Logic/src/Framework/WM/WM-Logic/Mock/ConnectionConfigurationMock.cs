@@ -6,7 +6,6 @@ namespace Calvalin.Mbm.ModelComponent.Mock
   using Calvalin.Mbm.Modem;
 
   using MBM = Calvalin.MBM;
-  using Calvalin.Mbm.MbmPresentation;
 
   class ConnectionConfigurationMock : ModelComponentBase, IConnectionConfiguration
   {

@@ -5,9 +5,6 @@ namespace Calvalin.Mbm.ModelComponent.Mock
   using System.Windows;
   using System.Windows.Forms;
 
-  using Calvalin.Mbm.MbmFramework.Text;
-  using Calvalin.Mbm.MbmPresentation;
-  using Calvalin.Mbm.ModelComponent.ConnectionStatisticsInternal;
 
   class ConnectionStatisticsMock : ModelComponentBase, IConnectionStatistics
   {

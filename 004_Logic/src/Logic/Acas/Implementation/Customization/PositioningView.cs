@@ -6,13 +6,11 @@ namespace Calvalin.Mbm.ModelComponent.Customization
 
     using Calvalin.MBM;
     using Calvalin.Mbm.Message;
-    using Calvalin.Mbm.MbmFramework;
     using Calvalin.Mbm.ModelObject;
     using Calvalin.Mbm.ModelObject.Customization;
     using Calvalin.Mbm.Model;
     using Calvalin.Mbm.Enums;
     using Calvalin.Mbm.Positioning.Windows;
-    using Calvalin.Mbm.MbmPresentation;
 
     /// <summary>
     /// Represents the PositioningView.
@@ -172,7 +170,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
         /// </summary>
         private GpsMessage Message
         {
-            get { return MbmMessage.PositioningMessage; }
+            get { return MbmPresentation.MbmMessage.PositioningMessage; }
         }
 
         /// <summary>
@@ -294,7 +292,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
 
             // Create the windows and set their data context
 
-            Thread.ExecuteOnMainThread(() =>
+            MbmFramework.Thread.ExecuteOnMainThread(() =>
             {
                 this.GPS = ModelObjectFactory.Create<WindowView>();
                 this.GPS.Init(new MainWindow { DataContext = this.CustGPS });

@@ -1,17 +1,12 @@
 using System;
 
-using Calvalin.Mbm.MbmPresentation;
 using Calvalin.Mbm.ModelObject;
 using Calvalin.Mbm;
-using Calvalin.Mbm.MbmFramework;
-using Calvalin.Mbm.ModelObject.Mock;
-using Calvalin.Mbm.MbmFramework.Text;
 using Calvalin.Mbm.Message;
 using Calvalin.Mbm.Debug;
 using Calvalin.MBM;
 
 
-using Calvalin.Mbm.Configuration;
 using System.Windows;
 
 

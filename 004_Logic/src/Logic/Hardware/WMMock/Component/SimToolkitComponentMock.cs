@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Calvalin.Mbm.ModelComponent;
-using Calvalin.Mbm.MbmFramework.Text;
 
 namespace Calvalin.Mbm.ModelComponent.Mock
 {
@@ -19,7 +18,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mIsMenuAvailable = value;
-                FirePropertyChanged(String.GetName(() => IsMenuAvailable));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => IsMenuAvailable));
             }
         }
 
@@ -34,7 +33,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mIsSupported = value;
-                FirePropertyChanged(String.GetName(() => IsSupported));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => IsSupported));
             }
         }
 
@@ -49,7 +48,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mMenu = value;
-                FirePropertyChanged(String.GetName(() => Menu));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => Menu));
             }
         }
 
@@ -64,7 +63,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mMenuTitle = value;
-                FirePropertyChanged(String.GetName(() => MenuTitle));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => MenuTitle));
             }
         }
 
@@ -79,7 +78,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mSelectedItem = value;
-                FirePropertyChanged(String.GetName(() => SelectedItem));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => SelectedItem));
             }
         }
 
@@ -94,7 +93,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mToolkitTitle = value;
-                FirePropertyChanged(String.GetName(() => ToolkitTitle));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => ToolkitTitle));
             }
         }
 

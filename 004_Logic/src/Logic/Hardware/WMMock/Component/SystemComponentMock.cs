@@ -1,13 +1,7 @@
 using System;
 
-using Calvalin.Mbm.MbmFramework;
-using Calvalin.Mbm.MbmPresentation;
 using Calvalin.Mbm.ModelComponent;
-using Calvalin.Mbm.ModelObject.Mock;
-using Calvalin.MBM.Basic.WMCoreWrapperAPI;
 
-using Debug = Calvalin.Mbm.Debug.Console;
-using Calvalin.Mbm.Configuration;
 
 
 namespace Calvalin.Mbm.ModelComponent.Mock

@@ -1,15 +1,11 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using Calvalin.Mbm.Common;
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.DataAccess;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Customization;
 using Calvalin.Mbm.Framework;
-using Calvalin.Mbm.Language;
 using Calvalin.Mbm.Message;
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.Presentation.Properties;
 using System.Collections.ObjectModel;
 using System.Collections;
 

@@ -1,6 +1,4 @@
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.Framework;
-using Calvalin.Mbm.SettingsManager;
 
 namespace Calvalin.Mbm.ModelComponent
 {

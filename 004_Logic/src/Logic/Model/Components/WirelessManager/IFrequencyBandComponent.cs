@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using Calvalin.Mbm.Common;
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.DataAccess;
 using Calvalin.Mbm.Framework;
-using Calvalin.Mbm.Language;
 using Calvalin.Mbm.ModelObject;
 
 namespace Calvalin.Mbm.ModelComponent

@@ -1,7 +1,5 @@
  using System;
 using Calvalin.Mbm.ModelComponentInterface;
-using Calvalin.Mbm.MbmFramework;
-using Calvalin.Mbm.MbmFramework.Data;
 using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Customization;
@@ -66,7 +64,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
         public override void InitializeComponent()
         {
             // Set default GUI Language
-            Calvalin.Mbm.Enums.SupportedLanguages GuiLanguage = ModemData.GetLanguage();
+            Calvalin.Mbm.Enums.SupportedLanguages GuiLanguage = MbmFramework.Data.ModemData.GetLanguage();
             if (GuiLanguage == SupportedLanguages.NotSupported)
             {
                 MbmFramework.Debug.Log(Severity.WARN, "Culture not found using English");

@@ -3,10 +3,7 @@ using System.Windows;
 using System.Collections.ObjectModel;
 
 using Calvalin.Mbm.Framework;
-using Calvalin.Mbm.Windows;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.MbmPresentation;
-using Calvalin.Mbm.MbmFramework;
 
 using System.Windows.Controls;
 
@@ -14,7 +11,6 @@ using System.Windows.Controls;
 
 namespace Calvalin.Mbm.ModelComponent
 {
-    using _KernelEnum = Calvalin.Mbm.FrameworkEnum;
 
     partial class ContactGroups : INotifyPropertyChanged
     {

@@ -3,12 +3,8 @@ namespace Calvalin.Mbm.ModelComponent
     #region using directives
 
     using Calvalin.Mbm.Enums;
-    using Calvalin.Mbm.MbmFramework;
-    using Calvalin.Mbm.MbmShared.Message;
-    using Calvalin.Mbm.MbmShared.Modem;
     using Calvalin.Mbm.Message;
     using Calvalin.Mbm.Modem;
-    using Calvalin.Mbm.Shared.Message;
     using Calvalin.MBM;
     using Calvalin.Mbm.Threading;
     using Microsoft.Win32;
@@ -16,7 +12,6 @@ namespace Calvalin.Mbm.ModelComponent
     using System.Diagnostics;
     using System.Threading;
     using System.Timers;
-    using Calvalin.Mbm.MbmFramework.Resources;
     using Calvalin.Mbm.Debug;
 
     #endregion

@@ -2,8 +2,6 @@ using Calvalin.Mbm.ModelObject;
 using System.Collections.Generic;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.MbmFramework.Text;
-using Calvalin.Mbm.MbmPresentation;
 
 namespace Calvalin.Mbm.ModelComponent.Mock
 {
@@ -13,7 +11,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
 
         private SmsMessage Message
         {
-            get { return MbmMessage.MessagingMessage; }
+            get { return MbmPresentation.MbmMessage.MessagingMessage; }
         }
 
         #endregion Properties
@@ -27,7 +25,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
         {
             m_cashedSmsSortOrders = null;
 
-            this.FirePropertyChanged(String.GetName(() => SmsSortOrders));
+            this.FirePropertyChanged(MbmFramework.Text.String.GetName(() => SmsSortOrders));
         }
 
         #region IMessagingUserState Members
@@ -40,7 +38,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mClassZeroSMSToShow = value;
-                FirePropertyChanged(String.GetName(() => ClassZeroSMSToShow));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => ClassZeroSMSToShow));
             }
         }
 
@@ -51,7 +49,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mSMSToShow = value;
-                FirePropertyChanged(String.GetName(() => SMSToShow));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => SMSToShow));
             }
         }
 
@@ -62,7 +60,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mSelectedContactTab = value;
-                FirePropertyChanged(String.GetName(() => SelectedContactTab));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => SelectedContactTab));
             }
         }
 
@@ -73,7 +71,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mSelectedMessageTab = value;
-                FirePropertyChanged(String.GetName(() => SelectedMessageTab));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => SelectedMessageTab));
             }
         }
 
@@ -84,7 +82,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mSelectedSettingsTab = value;
-                FirePropertyChanged(String.GetName(() => SelectedSettingsTab));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => SelectedSettingsTab));
             }
         }
 
@@ -95,7 +93,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mSelectedTab = value;
-                FirePropertyChanged(String.GetName(() => SelectedTab));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => SelectedTab));
             }
         }
 
@@ -106,7 +104,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mShowAddNbrFromPhoneBook = value;
-                FirePropertyChanged(String.GetName(() => ShowAddNbrFromPhoneBook));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => ShowAddNbrFromPhoneBook));
             }
         }
 
@@ -117,7 +115,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mShowClassZeroSms = value;
-                FirePropertyChanged(String.GetName(() => ShowClassZeroSms));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => ShowClassZeroSms));
             }
         }
 
@@ -128,7 +126,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mShowInit = value;
-                FirePropertyChanged(String.GetName(() => ShowInit));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => ShowInit));
             }
         }
 
@@ -139,7 +137,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mShowNewSms = value;
-                FirePropertyChanged(String.GetName(() => ShowNewSms));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => ShowNewSms));
             }
         }
 
@@ -151,7 +149,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             set
             {
                 mShowSingleSms = value;
-                FirePropertyChanged(String.GetName(() => ShowSingleSms));
+                FirePropertyChanged(MbmFramework.Text.String.GetName(() => ShowSingleSms));
             }
         }
 

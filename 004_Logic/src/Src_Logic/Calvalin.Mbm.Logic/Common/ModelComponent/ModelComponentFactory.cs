@@ -1,4 +1,3 @@
-using Calvalin.Mbm.MbmFramework;
 using Calvalin.Mbm.Factory;
 using Calvalin.Mbm.ModelComponent.Debug;
 using Calvalin.Mbm.ModelComponent.Customization;
@@ -97,7 +96,7 @@ namespace Calvalin.Mbm.ModelComponent
         /// <returns>The instance of the component</returns>
         private T Get<T>()
         {
-            return GetInstance<T>();
+            return base.GetInstance<T>();
         }
 
         /// <summary>
@@ -107,7 +106,7 @@ namespace Calvalin.Mbm.ModelComponent
         /// <param name="value">The new value of the component.</param>
         private void Set<T>(T value)
         {
-            SetInstance(value);
+            base.SetInstance(value);
         }
 
         /// <summary>

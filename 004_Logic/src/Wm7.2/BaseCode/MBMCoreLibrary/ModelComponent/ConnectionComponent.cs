@@ -6,9 +6,7 @@ using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Customization;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.MbmFramework;
 using Calvalin.Mbm.MbmSystem;
-using Calvalin.Mbm.MbmPresentation;
 
 namespace Calvalin.Mbm.ModelComponent
 {
@@ -437,14 +435,14 @@ namespace Calvalin.Mbm.ModelComponent
 
                 MbmFramework.Thread.ExecuteOnNewThread("ConnectionErrorMessageBox", delegate
                 {
-                    UserMessage.Show(errorMessage, Message.MessageBoxConnectionErrorHeader, MbmMessageBoxButton.Ok, MbmMessageBoxImage.Error);
+                    MbmPresentation.UserMessage.Show(errorMessage, Message.MessageBoxConnectionErrorHeader, MbmMessageBoxButton.Ok, MbmMessageBoxImage.Error);
                 });
             }
 
             ConnectionState = e.State;
             NetworkIP = e.IPAddress;
 
-            if (Registry.WMCoreCapability == WMCoreCaps.CapabilityOnDNSRequest &&
+            if (MbmFramework.Registry.WMCoreCapability == WMCoreCaps.CapabilityOnDNSRequest &&
                 Device.ModuleState == ModuleState.Active)
             {
                 string dns1 = "";
@@ -514,7 +512,7 @@ namespace Calvalin.Mbm.ModelComponent
 
                     default:
                         IsToggleConnectAviable = true;
-                        UserMessage.Show(Message.ConnectionDisconnectWMCoreError, Message.MessageBoxDisconnectionErrorHeader, MbmMessageBoxButton.Ok, MbmMessageBoxImage.Error);
+                        MbmPresentation.UserMessage.Show(Message.ConnectionDisconnectWMCoreError, Message.MessageBoxDisconnectionErrorHeader, MbmMessageBoxButton.Ok, MbmMessageBoxImage.Error);
                         break;
                 }
                 if (Customization.MaaaIXNOTIASimActivation && MaaaIXNOTIASimComponent.Instance.MAAAActivatingInProgress)
@@ -551,7 +549,7 @@ namespace Calvalin.Mbm.ModelComponent
                             if (!MaaaIXNOTIASimComponent.Instance.MAAAActivatingInProgress)
                             {
                                 IsToggleConnectAviable = true;
-                                UserMessage.Show(Message.ConnectionConnectWMCoreError, Message.MessageBoxConnectionErrorHeader, MbmMessageBoxButton.Ok, MbmMessageBoxImage.Error);
+                                MbmPresentation.UserMessage.Show(Message.ConnectionConnectWMCoreError, Message.MessageBoxConnectionErrorHeader, MbmMessageBoxButton.Ok, MbmMessageBoxImage.Error);
                             }
                             break;
                     }
@@ -583,7 +581,7 @@ namespace Calvalin.Mbm.ModelComponent
 
                     default:
                         IsToggleConnectAviable = true;
-                        UserMessage.Show(Message.ConnectionDisconnectWMCoreError, Message.MessageBoxDisconnectionErrorHeader, MbmMessageBoxButton.Ok, MbmMessageBoxImage.Error);
+                        MbmPresentation.UserMessage.Show(Message.ConnectionDisconnectWMCoreError, Message.MessageBoxDisconnectionErrorHeader, MbmMessageBoxButton.Ok, MbmMessageBoxImage.Error);
                         break;
                 }
                 if (Customization.MaaaIXNOTIASimActivation && MaaaIXNOTIASimComponent.Instance.MAAAActivatingInProgress)
@@ -620,7 +618,7 @@ namespace Calvalin.Mbm.ModelComponent
                             if (!MaaaIXNOTIASimComponent.Instance.MAAAActivatingInProgress)
                             {
                                 IsToggleConnectAviable = true;
-                                UserMessage.Show(Message.ConnectionConnectWMCoreError, Message.MessageBoxConnectionErrorHeader, MbmMessageBoxButton.Ok, MbmMessageBoxImage.Error);
+                                MbmPresentation.UserMessage.Show(Message.ConnectionConnectWMCoreError, Message.MessageBoxConnectionErrorHeader, MbmMessageBoxButton.Ok, MbmMessageBoxImage.Error);
                             }
                             break;
                     }
@@ -637,7 +635,7 @@ namespace Calvalin.Mbm.ModelComponent
                 return true;
             }
 
-            MbmDialogResult result = UserMessage.Show(Message.WMRoamingMessage, Message.WMRoamingMessageTitle, MbmMessageBoxButton.YesNo, MbmMessageBoxImage.Information, 400, 200, MbmDialogIdentifier.WMRoamingMessageDialog);
+            MbmDialogResult result = MbmPresentation.UserMessage.Show(Message.WMRoamingMessage, Message.WMRoamingMessageTitle, MbmMessageBoxButton.YesNo, MbmMessageBoxImage.Information, 400, 200, MbmDialogIdentifier.WMRoamingMessageDialog);
             return result == MbmDialogResult.Yes ? true : false;
         }
 
@@ -673,7 +671,7 @@ namespace Calvalin.Mbm.ModelComponent
 
         private void ResetIPv6()
         {
-            if (Registry.WMCoreCapability != WMCoreCaps.CapabilityOnDNSRequest)
+            if (MbmFramework.Registry.WMCoreCapability != WMCoreCaps.CapabilityOnDNSRequest)
             {
                 IPv6NetworkIP = IPv6DataHolder.Instance.IPv6IPAddress;
                 IPv6NetworkDNS1 = IPv6DataHolder.Instance.IPv6lastDNSAddress1;

@@ -6,10 +6,8 @@ using System.Windows;
 
 using Calvalin.Mbm.Controls;
 using Calvalin.Mbm.Enums;
-using Calvalin.Mbm.Localization;
 using Calvalin.Mbm.Model;
-using Calvalin.Mbm.MbmPresentation;
-using Calvalin.Mbm.Modem.Definitions;
+using Calvalin.MBM;
 using Calvalin.Mbm.Presentation.Updater;
 
 #pragma warning disable 3008, 3009
@@ -124,7 +122,7 @@ namespace Calvalin.Mbm.MbmApplication
             mStatusWindow.DataContext = mModel;
 
             mTrayIcon = new TrayIcon(mStatusWindow, Dispatcher);
-            mTrayIcon.NotifyIcon.Icon = Customization.Modem.IconInit;
+            mTrayIcon.NotifyIcon.Icon = MbmPresentation.Customization.Modem.IconInit;
             mTrayIcon.NotifyIcon.MouseDoubleClick += delegate(System.Object o, System.Windows.Forms.MouseEventArgs e)
             {
                 if ((mModel.Upgrade.UpgradeType == ModuleUpgradeType.POSITIONING_SYSTEM_UPGRADE) &&

@@ -5,7 +5,6 @@ using Microsoft.Win32;
 using Calvalin.Mbm.Controls;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Model;
-using Calvalin.Mbm.MbmPresentation;
 using Calvalin.Mbm.Positioning.Windows;
 
 #pragma warning disable 3008, 3009
@@ -51,7 +50,7 @@ namespace Calvalin.Mbm.MbmApplication
         {
             if (e.Mode == PowerModes.Suspend)
             {
-                UserMessage.CloseMessageBoxes(CloseMessageBoxOnEvent.SUSPEND);
+                MbmPresentation.UserMessage.CloseMessageBoxes(CloseMessageBoxOnEvent.SUSPEND);
             }
         }
 

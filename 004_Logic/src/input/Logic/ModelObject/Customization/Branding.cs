@@ -9,7 +9,6 @@ using System.Windows.Interop;
 using Calvalin.Mbm.Model;
 using System.Xml;
 using System.ComponentModel;
-using Calvalin.Mbm.MbmPresentation;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Xml.Linq;

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Calvalin.Mbm.MbmFramework;
 using Calvalin.Mbm.Debug;
 
 namespace Calvalin.Mbm.ModelComponent
 {
-    using Debug = Calvalin.Mbm.MbmFramework.Debug;
 
     public class ToolkitMenuItem
     {
@@ -34,7 +32,7 @@ namespace Calvalin.Mbm.ModelComponent
 
             try
             {
-                Debug.Log(Severity.Debug, "AT command: {0}", line);
+                MbmFramework.Debug.Log(Severity.Debug, "AT command: {0}", line);
                 if (line.StartsWith("*"))
                 {
                     var pair = line.Split(headerSeperator);
@@ -100,7 +98,7 @@ namespace Calvalin.Mbm.ModelComponent
             }
             catch (Exception e)
             {
-                Debug.LogException(e, "Tried to parse line: {0}", line);
+                MbmFramework.Debug.LogException(e, "Tried to parse line: {0}", line);
             }
         }
 

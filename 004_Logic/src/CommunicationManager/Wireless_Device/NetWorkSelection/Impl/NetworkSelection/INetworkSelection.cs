@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.Framework;
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.Language;
 
 namespace Calvalin.Mbm.ModelComponent
 {

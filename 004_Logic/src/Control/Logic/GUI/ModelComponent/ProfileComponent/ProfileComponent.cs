@@ -9,17 +9,13 @@ using System.IO;
 using System.Windows;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.ModelObject;
-using Calvalin.Mbm.MbmModelServices;
 
-using Calvalin.Mbm.MbmFramework;
 using Calvalin.Mbm.Message;
 using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Modem;
 using System.Windows.Threading;
 using System.Reflection;
 using Calvalin.Mbm.Model;
-using Calvalin.Mbm.Device;
-using Calvalin.Mbm.MbmPresentation;
 using Calvalin.Mbm.Profile;
 using System.Windows.Forms;
 
@@ -959,7 +955,7 @@ namespace Calvalin.Mbm.ModelComponent
                 else
                 {
                     // Error.
-                    UserMessage.Show(m_message.ProfileErrorIdNotFound, m_message.Error, MbmMessageBoxButton.OK, MbmMessageBoxImage.Error);
+                    MbmPresentation.UserMessage.Show(m_message.ProfileErrorIdNotFound, m_message.Error, MbmMessageBoxButton.OK, MbmMessageBoxImage.Error);
                     return false;
                 }
             }

@@ -1,4 +1,3 @@
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.Framework;
 
 namespace Calvalin.Mbm.ModelComponent

@@ -1,6 +1,4 @@
 using System;
-using Calvalin.Mbm.Control;
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.Framework;
 using Calvalin.MBM;
 

@@ -1,7 +1,5 @@
 using System.Windows;
-using Calvalin.Mbm.Core;
 using Calvalin.Mbm.Framework;
-using Calvalin.Mbm.SettingsManager;
 
 namespace Calvalin.Mbm.ModelComponent
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Enums;
-using Calvalin.Mbm.MbmFramework;
 using Calvalin.Mbm.Framework;
 
 namespace Calvalin.Mbm.ModelObject
@@ -342,7 +341,7 @@ namespace Calvalin.Mbm.ModelObject
           CommandSortProfileNameColumn();
           break;
         default:
-          Debug.Log(Severity.ERROR, "No such command string: {0}", message);
+          MbmFramework.Debug.Log(Severity.ERROR, "No such command string: {0}", message);
           break;
       }
     }

@@ -3,7 +3,6 @@ using System.Threading;
 using Calvalin.Mbm.ModelComponent;
 using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.DataAccess;
-using Calvalin.Mbm.MbmFramework;
 
 namespace Calvalin.Mbm.ModelObject
 {
@@ -63,7 +62,7 @@ namespace Calvalin.Mbm.ModelObject
           }
 
           FirePropertyChanged("IsFadeOutCompleted");
-          Debug.Log(Severity.VERBOSE, "IsFadeOutCompleted: {0}", m_isFadeOutCompleted);
+          MbmFramework.Debug.Log(Severity.VERBOSE, "IsFadeOutCompleted: {0}", m_isFadeOutCompleted);
         }
       }
     }
@@ -81,7 +80,7 @@ namespace Calvalin.Mbm.ModelObject
         {
           m_hasTimerElapsed = value;
           FirePropertyChanged("HasTimerElapsed");
-          Debug.Log(Severity.VERBOSE, "HasTimerElapsed: {0}", m_hasTimerElapsed);
+          MbmFramework.Debug.Log(Severity.VERBOSE, "HasTimerElapsed: {0}", m_hasTimerElapsed);
         }
       }
     }
@@ -110,7 +109,7 @@ namespace Calvalin.Mbm.ModelObject
 
           if (m_timer.IsEnabled)
           {
-            Debug.Log(Severity.VERBOSE, "IsTimerActive: {0}", m_isTimerActive);
+            MbmFramework.Debug.Log(Severity.VERBOSE, "IsTimerActive: {0}", m_isTimerActive);
           }
         }
       }
@@ -329,7 +328,7 @@ namespace Calvalin.Mbm.ModelObject
           m_timePassed += (Int32)(DateTime.Now - m_start).TotalMilliseconds;
           m_timeleft = (Interval > m_timePassed) ? Interval - m_timePassed : 0;
 
-          Debug.Log(Severity.VERBOSE, "Timer paused. Interval: {0} timePassed: {1} m_timeleft: {2}", Interval, m_timePassed, m_timeleft);
+          MbmFramework.Debug.Log(Severity.VERBOSE, "Timer paused. Interval: {0} timePassed: {1} m_timeleft: {2}", Interval, m_timePassed, m_timeleft);
         }
       }
 
@@ -351,7 +350,7 @@ namespace Calvalin.Mbm.ModelObject
           m_start = DateTime.Now;
           m_timer.Change(m_timeleft, 0);
 
-          Debug.Log(Severity.VERBOSE, "Timer resumed. m_timeleft: {0}", m_timeleft);
+          MbmFramework.Debug.Log(Severity.VERBOSE, "Timer resumed. m_timeleft: {0}", m_timeleft);
         }
       }
 
@@ -371,7 +370,7 @@ namespace Calvalin.Mbm.ModelObject
 
           m_start = DateTime.Now;
           m_timer.Change(m_timeleft, 0);
-          Debug.Log(Severity.VERBOSE, "Timer reset and restarted. m_timeleft: {0}", m_timeleft);
+          MbmFramework.Debug.Log(Severity.VERBOSE, "Timer reset and restarted. m_timeleft: {0}", m_timeleft);
         }
       }
 
@@ -389,7 +388,7 @@ namespace Calvalin.Mbm.ModelObject
           m_timeleft = 0;
           m_timer.Change(0, 0);
 
-          Debug.Log(Severity.VERBOSE, "Timer stopped.");
+          MbmFramework.Debug.Log(Severity.VERBOSE, "Timer stopped.");
         }
       }
 
@@ -408,7 +407,7 @@ namespace Calvalin.Mbm.ModelObject
           {
             m_timePassed = 0;
             Elapsed(this, EventArgs.Empty);
-            Debug.Log(Severity.VERBOSE, "Elapsed event fired");
+            MbmFramework.Debug.Log(Severity.VERBOSE, "Elapsed event fired");
           }
         }
       }

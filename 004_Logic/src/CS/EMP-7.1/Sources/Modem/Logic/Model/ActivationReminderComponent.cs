@@ -7,9 +7,7 @@ using Calvalin.Mbm.Customization;
 using Calvalin.Mbm.DataAccess;
 using Calvalin.Mbm.Native;
 using System.Threading;
-using Calvalin.MBM.ACIWRAPPERLib;
 
-using MbmMessageBoxResult = Calvalin.Mbm.MbmMessageBoxResult;
 using MbmMessageBoxButton = Calvalin.Mbm.MbmMessageBoxButton;
 using MbmMessageBoxImage = Calvalin.Mbm.MbmMessageBoxImage;
 
@@ -135,19 +133,19 @@ namespace Calvalin.Mbm.ModelComponent
                 m_simIMSI = "";
                 m_simMNC = "";
 
-                MbmFramework.Debug.Log(Debug.Severity.VERBOSE, String.Format("Device.SimLockState: {0}", Device.SimLockState));
+                MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, String.Format("Device.SimLockState: {0}", Device.SimLockState));
 
                 //Only try to get SIM unlocked info
                 if (Device.SimLockState == LockType.Locked)
                 {
-                    m_simICCID = Device.Interface.GetICCID(out error);
-                    m_simIMSI = Device.Interface.GetIMSI(out error);
-                    int mncLen = Device.Interface.GetMNCLength(out error);
+                    m_simICCID = Device.Interface.GetICCID(ref error);
+                    m_simIMSI = Device.Interface.GetIMSI(ref error);
+                    int mncLen = Device.Interface.GetMNCLength(ref error);
                     if (error != (int)(Calvalin.MBM.Errors.SUCCESS) || (mncLen != 2 && mncLen != 3))
                     {
                         mncLen = 2;
                     }
-                    string mnc = Device.Interface.GetMNC(out error).ToString();
+                    string mnc = Device.Interface.GetMNC(ref error).ToString();
                     while (mnc.Length < mncLen)
                     {
                         mnc = "0" + mnc;
@@ -155,10 +153,10 @@ namespace Calvalin.Mbm.ModelComponent
                     m_simMNC = mnc;
                 }
 
-                NetworkStatus ns = Device.Interface.GetNetworkStatus(out error);
+                NetworkStatus ns = Device.Interface.GetNetworkStatus(ref error);
                 m_networkRegistration = ns.registration;
                 m_currentNetworkPLMN = ns.networkCode;
-                m_signalStrength = Device.Interface.GetRssiBar(out m_signalStrengthError);
+                m_signalStrength = Device.Interface.GetRssiBar(ref m_signalStrengthError);
 
                 Calvalin.Mbm.DataAccess.ActivationReminderData activationReminderData;
                 DataSourceFactory.ReminderData.GetActivationReminderData(m_simICCID, out activationReminderData);
@@ -194,7 +192,7 @@ namespace Calvalin.Mbm.ModelComponent
             MaaaWrapper.MaaaResult result = maaaWrapper.InitializeSDK();
             if (result != MaaaWrapper.MaaaResult.MaaaResultOk)
             {
-                MbmFramework.Debug.Log(Debug.Severity.VERBOSE, "MAAA initialization failed");
+                MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, "MAAA initialization failed");
                 IsMaaaAvailable = false;
             }
             else
@@ -250,12 +248,12 @@ namespace Calvalin.Mbm.ModelComponent
                 {
                     connectionFlags += " CONNECTION_CONFIGURED";
                 }
-                MbmFramework.Debug.Log(Debug.Severity.VERBOSE, String.Format("Internet connection available ({0}) - continue VALDARIX activation",
+                MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, String.Format("Internet connection available ({0}) - continue VALDARIX activation",
                     connectionFlags));
             }
             else
             {
-                MbmFramework.Debug.Log(Debug.Severity.VERBOSE, "Internet connection not available - abort VALDARIX activation");
+                MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, "Internet connection not available - abort VALDARIX activation");
                 MbmPresentation.UserMessage.Show(MbmPresentation.MbmMessage.ModemMessage.ActivationReminderMessageBoxNoActivationText,
                     MbmPresentation.MbmMessage.ModemMessage.ActivationReminderMessageBoxNoActivationHeader,
                     MbmMessageBoxButton.OK, MbmMessageBoxImage.Information, 400, 200);
@@ -269,40 +267,40 @@ namespace Calvalin.Mbm.ModelComponent
                 MaaaWrapper.MaaaResult result = maaaWrapper.OpenSession();
                 if (result != MaaaWrapper.MaaaResult.MaaaResultOk)
                 {
-                    MbmFramework.Debug.Log(Debug.Severity.WARNING, "OpenSession failed - abort VALDARIX activation");
+                    MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.WARNING, "OpenSession failed - abort VALDARIX activation");
                     return;
                 }
 
                 result = maaaWrapper.SetActiveStatus(false);
                 if (result != MaaaWrapper.MaaaResult.MaaaResultOk)
                 {
-                    MbmFramework.Debug.Log(Debug.Severity.WARNING, "SetActiveStatus failed - abort VALDARIX activation");
+                    MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.WARNING, "SetActiveStatus failed - abort VALDARIX activation");
                     return;
                 }
 
                 MaaaWrapper.MaaaDeviceData data = new MaaaWrapper.MaaaDeviceData();
                 int error = 0;
 
-                data.IMEI = Device.Interface.GetIMEI(out error);
+                data.IMEI = Device.Interface.GetIMEI(ref error);
                 if (error != (int)Calvalin.MBM.Errors.SUCCESS)
                 {
-                    MbmFramework.Debug.Log(Debug.Severity.VERBOSE, String.Format("Failed retrieving IMEI ({0})", error));
+                    MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, String.Format("Failed retrieving IMEI ({0})", error));
                     data.IMEI = string.Empty;
                 }
 
-                data.MSISDN = Device.Interface.GetMSISDN(out error);
+                data.MSISDN = Device.Interface.GetMSISDN(ref error);
                 if (error != (int)Calvalin.MBM.Errors.SUCCESS || data.MSISDN.Contains("N/A"))
                 {
-                    MbmFramework.Debug.Log(Debug.Severity.VERBOSE, String.Format("Failed retrieving MSISDN ({0}, {1})", error, data.MSISDN));
+                    MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, String.Format("Failed retrieving MSISDN ({0}, {1})", error, data.MSISDN));
                     data.MSISDN = string.Empty;
                 }
 
                 data.ICCID = m_simICCID;
 
-                data.HWID = Device.Interface.GetDeviceType(out error);
+                data.HWID = Device.Interface.GetDeviceType(ref error);
                 if (error != (int)Calvalin.MBM.Errors.SUCCESS)
                 {
-                    MbmFramework.Debug.Log(Debug.Severity.VERBOSE, String.Format("Failed retrieving HWID ({0})", error));
+                    MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, String.Format("Failed retrieving HWID ({0})", error));
                     data.HWID = string.Empty;
                 }
 
@@ -311,18 +309,18 @@ namespace Calvalin.Mbm.ModelComponent
                 result = maaaWrapper.DataUpdated(data);
                 if (result != MaaaWrapper.MaaaResult.MaaaResultOk)
                 {
-                    MbmFramework.Debug.Log(Debug.Severity.WARNING, "DataUpdated failed - abort VALDARIX activation");
+                    MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.WARNING, "DataUpdated failed - abort VALDARIX activation");
                     return;
                 }
 
                 result = maaaWrapper.BeginActivation();
                 if (result != MaaaWrapper.MaaaResult.MaaaResultOk)
                 {
-                    MbmFramework.Debug.Log(Debug.Severity.WARNING, "BeginActivation failed - abort VALDARIX activation");
+                    MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.WARNING, "BeginActivation failed - abort VALDARIX activation");
                     return;
                 }
 
-                MbmFramework.Debug.Log(Debug.Severity.VERBOSE, "Activation proceduce started - monitor status");
+                MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, "Activation proceduce started - monitor status");
 
                 MaaaWrapper.MaaaStatus status = MaaaWrapper.MaaaStatus.InactiveSim;
                 while (result == MaaaWrapper.MaaaResult.MaaaResultOk &&
@@ -333,12 +331,12 @@ namespace Calvalin.Mbm.ModelComponent
                     result = maaaWrapper.GetStatus(out status);
                 }
 
-                MbmFramework.Debug.Log(Debug.Severity.VERBOSE, String.Format("Status monitor completed (res {0}, status {1}) - finish VALDARIX activation", result, status));
+                MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, String.Format("Status monitor completed (res {0}, status {1}) - finish VALDARIX activation", result, status));
 
                 result = maaaWrapper.EndActivation();
                 result = maaaWrapper.TerminateSession();
 
-                MbmFramework.Debug.Log(Debug.Severity.VERBOSE, "VALDARIX activation completed");
+                MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, "VALDARIX activation completed");
 
             });
         }
@@ -347,7 +345,7 @@ namespace Calvalin.Mbm.ModelComponent
 
         private void OnModuleStateUpdated(object sender, ModuleStateUpdatedEventArgs e)
         {
-            MbmFramework.Debug.Log(Debug.Severity.VERBOSE, String.Format("OldValue: {0} NewValue: {1}", e.OldValue, e.NewValue));
+            MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, String.Format("OldValue: {0} NewValue: {1}", e.OldValue, e.NewValue));
             if (Device.IsModuleStateFromLockedToUnlocked(e.NewValue, e.OldValue))
             {
                 SyncronizeComponent();
@@ -356,7 +354,7 @@ namespace Calvalin.Mbm.ModelComponent
 
         private void OnSIMLockStatusEvent(object sender, SIMLockStatusEventArgs e)
         {
-            MbmFramework.Debug.Log(Debug.Severity.VERBOSE, String.Format("Lock: {0}", e.Lock));
+            MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, String.Format("Lock: {0}", e.Lock));
             if (e.Lock == LockType.Unlocked)
             {
                 SyncronizeComponent();
@@ -365,7 +363,7 @@ namespace Calvalin.Mbm.ModelComponent
 
         private void OnSignalStrengthChangedEvent(object sender, SignalStrengthEventArgs e)
         {
-            MbmFramework.Debug.Log(Debug.Severity.VERBOSE, String.Format("Bars: {0}", e.Bars));
+            MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, String.Format("Bars: {0}", e.Bars));
             m_signalStrength = e.Bars;
             m_signalStrengthError = e.ErrorCode;
             if (e.Bars > 0)
@@ -378,7 +376,7 @@ namespace Calvalin.Mbm.ModelComponent
         {
             lock (m_displayLock)
             {
-                MbmFramework.Debug.Log(Debug.Severity.VERBOSE,
+                MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE,
                     String.Format("Registration: {0} NetworkPLMN: {1} SignalStrength: {2}",
                     e.Registration, e.NetworkCode, m_signalStrength));
                 if (!m_alreadyDisplayedActiveSIM)
@@ -404,7 +402,7 @@ namespace Calvalin.Mbm.ModelComponent
 
         private bool TryDisplayReminder()
         {
-            MbmFramework.Debug.Log(Debug.Severity.VERBOSE, 
+            MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, 
                 String.Format(
                 "simICCID: {0} lastICCID: {1} Session: {2} Remind: {3} Time: {4} ActiveSIM: {5} SimStatus: {6}",
                 m_simICCID, m_lastICCIDDisplayed, m_alreadyDisplayedThisSession, m_remindIn7Days, m_lastTimeDisplayed,
@@ -485,8 +483,8 @@ namespace Calvalin.Mbm.ModelComponent
                 //Signal strength could not be read
                 for (int retries = 5, i = 0; i < retries; i++)
                 {
-                    m_signalStrength = Device.Interface.GetRssiBar(out m_signalStrengthError);
-                    MbmFramework.Debug.Log(Debug.Severity.VERBOSE, String.Format("Signal: {0} Error: {1} Number of retries left: {2}", m_signalStrength, (Calvalin.MBM.Errors)m_signalStrengthError, (retries - 1 - i)));
+                    m_signalStrength = Device.Interface.GetRssiBar(ref m_signalStrengthError);
+                    MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, String.Format("Signal: {0} Error: {1} Number of retries left: {2}", m_signalStrength, (Calvalin.MBM.Errors)m_signalStrengthError, (retries - 1 - i)));
                     if (m_signalStrengthError == (int)Calvalin.MBM.Errors.SUCCESS)
                     {
                         break;
@@ -496,17 +494,17 @@ namespace Calvalin.Mbm.ModelComponent
             }
             if ((m_networkRegistration == RegistrationType.Roaming) && (m_signalStrength > 0))
             {
-                MbmFramework.Debug.Log(Debug.Severity.VERBOSE, String.Format("IsInactive: True, Registration: {0} Signal: {1}", m_networkRegistration, m_signalStrength));
+                MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, String.Format("IsInactive: True, Registration: {0} Signal: {1}", m_networkRegistration, m_signalStrength));
                 return true; // Indicates that SIM reminder should be shown regardless 
             }
             if ((m_simIMSI != null) && (m_simMNC != null) && (m_simIMSI != "") && (m_simMNC != "") && (m_simIMSI.Length >= 3 + m_simMNC.Length))
             {
                 string operatorCode = m_simIMSI.Substring(0, 3 + m_simMNC.Length);
                 bool inactive = (operatorCode != "") && (m_signalStrength > 0) && (m_networkRegistration == RegistrationType.NotRegistered) && (m_currentNetworkPLMN == operatorCode);
-                MbmFramework.Debug.Log(Debug.Severity.VERBOSE, String.Format("IsInactive: {0}, Registration: {1} Signal: {2} NetworkCode: {3} SIMCode: {4}", inactive, m_networkRegistration, m_signalStrength, m_currentNetworkPLMN, operatorCode));
+                MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, String.Format("IsInactive: {0}, Registration: {1} Signal: {2} NetworkCode: {3} SIMCode: {4}", inactive, m_networkRegistration, m_signalStrength, m_currentNetworkPLMN, operatorCode));
                 return inactive;
             }
-            MbmFramework.Debug.Log(Debug.Severity.VERBOSE, String.Format("IsInactive: False, Registration: {0} Signal: {1}", m_networkRegistration, m_signalStrength));
+            MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, String.Format("IsInactive: False, Registration: {0} Signal: {1}", m_networkRegistration, m_signalStrength));
             return false;
         }
 

@@ -1,6 +1,5 @@
 using System;
 using Calvalin.Mbm.Message;
-using Calvalin.Mbm.Logic;
 using Calvalin.Mbm.Enums;
 using Calvalin.MBM;
 

@@ -1,0 +1,4 @@
+namespace Calvalin.Mbm.Model
+{
+    public delegate void ModelEventHandler(object sender, ModelEventArgs e);
+}

@@ -1,0 +1,62 @@
+using System;
+
+namespace Calvalin.Mbm.MbmSystem
+{
+    /// <summary>
+    /// Settings the applications read from the registry (MbmFramework.Registry).
+    /// </summary>
+    public interface IRegistryManager : IDisposable
+    {
+        bool GetHideBandSelection();
+
+        bool DefaultIsSMSDeliveryReportEnabled { get; }
+
+        int DefaultRadioAccessTecno { get; }
+
+        int NbrOfDigitsForContactMatch { get; }
+
+        string ApplicationTitle { get; }
+
+        string SupportUpdateLink { get; }
+
+        string InstalledWMVersion { get; }
+
+        string SupportLink { get; }
+
+        string SupportPhone { get; }
+
+        bool AutoStartSetting { get; }
+
+        void SetAutoStartSetting(bool shouldAutostart);
+
+        bool WMCoreDefaultValueExists(string ValueName);
+
+        object GetWMCoreDefaultValue(string ValueName);
+
+        bool IsSystemOkToStartApplication { get; }
+
+        int MbmDbgLevel { get; set; }
+
+        string MbmDbgLogFile { get; set; }
+
+        bool IsWinSevenApi { get; }
+
+        bool DisableAutoConnect { get; }
+
+        WMCoreCaps WMCoreCapability { get; }
+
+        bool AllowAutoConnectAfterSleep { get; }
+
+        bool AutoConnectStartup { get; }
+
+        string DriverVersion { get; }
+
+        int MbmDbgLogEnabled { get; set; }
+
+        string MUpdaterPath { get; }
+
+        string WMCorePath { get; }
+
+        string ResourcesPath { get; }
+    }
+}
