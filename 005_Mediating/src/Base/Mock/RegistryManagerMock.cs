@@ -15,12 +15,12 @@ namespace Calvalin.Mbm.MbmSystem.Mock
 
         public bool WMCoreDefaultValueExists(string ValueName)
         {
-            throw new NotSupportedException();
+            return false;
         }
 
         public object GetWMCoreDefaultValue(string ValueName)
         {
-            throw new NotSupportedException();
+            return null;
         }
 
         public bool IsSystemOkToStartApplication { get; set; }
@@ -57,7 +57,7 @@ namespace Calvalin.Mbm.MbmSystem.Mock
 
         public bool GetHideBandSelection()
         {
-            throw new NotSupportedException();
+            return false;
         }
         
         public bool AutoConnectStartup 
@@ -69,7 +69,7 @@ namespace Calvalin.Mbm.MbmSystem.Mock
         public bool AutoStartSetting { get; set; }
         public void SetAutoStartSetting(bool shouldAutostart)
         {
-            
+            AutoStartSetting = shouldAutostart;
         }
 
         public void Dispose()

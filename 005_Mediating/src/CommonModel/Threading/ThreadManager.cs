@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Threading;
 using Calvalin.Mbm.Debug;
@@ -36,7 +37,31 @@ namespace Calvalin.Mbm.Threading
             }
             else
             {
-                mDispatcher.Invoke(dp, ts);
+                // BeginInvoke and wait rather than Invoke: Mono's Dispatcher.Invoke does not return.
+                Exception error = null;
+                using (ManualResetEvent done = new ManualResetEvent(false))
+                {
+                    mDispatcher.BeginInvoke(dp, (ThreadStart)(() =>
+                    {
+                        try
+                        {
+                            ts();
+                        }
+                        catch (Exception ex)
+                        {
+                            error = ex;
+                        }
+                        finally
+                        {
+                            done.Set();
+                        }
+                    }));
+                    done.WaitOne();
+                }
+                if (error != null)
+                {
+                    ExceptionDispatchInfo.Capture(error).Throw();
+                }
             }
         }
 

@@ -15,11 +15,29 @@ namespace Calvalin.Mbm.User.Mock
         /// <value>The show return value.</value>
         public MbmDialogResult ShowReturnValue { get; set; }
 
+        /// <summary>
+        /// Gets or sets the text of the last message shown.
+        /// </summary>
+        public string LastMessage { get; set; }
+
+        /// <summary>
+        /// Gets or sets the answer to a PIN request and to the save-file dialog.
+        /// </summary>
+        public string PinRequestReturnValue { get; set; }
+        public MbmFileDialogResult SaveFileDialogReturnValue { get; set; }
+
+        /// <summary>
+        /// Gets the class-0 SMS and the help page last shown.
+        /// </summary>
+        public object ClassZeroSms { get; private set; }
+        public string HelpFile { get; private set; }
+
         #region IUserMessage Members
 
 		MbmDialogResult IUserMessage.Show(string text, string header, MbmMessageBoxButton buttons, MbmMessageBoxImage image)
 		{
-			throw new System.NotImplementedException();
+			LastMessage = text;
+			return ShowReturnValue;
 		}
 
 		MbmDialogResult IUserMessage.Show(string text, string header, MbmMessageBoxButton buttons, MbmMessageBoxImage image, int Width, int Height)
@@ -29,72 +47,78 @@ namespace Calvalin.Mbm.User.Mock
 
 		MbmDialogResult IUserMessage.Show(string text, string header, MbmMessageBoxButton buttons, MbmMessageBoxImage image, int Width, int Height, MbmDialogIdentifier showCheckBox)
 		{
-			throw new System.NotImplementedException();
+			LastMessage = text;
+			return ShowReturnValue;
 		}
 
 		MbmDialogResult IUserMessage.Show(string text, string header, MbmMessageBoxButton buttons, MbmMessageBoxImage image, int Width, int Height, MbmDialogIdentifier showCheckBox, string identifier)
 		{
-			throw new System.NotImplementedException();
+			LastMessage = text;
+			return ShowReturnValue;
 		}
 
 		MbmDialogResult IUserMessage.Show(string text, string header, MbmMessageBoxButton buttons, MbmMessageBoxImage image, CloseMessageBoxOnEvent closeOn)
 		{
-			throw new System.NotImplementedException();
+			LastMessage = text;
+			return ShowReturnValue;
 		}
 
 		MbmDialogResult IUserMessage.Show(string text, string header, MbmMessageBoxButton buttons, MbmMessageBoxImage image, int Width, int Height, CloseMessageBoxOnEvent closeOn)
 		{
-			throw new System.NotImplementedException();
+			LastMessage = text;
+			return ShowReturnValue;
 		}
 
 		MbmDialogResult IUserMessage.Show(string text, string header, MbmMessageBoxButton buttons, MbmMessageBoxImage image, int Width, int Height, MbmDialogIdentifier showCheckBox, CloseMessageBoxOnEvent closeOn)
 		{
-			throw new System.NotImplementedException();
+			LastMessage = text;
+			return ShowReturnValue;
 		}
 
 		MbmDialogResult IUserMessage.Show(string text, string header, MbmMessageBoxButton buttons, MbmMessageBoxImage image, int Width, int Height, MbmDialogIdentifier showCheckBox, string identifier, CloseMessageBoxOnEvent closeOn)
 		{
-			throw new System.NotImplementedException();
+			LastMessage = text;
+			return ShowReturnValue;
 		}
 
         string IUserMessage.ShowPinRequest(string text, string header)
         {
-            throw new System.NotImplementedException();
+            LastMessage = text;
+            return PinRequestReturnValue;
         }
 
         MbmDialogResult IUserMessage.ShowBuiltInMsgBox(string message, string caption, MbmMessageBoxButton buttons)
         {
-            throw new System.NotImplementedException();
+            LastMessage = message;
+            return ShowReturnValue;
         }
 
         void IUserMessage.ShowBuiltInMsgBox(string message)
         {
-            throw new System.NotImplementedException();
+            LastMessage = message;
         }
 
         MbmFileDialogResult IUserMessage.ShowSaveFileDialog(string title, string filter)
         {
-            throw new System.NotImplementedException();
+            return SaveFileDialogReturnValue;
         }
 
         void IUserMessage.ShowErrorWithSystem()
         {
-            throw new System.NotImplementedException();
         }
 
         void IUserMessage.ShowClassZeroSms(object sms)
         {
-            throw new System.NotImplementedException();
+            ClassZeroSms = sms;
         }
 
         void IUserMessage.ShowHelpFiles(string p)
         {
-            throw new System.NotImplementedException();
+            HelpFile = p;
         }
 
         void IUserMessage.CloseMessageBoxes(CloseMessageBoxOnEvent closeMessageBoxOnEvent)
         {
-            throw new System.NotImplementedException();
         }
         #endregion
 
@@ -103,7 +127,7 @@ namespace Calvalin.Mbm.User.Mock
         /// </summary>
         public void CloseHelpFilesBrowser()
         {
-            throw new System.NotImplementedException();
+            HelpFile = null;
         }
         #endregion 
 
@@ -111,7 +135,6 @@ namespace Calvalin.Mbm.User.Mock
 
         void System.IDisposable.Dispose()
         {
-            throw new System.NotImplementedException();
         }
 
         #endregion
