@@ -247,5 +247,25 @@ namespace Calvalin.MBM
                 return result;
             }
         }
+
+        #region Stand-in only: several operator profiles match the SIM
+
+        /// <summary>
+        /// Stand-in only: the modem finds several operator profiles for the SIM and leaves the choice to the
+        /// user; raises the profile-status event MultipleAutoProfilesFound with them.
+        /// </summary>
+        public void FindMultipleProfiles(IEnumerable<Profile> profiles)
+        {
+            Pending pending = new Pending();
+            pending.Add(EventType.ProfileStatusChangedEvent, new ProfileStatusChangedEventArgs
+            {
+                ProfileStatus = ProfileStatus.MultipleAutoProfilesFound,
+                Profiles = profiles.ToList(),
+                ErrorCode = (int)Errors.NO_ERROR,
+            });
+            Raise(pending);
+        }
+
+        #endregion
     }
 }

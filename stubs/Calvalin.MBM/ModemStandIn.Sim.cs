@@ -181,6 +181,9 @@ namespace Calvalin.MBM
                     mPinAttemptsLeft = mSettings.PinAttempts;
                     mPukAttemptsLeft = mSettings.PukAttempts;
                     mIsPinVerified = true;
+
+                    // The PIN the PUK set is to be replaced: the SIM says so before it is ready.
+                    pending.Add(EventType.SIMLockStatusEvent, new SIMLockStatusEventArgs { Lock = LockType.MBM_SIM_RETRY_FAILED_PUK, ErrorCode = (int)Errors.NO_ERROR });
                     NoteSimReady(pending, true);
                     return (int)Errors.NO_ERROR;
                 }
@@ -218,6 +221,7 @@ namespace Calvalin.MBM
                     {
                         mPin = newPin;
                         mPinAttemptsLeft = mSettings.PinAttempts;
+                        pending.Add(EventType.FacilityLockEvent, new FacilityLockEventArgs { ErrorCode = result, SIMLockEnabled = mIsPinEnabled, PinAttemptsLeft = mPinAttemptsLeft });
                     }
                     else
                     {
@@ -238,6 +242,7 @@ namespace Calvalin.MBM
         public int SetSIMLock(SimUnlockType type, bool enable, string pin)
         {
             Pending pending = new Pending();
+            Pending outcome = new Pending();
             int result;
             lock (mSync)
             {
@@ -253,17 +258,20 @@ namespace Calvalin.MBM
                         mIsPinEnabled = enable;
                         mIsPinVerified = true;
                         mPinAttemptsLeft = mSettings.PinAttempts;
-                        pending.Add(EventType.FacilityLockEvent, new FacilityLockEventArgs { ErrorCode = result, SIMLockEnabled = mIsPinEnabled, PinAttemptsLeft = mPinAttemptsLeft });
+                        outcome.Add(EventType.FacilityLockEvent, new FacilityLockEventArgs { ErrorCode = result, SIMLockEnabled = mIsPinEnabled, PinAttemptsLeft = mPinAttemptsLeft });
                     }
                     else
                     {
                         result = WrongPin(pending);
-                        pending.AddFirst(EventType.FacilityLockEvent, new FacilityLockEventArgs { ErrorCode = result, SIMLockEnabled = mIsPinEnabled, PinAttemptsLeft = mPinAttemptsLeft });
+                        outcome.Add(EventType.FacilityLockEvent, new FacilityLockEventArgs { ErrorCode = result, SIMLockEnabled = mIsPinEnabled, PinAttemptsLeft = mPinAttemptsLeft });
                     }
                 }
             }
 
             Raise(pending);
+
+            // The outcome comes as the modem's answer to the lock command, after the call has returned.
+            System.Threading.ThreadPool.QueueUserWorkItem(state => Raise(outcome));
             return result;
         }
 
@@ -386,6 +394,30 @@ namespace Calvalin.MBM
         }
 
         /// <summary>Stand-in only: the PIN the SIM holds now (it changes with SetSIMPassword and a PUK unlock).</summary>
+        /// <summary>
+        /// Stand-in only: the SIM toolkit sends a menu of items (as after a selection in its menu): the unsolicited
+        /// lines *ESTKITEM: title,0,count and id,name, each as a generic-updater event UnsolicitedAtCommand.
+        /// </summary>
+        public void SendSimToolkitItems(string title, params string[] items)
+        {
+            Pending pending = new Pending();
+            lock (mSync)
+            {
+                if (!IsSimReady)
+                {
+                    return;
+                }
+
+                pending.Add(EventType.GenericUpdaterEvent, new GenericUpdaterEventArgs { Type = GenericUpdaterEventType.UnsolicitedAtCommand, Data = "*ESTKITEM: " + title + ",0," + items.Length });
+                for (int i = 0; i < items.Length; i++)
+                {
+                    pending.Add(EventType.GenericUpdaterEvent, new GenericUpdaterEventArgs { Type = GenericUpdaterEventType.UnsolicitedAtCommand, Data = (i + 1) + "," + items[i] });
+                }
+            }
+
+            Raise(pending);
+        }
+
         public string Pin
         {
             get { lock (mSync) { return mPin; } }

@@ -24,11 +24,24 @@ namespace Calvalin.MBM
             mModuleUpgrade.Offer(type, targetConfig);
         }
 
+        /// <summary>Stand-in only: the module reports the progress of an installation now (e.g. a late report).</summary>
+        public void RaiseUpgradeStatus(int fileProgress, int updateProgress)
+        {
+            mModuleUpgrade.RaiseStatus(fileProgress, updateProgress);
+        }
+
+        /// <summary>Stand-in only: the next accepted upgrade stops half way and reports GenericError.</summary>
+        public void FailNextUpgrade()
+        {
+            mModuleUpgrade.FailNext();
+        }
+
         private class ModuleUpgradePart : IModuleUpgrade
         {
             private readonly ModemStandIn mModem;
             private UpgradeInfo mInfo;
             private bool mIsWaitingForActivation;
+            private bool mIsNextUpgradeFailing;
 
             public ModuleUpgradePart(ModemStandIn modem)
             {
@@ -72,9 +85,18 @@ namespace Calvalin.MBM
                 }
             }
 
+            public void FailNext()
+            {
+                lock (mModem.mSync)
+                {
+                    mIsNextUpgradeFailing = true;
+                }
+            }
+
             /// <summary>Accepted: the package is installed (status events), then activation is asked for.</summary>
             public void VerifyUpgrade(bool isAccepted)
             {
+                bool isFailing;
                 lock (mModem.mSync)
                 {
                     if (mInfo.Type != ModuleUpgradeType.Confirmed && mInfo.Type != ModuleUpgradeType.Notified)
@@ -89,19 +111,31 @@ namespace Calvalin.MBM
                         return;
                     }
 
-                    mIsWaitingForActivation = true;
-                }
-
-                for (int progress = 25; progress <= 100; progress += 25)
-                {
-                    UpgradeStatusChangeEventhandler status = UpgradeStatusChange;
-                    if (status != null)
+                    isFailing = mIsNextUpgradeFailing;
+                    mIsNextUpgradeFailing = false;
+                    mIsWaitingForActivation = !isFailing;
+                    if (isFailing)
                     {
-                        status(mModem, new UpgradeStatusChangeEventArgs { FileProgress = progress, UpdateProgress = progress });
+                        mInfo.Type = ModuleUpgradeType.NoUpgradeNeeded;
+                        mInfo.TargetConfig = string.Empty;
                     }
                 }
 
-                RaiseResult(ModuleUpgradeResultType.Confirmed);
+                for (int progress = 25; progress <= (isFailing ? 50 : 100); progress += 25)
+                {
+                    RaiseStatus(progress, progress);
+                }
+
+                RaiseResult(isFailing ? ModuleUpgradeResultType.GenericError : ModuleUpgradeResultType.Confirmed);
+            }
+
+            public void RaiseStatus(int fileProgress, int updateProgress)
+            {
+                UpgradeStatusChangeEventhandler status = UpgradeStatusChange;
+                if (status != null)
+                {
+                    status(mModem, new UpgradeStatusChangeEventArgs { FileProgress = fileProgress, UpdateProgress = updateProgress });
+                }
             }
 
             /// <summary>Accepted: the new firmware runs; declined: it waits for the next time.</summary>

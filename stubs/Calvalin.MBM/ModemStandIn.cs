@@ -557,6 +557,12 @@ namespace Calvalin.MBM
             Raise(pending);
         }
 
+        /// <summary>Stand-in only: the values the modem answers from (e.g. another module's device type, read at its next insertion).</summary>
+        public ModemStandInSettings Settings
+        {
+            get { return mSettings; }
+        }
+
         #endregion
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using Calvalin.Mbm.MbmApplication;
-using Calvalin.Mbm.LoggerTrace;
 using Calvalin.Mbm.Security;
 
 

@@ -18,7 +18,6 @@ using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Message;
 using Calvalin.Mbm.MbmSystem;
 using Calvalin.Mbm.DataAccess;
-using Calvalin.Mbm.ExtensionMethods;
 using Calvalin.Mbm.MbmProcess;
 using System.Windows;
 using System.Runtime.Serialization;
@@ -1085,7 +1084,7 @@ namespace Calvalin.Mbm.ModelComponent
                 }
                 else if (typeName.Contains("Gardetix.MobileComputing.Pcsw.Card.TextMessage"))
                 {
-                    typeName = typeName.Replace("Gardetix.MobileComputing.Pcsw.Card.TextMessage", "Logic.Legacy.TextMessage");
+                    typeName = typeName.Replace("Gardetix.MobileComputing.Pcsw.Card.TextMessage", "Calvalin.Mbm.Legacy.TextMessage");
                 }
                 else if (typeName.Contains("Gardetix.MobileComputing.Pcsw.Card.MessageType"))
                 {

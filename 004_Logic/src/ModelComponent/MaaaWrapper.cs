@@ -31,7 +31,8 @@ namespace Calvalin.Mbm.ModelComponent
             AlreadyInProgress = 7,
             ExecutionStopped = 8,
             OverlappedNotAllowed = 9,
-            DllFailure = 10
+            DllFailure = 10,
+            MaaaResultOk = Success,
         }
 
         public enum MaaaStatus

@@ -5,14 +5,15 @@ namespace Calvalin.Mbm.Enums
     /// </summary>
     public enum SMSGuiStatus
     {
-        None = 0,
-        SMSGUI_INBOX = 1,
-        SMSGUI_DRAFTS = 2,
-        SMSGUI_OUTBOX = 3,
-        SMSGUI_SENT = 4,
-        SMSGUI_OUTBOX_DEL = 5,
-        SMSUnlocked = 6,
+        SMSGUI_INBOX = 0,
+        SMSGUI_DRAFTS = 1,
+        SMSGUI_OUTBOX = 2,
+        SMSGUI_SENT = 3,
+        SMSGUI_OUTBOX_DEL = 4,
+        SMSUnlocked = 5,
 
+        // A new SMS object (received, read from the SIM) is in the inbox: its folder is the default value.
+        None = SMSGUI_INBOX,
         Inbox = SMSGUI_INBOX,
         READ = SMSGUI_INBOX,
         SMS_INCOMING = SMSGUI_INBOX,

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using hpcasl;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Message;
 using Calvalin.Mbm.Model;

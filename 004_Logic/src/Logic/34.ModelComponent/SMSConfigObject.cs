@@ -1207,9 +1207,9 @@ namespace Calvalin.Mbm.ModelComponent
         // Apply ConfigTab tab settings.
         private void ApplyConfigTabSettings()
         {
-            m_SmsDataPath = SmsDataPath;
             if (HasSmsDataPathChanged)
             {
+                m_SmsDataPath = SmsDataPath;
                 MessagingModel messagingModel = MessagingModel.Instance;
                 messagingModel.SMSList.UpdateSmsDataBasePath();
             }
@@ -1650,7 +1650,7 @@ namespace Calvalin.Mbm.ModelComponent
                 {
                     try
                     {
-                        ServiceCenter = (string)m_dafaultConfigValues[ServiceCenter];
+                        ServiceCenter = (string)m_dafaultConfigValues["ServiceCenter"];
                     }
                     catch { }
                 }

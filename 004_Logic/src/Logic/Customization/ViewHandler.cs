@@ -68,7 +68,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
                     mLanguages = new Dictionary<string, Enums.SupportedLanguages>();
                     foreach (Enums.SupportedLanguages l in Enum.GetValues(typeof(Enums.SupportedLanguages)))
                     {
-                        mLanguages.Add(l.ToString(), l);
+                        mLanguages[MbmPresentation.MbmMessage.ModemMessage.GetLanguageCodeFromSupportedLanguage(l)] = l;
                     }
                 }
 

@@ -13,6 +13,10 @@ namespace Calvalin.Mbm.ModelComponent.Mock {
             get { return MbmPresentation.Customization.Modem; }
         }
 
+        public Calvalin.MBM.IDevice Interface {
+            get { return null; }
+        }
+
         public Calvalin.Mbm.Message.WMMessage Message {
             get { return Calvalin.Mbm.MbmPresentation.MbmMessage.ModemMessage; }
         }
@@ -201,6 +205,10 @@ namespace Calvalin.Mbm.ModelComponent.Mock {
         }
 
         public bool IsModuleStateFromCommunicatingToNoContact(ModuleState NewState, ModuleState OldState) {
+            return true;
+        }
+
+        public bool IsModuleStateFromNotCommunicatingToCommunicating(ModuleState NewState, ModuleState OldState) {
             return true;
         }
 

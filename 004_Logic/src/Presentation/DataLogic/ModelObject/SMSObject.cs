@@ -273,7 +273,7 @@ namespace Calvalin.Mbm.ModelObject
         {
             get
             {
-                if (SMSStatus == SMSStatus.INBOX || SMSStatus == SMSStatus.DRAFT)
+                if (SMSStatus == SMSStatus.INBOX || SMSStatus == SMSStatus.Old)
                     return Message.From + " ";
                 else
                     return Message.To + " ";
@@ -395,22 +395,22 @@ namespace Calvalin.Mbm.ModelObject
                                 Status = SMSGuiStatus.Inbox;
                                 break;
                             }
-                        case SMSStatus.DRAFT:
+                        case SMSStatus.Old:
                             {
                                 Status = SMSGuiStatus.Inbox;
                                 break;
                             }
-                        case SMSStatus.OUTBOX:
+                        case SMSStatus.Sent:
                             {
                                 Status = SMSGuiStatus.Sent;
                                 break;
                             }
-                        case SMSStatus.SENT_ACKNOWLEDGED:
+                        case SMSStatus.Outbox:
                             {
                                 Status = SMSGuiStatus.Outbox;
                                 break;
                             }
-                        case SMSStatus.SENT:
+                        case SMSStatus.Draft:
                             {
                                 Status = SMSGuiStatus.Draft;
                                 break;
@@ -694,22 +694,22 @@ namespace Calvalin.Mbm.ModelObject
                                 Status = SMSGuiStatus.Inbox;
                                 break;
                             }
-                        case SMSStatus.DRAFT:
+                        case SMSStatus.Old:
                             {
                                 Status = SMSGuiStatus.Inbox;
                                 break;
                             }
-                        case SMSStatus.OUTBOX:
+                        case SMSStatus.Sent:
                             {
                                 Status = SMSGuiStatus.Sent;
                                 break;
                             }
-                        case SMSStatus.SENT_ACKNOWLEDGED:
+                        case SMSStatus.Outbox:
                             {
                                 Status = SMSGuiStatus.Outbox;
                                 break;
                             }
-                        case SMSStatus.SENT:
+                        case SMSStatus.Draft:
                             {
                                 Status = SMSGuiStatus.Draft;
                                 break;
@@ -839,7 +839,7 @@ namespace Calvalin.Mbm.ModelObject
         internal bool UpdateStatus()
         {
 
-            int[] statusInRecivers = new int[(int)(SMSStatus.SENT) + 1];
+            int[] statusInRecivers = new int[(int)(SMSStatus.Draft) + 1];
             int errorsInSmsToRecivers = 0;
             // 5 statuses defined in SMSStatus
 
@@ -860,11 +860,11 @@ namespace Calvalin.Mbm.ModelObject
             // only if all recivers are in OUTBOX then set this SMS to the same,
             // otherwise set it to SENT_ACKNOWLEDGED if one of the recivers has it.
 
-            if (statusInRecivers[(int)SMSStatus.OUTBOX] == Recivers.TheRecivers.Count)
-                SMSStatus = SMSStatus.OUTBOX;
-            else if (statusInRecivers[(int)(SMSStatus.SENT_ACKNOWLEDGED)] > 0)
+            if (statusInRecivers[(int)SMSStatus.Sent] == Recivers.TheRecivers.Count)
+                SMSStatus = SMSStatus.Sent;
+            else if (statusInRecivers[(int)(SMSStatus.Outbox)] > 0)
             {
-                SMSStatus = SMSStatus.SENT_ACKNOWLEDGED;
+                SMSStatus = SMSStatus.Outbox;
             }
 
             if (errorsInSmsToRecivers == Recivers.TheRecivers.Count)
@@ -877,7 +877,7 @@ namespace Calvalin.Mbm.ModelObject
         {
             get
             {
-                if (SMSStatus == SMSStatus.INBOX || SMSStatus == SMSStatus.DRAFT)
+                if (SMSStatus == SMSStatus.INBOX || SMSStatus == SMSStatus.Old)
                 {
                     if (Recivers.GetFirst() == null)
                         return true;

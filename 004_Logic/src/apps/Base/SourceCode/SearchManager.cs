@@ -417,16 +417,16 @@ namespace Calvalin.Mbm.ModelComponent
 
             if (((SearchResultObject)item).Value.GetType() == typeof(PhoneBookPostObject))
             {
-                UserState.SelectedTab = (int)MessagingUserState.ApplicationTab.Contacts;
-                UserState.SelectedContactTab = (int)MessagingUserState.ContactTab.Contacts;
+                UserState.SelectedTab = (int)Enums.SMSGuiTabs.Contacts;
+                UserState.SelectedContactTab = (int)MessagingUserState.ConteactTabs.Contacts;
                 PhoneBookPostObject pbo = (PhoneBookPostObject)(((SearchResultObject)item).Value);
                 this.PhoneBook.SelectedPhoneBookPost = pbo;
             }
 
             if (((SearchResultObject)item).Value.GetType() == typeof(ContactGroupObject))
             {
-                UserState.SelectedTab = (int)MessagingUserState.ApplicationTab.Contacts;
-                UserState.SelectedContactTab = (int)MessagingUserState.ContactTab.Groups;
+                UserState.SelectedTab = (int)Enums.SMSGuiTabs.Contacts;
+                UserState.SelectedContactTab = (int)MessagingUserState.ConteactTabs.Groups;
                 ContactGroupObject cgo = (ContactGroupObject)(((SearchResultObject)item).Value);
                 this.Groups.SelectedGroup = cgo;
             }

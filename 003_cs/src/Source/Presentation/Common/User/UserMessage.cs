@@ -21,8 +21,10 @@ namespace Calvalin.Mbm.User
     {
         #region Fields
 
-        private List<MessageBoxWM> mOpenMessageBoxes = new List<MessageBoxWM>();
-        private HelpfileViewer mHelpfileViewer;
+        // Typed object, not by their WPF types, so that this class loads where WPF does not (the tests under
+        // Mono set MbmPresentation.UserMessage to a mock, and its getter names this class).
+        private List<object> mOpenMessageBoxes = new List<object>();
+        private object mHelpfileViewer;
 
         #endregion
 
@@ -209,15 +211,17 @@ namespace Calvalin.Mbm.User
         {
             MbmFramework.Thread.ExecuteOnMainThread(() =>
             {
-                if (mHelpfileViewer == null)
+                HelpfileViewer viewer = mHelpfileViewer as HelpfileViewer;
+                if (viewer == null)
                 {
-                    mHelpfileViewer = new HelpfileViewer();
-                    mHelpfileViewer.Closed += (sender, e) => mHelpfileViewer = null;
+                    viewer = new HelpfileViewer();
+                    viewer.Closed += (sender, e) => mHelpfileViewer = null;
+                    mHelpfileViewer = viewer;
                 }
-                mHelpfileViewer.Show();
-                mHelpfileViewer.helpFileBrowser.Navigate(p);
-                mHelpfileViewer.WindowState = WindowState.Normal;
-                mHelpfileViewer.Activate();
+                viewer.Show();
+                viewer.helpFileBrowser.Navigate(p);
+                viewer.WindowState = WindowState.Normal;
+                viewer.Activate();
             });
         }
 
@@ -229,7 +233,7 @@ namespace Calvalin.Mbm.User
                 {
                     if (mHelpfileViewer != null)
                     {
-                        mHelpfileViewer.Close();
+                        ((HelpfileViewer)mHelpfileViewer).Close();
                     }
                 });
             }

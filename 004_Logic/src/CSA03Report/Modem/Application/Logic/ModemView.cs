@@ -479,7 +479,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
             MbmFramework.Thread.ExecuteOnMainThread(new ThreadStart(() =>
             {
                 WMWindow = ModelObjectFactory.Create<WindowView>();
-                WMWindow.Init(new MainWindow() { DataContext = CustWM });
+                WMWindow.Init(new Calvalin.Mbm.Modem.Windows.MainWindow() { DataContext = CustWM });
                 WMWindow.IsVisible = true;
 
                 WMStatus = ModelObjectFactory.Create<WindowView>();

@@ -1,5 +1,4 @@
  using System;
-using Calvalin.Mbm.ModelComponentInterface;
 using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Customization;
@@ -109,7 +108,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
             // Set up folders for all languages
             foreach (SupportedLanguages lang in Enum.GetValues(typeof(SupportedLanguages)))
             {
-                string langAbbrevation = lang.ToString();
+                string langAbbrevation = MbmPresentation.MbmMessage.ModemMessage.GetLanguageCodeFromSupportedLanguage(lang);
                 // WM
                 string fileNameWm = ImageCaptureCotopaxiConfig.ImageFolderPath + "\\WM\\" + languageMapper[langAbbrevation];
                 if (!Directory.Exists(fileNameWm))
@@ -179,9 +178,9 @@ namespace Calvalin.Mbm.ModelComponent.Customization
             if (!imageFilePath.EndsWith("\\")) imageFilePath += Path.DirectorySeparatorChar;
 
             // Loop through all languages
-            foreach (SupportedLanguages lang in Enum.GetValues(typeof(SupportedLanguages)))
+            foreach (SupportedLanguages lang in Enum.GetValues(typeof(SupportedLanguages)).Cast<SupportedLanguages>().Distinct())
             {
-                string langAbbrevation = lang.ToString();
+                string langAbbrevation = MbmPresentation.MbmMessage.ModemMessage.GetLanguageCodeFromSupportedLanguage(lang);
                 string pathWm = imageFilePath + "WM\\" + languageMapper[langAbbrevation] + "\\";
                 string pathGps = imageFilePath + "GPS\\" + languageMapper[langAbbrevation] + "\\";
                 

@@ -1,7 +1,6 @@
 using Calvalin.Mbm.Factory;
 using Calvalin.Mbm.ModelComponent.Debug;
 using Calvalin.Mbm.ModelComponent.Customization;
-using Calvalin.Mbm.InstallPackages;
 using Calvalin.Mbm.Model;
 using Calvalin.Mbm.DataAccess;
 

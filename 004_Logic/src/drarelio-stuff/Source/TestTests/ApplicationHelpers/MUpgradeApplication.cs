@@ -250,7 +250,7 @@ namespace Calvalin.Mbm.MbmApplication
         /// </summary>
         public int Run()
         {
-            if (mIsStartupConditionsOk)
+            if (mIsStartupConditionsOk && mModel.CheckIfTheApplicationShouldStart())
             {
                 return base.Run(mModel);
             }

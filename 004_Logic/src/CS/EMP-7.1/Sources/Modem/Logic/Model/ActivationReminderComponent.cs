@@ -328,7 +328,7 @@ namespace Calvalin.Mbm.ModelComponent
                     status == MaaaWrapper.MaaaStatus.InactiveSimWebsite))
                 {
                     Thread.Sleep(1000);
-                    result = maaaWrapper.GetStatus(out status);
+                    result = maaaWrapper.GetStatus(ref status);
                 }
 
                 MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.VERBOSE, String.Format("Status monitor completed (res {0}, status {1}) - finish VALDARIX activation", result, status));

@@ -1,0 +1,33 @@
+using System;
+
+namespace Calvalin.Mbm.Legacy
+{
+    /// <summary>
+    /// One SMS of the older Norvira Wireless Manager (WM5) message store (see MessageCenter).
+    /// </summary>
+    [Serializable]
+    public class TextMessage
+    {
+        private string mAddress;
+        private DateTime mDateTime;
+        private string mText;
+
+        public string Address
+        {
+            get { return mAddress; }
+            set { mAddress = value; }
+        }
+
+        public DateTime DateTime
+        {
+            get { return mDateTime; }
+            set { mDateTime = value; }
+        }
+
+        public string Text
+        {
+            get { return mText; }
+            set { mText = value; }
+        }
+    }
+}
