@@ -1,4 +1,5 @@
 using System;
+using Calvalin.Mbm.Customization;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Model;
 using Calvalin.MBM;
@@ -22,13 +23,11 @@ namespace Calvalin.Mbm.Tests.WirelessManager
                 {
                     if (mModel == null)
                     {
-                        // WMCore's folder (its history.dat), and the customization's optional features on
+                        // WMCore's folder (its history.dat); the customizations without their loader (it needs WPF),
+                        // with the Wireless Manager's optional features on
                         TestEnvironment.Registry.WMCorePath = TestEnvironment.DataPath;
-                        MbmPresentation.Customization.Modem.WMShowSimToolkitSettings = true;
-                        MbmPresentation.Customization.Modem.WMIsHpCaslEnabled = true;
-                        MbmPresentation.Customization.Modem.ActivationReminderSupported = true;
-                        MbmPresentation.Customization.Modem.ActivationNotificationSupported = true;
-                        MbmPresentation.Customization.Modem.MaaaIXNOTIASimActivation = true;
+                        MbmPresentation.Customization.Modem = new PlainWmCustomization();
+                        MbmPresentation.Customization.Messaging = new PlainSmsCustomization();
                         IWirelessManagerModel model = ModelFactory.GetInstance<IWirelessManagerModel>();
                         MbmFramework.Thread.ExecuteOnMainThread(model.InitializeBackground);
                         mModel = model;
@@ -57,9 +56,9 @@ namespace Calvalin.Mbm.Tests.WirelessManager
         /// </summary>
         public static void RestartWithPinRequest()
         {
-            Model.ToString();
-            Assert(Modem.SetSIMLock(SimUnlockType.Pin, true, "1234") == 0);
-            TestEnvironment.WaitFor(() => mModel.SIM.EnablePin.SimLockEnabled);
+            IWirelessManagerModel model = Model;
+            Xunit.Assert.Equal(0, Modem.SetSIMLock(SimUnlockType.Pin, true, "1234"));
+            TestEnvironment.WaitFor(() => model.SIM.EnablePin.SimLockEnabled);
             Modem.RemoveDevice();
             Modem.InsertDevice();
             WaitForModuleState(ModuleState.WAITING_FOR_SIM_PUK);
@@ -90,11 +89,31 @@ namespace Calvalin.Mbm.Tests.WirelessManager
             WaitForModuleState(ModuleState.READY_TO_COMMUNICATE);
         }
 
-        private static void Assert(bool condition)
+        /// <summary>
+        /// The Wireless Manager customization with the optional features on: SIM toolkit, HP CASL, activation
+        /// reminder and notification, MAAA SIM activation.
+        /// </summary>
+        private class PlainWmCustomization : WMCustomization
         {
-            if (!condition)
+            public PlainWmCustomization()
             {
-                throw new InvalidOperationException("Setup failed");
+                WMShowSimToolkitSettings = true;
+                WMIsHpCaslEnabled = true;
+                ActivationReminderSupported = true;
+                ActivationNotificationSupported = true;
+                MaaaIXNOTIASimActivation = true;
+            }
+        }
+
+        /// <summary>
+        /// The SMS customization with the generic values the SMS logic reads (as the SMS tests have it).
+        /// </summary>
+        private class PlainSmsCustomization : SMSCustomization
+        {
+            public PlainSmsCustomization()
+            {
+                SmsDefaultConcatNumber = 1;
+                SmsLongSmsSupportOperator = string.Empty;
             }
         }
     }
