@@ -1,6 +1,6 @@
 // Stand-in for the IPv6 data holder of the modem's device library (Calvalin.Mbm.Device, not part of this
-// source): it holds the IPv6 address and DNS addresses of the modem's connection. The stand-in modem has
-// no IPv6 connection, so it holds none: the addresses are empty and GetIPAddress answers NOT_CONNECTED.
+// source): the IPv6 address and DNS addresses of the modem's connection. It answers from the stand-in modem:
+// while it is connected, the IPv6 addresses of ModemStandInSettings; otherwise none and NOT_CONNECTED.
 
 using Calvalin.MBM;
 
@@ -12,9 +12,6 @@ namespace Calvalin.Mbm.Device
 
         private IPv6DataHolder()
         {
-            IPv6IPAddress = string.Empty;
-            IPv6lastDNSAddress1 = string.Empty;
-            IPv6lastDNSAddress2 = string.Empty;
         }
 
         public static IPv6DataHolder Instance
@@ -22,16 +19,26 @@ namespace Calvalin.Mbm.Device
             get { return mInstance; }
         }
 
-        public string IPv6IPAddress { get; private set; }
+        public string IPv6IPAddress
+        {
+            get { return IsConnected ? Calvalin.MBM.Device.StandIn.Settings.IPv6Address : string.Empty; }
+        }
 
-        public string IPv6lastDNSAddress1 { get; private set; }
+        public string IPv6lastDNSAddress1
+        {
+            get { return IsConnected ? Calvalin.MBM.Device.StandIn.Settings.IPv6Dns1 : string.Empty; }
+        }
 
-        public string IPv6lastDNSAddress2 { get; private set; }
+        public string IPv6lastDNSAddress2
+        {
+            get { return IsConnected ? Calvalin.MBM.Device.StandIn.Settings.IPv6Dns2 : string.Empty; }
+        }
 
         public string GetIPAddress(ref int error)
         {
-            error = IPv6IPAddress.Length == 0 ? (int)Errors.NOT_CONNECTED : (int)Errors.SUCCESS;
-            return IPv6IPAddress;
+            string address = IPv6IPAddress;
+            error = address.Length == 0 ? (int)Errors.NOT_CONNECTED : (int)Errors.SUCCESS;
+            return address;
         }
 
         public int GetDNSAddress(ref string dns1, ref string dns2)
@@ -39,6 +46,15 @@ namespace Calvalin.Mbm.Device
             dns1 = IPv6lastDNSAddress1;
             dns2 = IPv6lastDNSAddress2;
             return dns1.Length == 0 ? (int)Errors.NOT_CONNECTED : (int)Errors.SUCCESS;
+        }
+
+        private static bool IsConnected
+        {
+            get
+            {
+                int error = 0;
+                return Calvalin.MBM.Device.StandIn.GetConnectionState(ref error) == ConnectionState.Connected;
+            }
         }
     }
 }

@@ -86,6 +86,9 @@ namespace Calvalin.MBM
             IPAddress = "10.64.12.34";
             Dns1 = "10.11.12.13";
             Dns2 = "10.11.12.14";
+            IPv6Address = "2001:db8:40:c::22";
+            IPv6Dns1 = "2001:db8:10::53";
+            IPv6Dns2 = "2001:db8:10::54";
             IsAutoConnectOn = false;
             IsAutoConnectAfterSleepOn = false;
             AutoConnectionMode = ConnectionMode.NEVER_CONNECT;
@@ -174,6 +177,9 @@ namespace Calvalin.MBM
         public string IPAddress { get; set; }
         public string Dns1 { get; set; }
         public string Dns2 { get; set; }
+        public string IPv6Address { get; set; }
+        public string IPv6Dns1 { get; set; }
+        public string IPv6Dns2 { get; set; }
         public bool IsAutoConnectOn { get; set; }
         public bool IsAutoConnectAfterSleepOn { get; set; }
         public ConnectionMode AutoConnectionMode { get; set; }
