@@ -25,6 +25,14 @@ namespace Calvalin.Mbm.Tests.Customization
         public CustomizationTests()
         {
             TestEnvironment.Use();
+        }
+
+        /// <summary>
+        /// The mocks the previews read, only for the test that shows them: the programs' components that other tests
+        /// started hear global events (a language switch) and read through the factory, so they must not meet these.
+        /// </summary>
+        private static void UseMocks()
+        {
             ModelComponentFactory.SetInstance<IDeviceComponent>(new DeviceComponentMock());
             ModelComponentFactory.SetInstance<IModemUserStateComponent>(new ModemUserStateComponentMock());
             ModelComponentFactory.SetInstance<IMessageStoreComponent>(new MessageStoreComponentMock());
@@ -58,6 +66,7 @@ namespace Calvalin.Mbm.Tests.Customization
         [Fact]
         public void PreviewStatesSetTheMockedModels()
         {
+            UseMocks();
             ViewHandler views = ModelComponentFactory.GetInstance<ViewHandler>();
             string modemEvent = null;
             ModelEventHandler handler = (sender, e) => modemEvent = e.Message;

@@ -37,6 +37,9 @@ namespace Calvalin.Mbm.Tests.WirelessManager
             model.Network.IsAutomaticSelectedGui = true;
             model.Network.Execute("SaveSelection");
             Assert.True(TestEnvironment.WaitFor(() => modem.GetPLMNSelectionMode(ref error) == 0 && model.Network.CurrentPlmnNetworkCode == "24001"));
+            // The selection's own thread (its events, then a 30 s pause) ends here; left running, its module-state update can
+            // meet the next test's start on the main thread (DeviceComponent.setModuleState waits on both: a deadlock).
+            Assert.True(TestEnvironment.WaitFor(() => !model.Network.IsUpdatingNetworkList, 40000));
             WirelessManagerFixture.WaitForModuleState(ModuleState.READY_TO_COMMUNICATE);
         }
 
