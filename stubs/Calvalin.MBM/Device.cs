@@ -30,26 +30,5 @@ namespace Calvalin.MBM
         {
             get { return (ModemStandIn)GetDeviceInterface(true); }
         }
-
-        /// <summary>Stand-in only: replaces the modem by a new one that starts with the default values.</summary>
-        public static ModemStandIn ResetStandIn()
-        {
-            return ResetStandIn(new ModemStandInSettings());
-        }
-
-        /// <summary>Stand-in only: replaces the modem by a new one that starts with the given values.</summary>
-        public static ModemStandIn ResetStandIn(ModemStandInSettings settings)
-        {
-            lock (mLock)
-            {
-                if (mStandIn != null)
-                {
-                    mStandIn.Dispose();
-                }
-
-                mStandIn = new ModemStandIn(settings);
-                return mStandIn;
-            }
-        }
     }
 }

@@ -189,22 +189,19 @@ namespace Calvalin.MBM
                 }
 
                 mSmsBeingSent.Add(deliveryReference, sent);
-                if (mSettings.SmsSentDelay >= 0)
+                Timer timer = null;
+                timer = new Timer(state =>
                 {
-                    Timer timer = null;
-                    timer = new Timer(state =>
+                    lock (mSync)
                     {
-                        lock (mSync)
-                        {
-                            mSmsTimers.Remove(timer);
-                        }
+                        mSmsTimers.Remove(timer);
+                    }
 
-                        timer.Dispose();
-                        RaiseSmsSent(deliveryReference);
-                    });
-                    mSmsTimers.Add(timer);
-                    timer.Change(mSettings.SmsSentDelay, Timeout.Infinite);
-                }
+                    timer.Dispose();
+                    RaiseSmsSent(deliveryReference);
+                });
+                mSmsTimers.Add(timer);
+                timer.Change(mSettings.SmsSentDelay, Timeout.Infinite);
 
                 return deliveryReference;
             }
@@ -234,23 +231,6 @@ namespace Calvalin.MBM
             }
 
             mSmsTimers.Clear();
-        }
-
-        /// <summary>Stand-in only: raises now the SMS-sent events of the SMS still being sent; answers how many.</summary>
-        public int RaiseSmsSent()
-        {
-            List<int> references;
-            lock (mSync)
-            {
-                references = mSmsBeingSent.Keys.OrderBy(r => r).ToList();
-            }
-
-            foreach (int reference in references)
-            {
-                RaiseSmsSent(reference);
-            }
-
-            return references.Count;
         }
 
         #endregion

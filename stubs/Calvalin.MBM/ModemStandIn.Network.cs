@@ -31,7 +31,6 @@ namespace Calvalin.MBM
         private ulong mSessionTxBytes;
         private ulong mSessionMilliseconds;
         private ulong mAccumulatedRxBytes;
-        private ulong mAccumulatedTxBytes;
 
         #endregion
 
@@ -190,28 +189,6 @@ namespace Calvalin.MBM
 
                 return result;
             }
-        }
-
-        /// <summary>Stand-in only: the hardware radio switch (W_Disable); when active the modem has no radio.</summary>
-        public void SetWirelessDisable(bool isActive)
-        {
-            Pending pending = new Pending();
-            lock (mSync)
-            {
-                if (isActive == mIsWirelessDisableActive)
-                {
-                    return;
-                }
-
-                mIsWirelessDisableActive = isActive;
-                pending.Add(EventType.WirelessDisableStateChanged, new WirelessDisableStateChangedEventArgs
-                {
-                    WirelessDisableState = isActive ? WirelessDisableState.WirelessDisableActivated : WirelessDisableState.WirelessDisableNotActivated,
-                });
-                UpdateRegistration(pending);
-            }
-
-            Raise(pending);
         }
 
         #endregion
@@ -476,22 +453,6 @@ namespace Calvalin.MBM
             Raise(pending);
         }
 
-        /// <summary>Stand-in only: the signal strength changes (bars while in service).</summary>
-        public void SetSignalBars(int bars)
-        {
-            Pending pending = new Pending();
-            lock (mSync)
-            {
-                mSignalBars = bars;
-                if (HasService)
-                {
-                    pending.Add(EventType.SignalStrengthEvent, new SignalStrengthEventArgs { Bars = bars, ErrorCode = (int)Errors.NO_ERROR });
-                }
-            }
-
-            Raise(pending);
-        }
-
         /// <summary>Stand-in only: the network allows or forbids manual network selection.</summary>
         public void SetManualSelectionAllowed(bool isAllowed)
         {
@@ -657,7 +618,6 @@ namespace Calvalin.MBM
                 if (error == (int)Errors.NO_ERROR)
                 {
                     mAccumulatedRxBytes = 0;
-                    mAccumulatedTxBytes = 0;
                 }
             }
         }
@@ -744,7 +704,6 @@ namespace Calvalin.MBM
                 mSessionTxBytes += txBytes;
                 mSessionMilliseconds += milliseconds;
                 mAccumulatedRxBytes += rxBytes;
-                mAccumulatedTxBytes += txBytes;
                 pending.Add(EventType.ConnectionStatisticsEvent, new ConnectionStatisticsEventArgs
                 {
                     RxBytes = mSessionRxBytes,
@@ -758,15 +717,10 @@ namespace Calvalin.MBM
             Raise(pending);
         }
 
-        /// <summary>Stand-in only: the bytes received and sent since the accumulated statistics were reset.</summary>
+        /// <summary>Stand-in only: the bytes received since the accumulated statistics were reset.</summary>
         public ulong AccumulatedRxBytes
         {
             get { lock (mSync) { return mAccumulatedRxBytes; } }
-        }
-
-        public ulong AccumulatedTxBytes
-        {
-            get { lock (mSync) { return mAccumulatedTxBytes; } }
         }
 
         #endregion

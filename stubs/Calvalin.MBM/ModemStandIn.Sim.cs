@@ -397,7 +397,6 @@ namespace Calvalin.MBM
             Raise(pending);
         }
 
-        /// <summary>Stand-in only: the PIN the SIM holds now (it changes with SetSIMPassword and a PUK unlock).</summary>
         /// <summary>
         /// Stand-in only: the SIM toolkit sends a menu of items (as after a selection in its menu): the unsolicited
         /// lines *ESTKITEM: title,0,count and id,name, each as a generic-updater event UnsolicitedAtCommand.
@@ -422,20 +421,10 @@ namespace Calvalin.MBM
             Raise(pending);
         }
 
+        /// <summary>Stand-in only: the PIN the SIM holds now (it changes with SetSIMPassword and a PUK unlock).</summary>
         public string Pin
         {
             get { lock (mSync) { return mPin; } }
-        }
-
-        /// <summary>Stand-in only: the PIN and PUK attempts left.</summary>
-        public int PinAttemptsLeft
-        {
-            get { lock (mSync) { return mPinAttemptsLeft; } }
-        }
-
-        public int PukAttemptsLeft
-        {
-            get { lock (mSync) { return mPukAttemptsLeft; } }
         }
 
         #endregion

@@ -1,7 +1,7 @@
 // Stand-in for the modem's device API (Calvalin.MBM, the device's own library, not part of this source):
 // a modem held in memory. It answers every call from its own state and raises the registered callbacks,
 // synchronously on the calling thread, when that state changes (the SMS-sent event follows SendSMS after
-// ModemStandInSettings.SmsSentDelay). Calls marked "stand-in only" are not part of the device API: they
+// ModemStandInSettings.SmsSentDelay, and the facility-lock event follows SetSIMLock, as a module answers). Calls marked "stand-in only" are not part of the device API: they
 // let a test or a run make the modem do what a network or a user would (receive an SMS, change network, ...).
 // The values it starts with are in ModemStandInSettings.
 
@@ -301,21 +301,6 @@ namespace Calvalin.MBM
                 mCallbacks.Clear();
                 mNotifying.Clear();
                 StopSmsTimers();
-            }
-        }
-
-        /// <summary>Stand-in only: true while the API is open (between Open and Close).</summary>
-        public bool IsOpen
-        {
-            get { lock (mSync) { return mIsOpen; } }
-        }
-
-        /// <summary>Stand-in only: true while notification for the event type is started.</summary>
-        public bool IsNotifying(EventType type)
-        {
-            lock (mSync)
-            {
-                return mNotifying.Contains(type);
             }
         }
 

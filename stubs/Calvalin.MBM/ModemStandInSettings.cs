@@ -1,6 +1,5 @@
 // Stand-in for the modem's device API (Calvalin.MBM, the device's own library, not part of this source):
-// the values the stand-in modem starts with. This is the one place they are set; a test may start a modem
-// with other values through Device.ResetStandIn(settings).
+// the values the stand-in modem starts with. This is the one place they are set.
 
 using System.Collections.Generic;
 using Calvalin.Mbm.Enums;
@@ -159,7 +158,7 @@ namespace Calvalin.MBM
         public int SmsCapacity { get; set; }
         public string ServiceCenter { get; set; }
 
-        /// <summary>Milliseconds from SendSMS to the SMS-sent event; below 0 the event waits for RaiseSmsSent().</summary>
+        /// <summary>Milliseconds from SendSMS to the SMS-sent event.</summary>
         public int SmsSentDelay { get; set; }
         public int PhoneBookCapacity { get; set; }
         public List<PhoneBookPost> PhoneBook { get; set; }

@@ -13,10 +13,5 @@ namespace Calvalin.Mbm.Converters
         {
             return (int)(ModuleState)value > (int)ModuleState.DEVICE_NOT_RESPONDING;
         }
-
-        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -17,19 +17,16 @@ namespace Calvalin.Mbm.Legacy
         public List<TextMessage> ReceivedList
         {
             get { return mReceivedList; }
-            set { mReceivedList = value; }
         }
 
         public List<TextMessage> OutboxList
         {
             get { return mOutboxList; }
-            set { mOutboxList = value; }
         }
 
         public List<TextMessage> SentList
         {
             get { return mSentList; }
-            set { mSentList = value; }
         }
     }
 }

@@ -15,19 +15,16 @@ namespace Calvalin.Mbm.Legacy
         public string Address
         {
             get { return mAddress; }
-            set { mAddress = value; }
         }
 
         public DateTime DateTime
         {
             get { return mDateTime; }
-            set { mDateTime = value; }
         }
 
         public string Text
         {
             get { return mText; }
-            set { mText = value; }
         }
     }
 }

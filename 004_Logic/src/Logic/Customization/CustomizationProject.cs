@@ -144,13 +144,12 @@ namespace Calvalin.Mbm.ModelComponent.Customization
         /// <summary>
         /// Adds a new operator branding (saved with SaveBranding).
         /// </summary>
-        public Branding AddOperator(string name, string folder)
+        public void AddOperator(string name, string folder)
         {
             Branding branding = CreateBranding(name, folder, false);
             branding.HasChanged = true;
             mBrandings.Add(branding);
             SelectedBranding = branding;
-            return branding;
         }
 
         /// <summary>

@@ -9,14 +9,8 @@ namespace Calvalin.Mbm.Debug
     {
         void Log(Severity severity, string messageFormat, params object[] messageParameters);
 
-        void Log(string function, Severity severity, string messageFormat, params object[] messageParameters);
-
         void LogToDebug(string messageFormat, params object[] messageParameters);
 
-        void LogToTrace(string messageFormat, params object[] messageParameters);
-
         void LogException(Exception ex, string messageFormat, params object[] messageParameters);
-
-        void LogCrash(Exception ex);
     }
 }

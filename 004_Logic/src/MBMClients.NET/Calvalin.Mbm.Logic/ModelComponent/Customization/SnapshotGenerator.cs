@@ -178,7 +178,7 @@ namespace Calvalin.Mbm.ModelComponent.Customization
             if (!imageFilePath.EndsWith("\\")) imageFilePath += Path.DirectorySeparatorChar;
 
             // Loop through all languages
-            foreach (SupportedLanguages lang in Enum.GetValues(typeof(SupportedLanguages)).Cast<SupportedLanguages>().Distinct())
+            foreach (SupportedLanguages lang in Enum.GetValues(typeof(SupportedLanguages)))
             {
                 string langAbbrevation = MbmPresentation.MbmMessage.ModemMessage.GetLanguageCodeFromSupportedLanguage(lang);
                 string pathWm = imageFilePath + "WM\\" + languageMapper[langAbbrevation] + "\\";

@@ -15,15 +15,7 @@ namespace Calvalin.Mbm.MbmSystem
 
         int NbrOfDigitsForContactMatch { get; }
 
-        string ApplicationTitle { get; }
-
-        string SupportUpdateLink { get; }
-
         string InstalledWMVersion { get; }
-
-        string SupportLink { get; }
-
-        string SupportPhone { get; }
 
         bool AutoStartSetting { get; }
 
@@ -41,22 +33,12 @@ namespace Calvalin.Mbm.MbmSystem
 
         bool IsWinSevenApi { get; }
 
-        bool DisableAutoConnect { get; }
-
         WMCoreCaps WMCoreCapability { get; }
-
-        bool AllowAutoConnectAfterSleep { get; }
-
-        bool AutoConnectStartup { get; }
-
-        string DriverVersion { get; }
 
         int MbmDbgLogEnabled { get; set; }
 
         string MUpdaterPath { get; }
 
         string WMCorePath { get; }
-
-        string ResourcesPath { get; }
     }
 }
