@@ -200,9 +200,10 @@ namespace Calvalin.MBM
             get { return mRegistration == RegistrationType.Home || mRegistration == RegistrationType.Roaming; }
         }
 
+        /// <summary>The signal of the network the modem hears, whether or not it is registered on it.</summary>
         private int SignalBars
         {
-            get { return HasService ? mSignalBars : 0; }
+            get { return mNetwork != null ? mSignalBars : 0; }
         }
 
         private StandInNetwork FindNetwork(string networkCode)

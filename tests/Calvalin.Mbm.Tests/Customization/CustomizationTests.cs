@@ -130,8 +130,19 @@ namespace Calvalin.Mbm.Tests.Customization
             acme.AddImsiRef(removed);
             acme.RemoveImsiRef(removed);
             acme.AddImsiRef(Network(310, 150, true));
+            // a font size and a yes/no value that do not parse stay invalid and are not saved
+            CustomizationProperty fontSize = acme.CustomizationProperties.Where(p => p.PropertyGroup != null)
+                .SelectMany(p => p.PropertyGroup).Single(p => p.PropertyName == "GenericAppTitleFontSize");
+            CustomizationProperty useImage = acme.CustomizationProperties.Single(p => p.PropertyName == "UseImageAsMainBackground");
+            fontSize.CustLevel = useImage.CustLevel = CustomizationProperty.CustomLevel.Operator;
+            fontSize.Value = "twelve";
+            useImage.Value = "maybe";
+            Assert.False(fontSize.IsValid || useImage.IsValid);
             acme.SaveBranding();
             acme.SaveBranding();
+            XElement saved = XElement.Load(Path.Combine(folder, "Acme.cust.xml"));
+            Assert.Null(saved.Element("GenericAppTitleFontSize"));
+            Assert.Null(saved.Element("UseImageAsMainBackground"));
 
             XElement mapping = XElement.Load(Path.Combine(folder, "OM.xml"));
             XElement acmeElement = mapping.Elements("Operator").Single();

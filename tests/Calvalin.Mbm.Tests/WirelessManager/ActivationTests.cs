@@ -39,6 +39,7 @@ namespace Calvalin.Mbm.Tests.WirelessManager
                 ActivationReminderData data;
                 DataSourceFactory.ReminderData.GetActivationReminderData(model.SIM.ICCID, out data);
                 Assert.True(data.remindIn7Days);
+                Assert.Equal(model.SIM.ICCID, data.lastICCIDDisplayed); // kept under the SIM, not under "NoSIM"
             }
             finally
             {

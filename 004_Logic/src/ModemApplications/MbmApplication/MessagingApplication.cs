@@ -183,7 +183,20 @@ namespace Calvalin.Mbm.MbmApplication
                 case "ShowClassZeroSms":
                     MbmPresentation.UserMessage.ShowClassZeroSms(e.Param);
                     break;
+                case "ShowMainWindow":
+                    MbmFramework.Thread.ExecuteOnMainThread(ShowMainWindow);
+                    break;
             }
+        }
+
+        private void ShowMainWindow()
+        {
+            if (mMainWindow.WindowState == WindowState.Minimized)
+            {
+                mMainWindow.WindowState = WindowState.Normal;
+            }
+            mMainWindow.Show();
+            mMainWindow.Activate();
         }
 
         /// <summary>

@@ -868,7 +868,7 @@ namespace Calvalin.Mbm.ModelObject.Customization
             int result = 0;
             IsValid = int.TryParse(p, out result);
             FirePropertyChanged("IsValid");
-            return result;
+            return IsValid ? (object)result : null;
         }
 
         private object ParseFontFamily(string p)
@@ -884,7 +884,7 @@ namespace Calvalin.Mbm.ModelObject.Customization
             bool result = false;
             IsValid = bool.TryParse(p, out result);
             FirePropertyChanged("IsValid");
-            return result;
+            return IsValid ? (object)result : null;
         }
 
         #endregion

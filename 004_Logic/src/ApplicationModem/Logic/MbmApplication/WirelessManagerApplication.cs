@@ -356,7 +356,7 @@ namespace Calvalin.Mbm.MbmApplication
 
         private void OnHelpPressedMultipleProfilesWindowHandler( object sender, ExecutedRoutedEventArgs e )
         {
-            mModel.MbmSystem.Execute( "ShowHelp_MultipleProfilesWindow" );
+            mModel.MbmSystem.Execute( "ShowHelp_WmMultipleProfiles" );
         }
 
         void HandleCloseFrequencyBandWindow()
