@@ -72,7 +72,10 @@ namespace Calvalin.MBM
             }
         }
 
-        /// <summary>Turns the radio on or off and sets its mode; the modem registers or loses the network.</summary>
+        /// <summary>
+        /// Turns the radio on or off and sets its mode; the modem registers or loses the network. The events
+        /// come as the module's answer.
+        /// </summary>
         public int SetRadioState(bool isOn, RadioMode mode)
         {
             Pending pending = new Pending();
@@ -97,7 +100,7 @@ namespace Calvalin.MBM
                 }
             }
 
-            Raise(pending);
+            RaiseLater(pending);
             return result;
         }
 
@@ -516,6 +519,8 @@ namespace Calvalin.MBM
             pending.Add(EventType.ConnectionStatusEvent, new ConnectionStatusEventArgs { State = ConnectionState.Connected, IPAddress = mSettings.IPAddress, ErrorCode = result });
             pending.Add(EventType.GenericUpdaterEvent, new GenericUpdaterEventArgs { Type = GenericUpdaterEventType.IPAddressChanged, Data = mSettings.IPAddress });
             pending.Add(EventType.GenericUpdaterEvent, new GenericUpdaterEventArgs { Type = GenericUpdaterEventType.DNSAddressChanged, Data = mSettings.Dns1 });
+            pending.Add(EventType.GenericUpdaterEvent, new GenericUpdaterEventArgs { Type = GenericUpdaterEventType.IPV6_IP_ADDRESS_UPDATE, Data = mSettings.IPv6Address });
+            pending.Add(EventType.GenericUpdaterEvent, new GenericUpdaterEventArgs { Type = GenericUpdaterEventType.IPV6_NETWORK_PARAMETER_UPDATE, Data = mSettings.IPv6Dns1 });
             return result;
         }
 
@@ -563,6 +568,8 @@ namespace Calvalin.MBM
                 mConnectionState = ConnectionState.Disconnected;
                 pending.Add(EventType.ConnectionStatusEvent, new ConnectionStatusEventArgs { State = mConnectionState, IPAddress = string.Empty, ErrorCode = (int)Errors.NO_ERROR });
                 pending.Add(EventType.GenericUpdaterEvent, new GenericUpdaterEventArgs { Type = GenericUpdaterEventType.IPAddressChanged, Data = string.Empty });
+                pending.Add(EventType.GenericUpdaterEvent, new GenericUpdaterEventArgs { Type = GenericUpdaterEventType.IPV6_IP_ADDRESS_UPDATE, Data = string.Empty });
+                pending.Add(EventType.GenericUpdaterEvent, new GenericUpdaterEventArgs { Type = GenericUpdaterEventType.IPV6_NETWORK_PARAMETER_UPDATE, Data = string.Empty });
             }
 
             if (mConnectionState != idleState)
@@ -665,7 +672,10 @@ namespace Calvalin.MBM
             SetConnectionSetting(() => mAutoConnectionMode != mode, () => mAutoConnectionMode = mode);
         }
 
-        /// <summary>Changes an auto-connect setting; a change is told to every client with the generic AutoConnect event.</summary>
+        /// <summary>
+        /// Changes an auto-connect setting; a change is told to every client with the generic AutoConnect event,
+        /// as the module's answer.
+        /// </summary>
         private void SetConnectionSetting(System.Func<bool> isChanged, System.Action change)
         {
             Pending pending = new Pending();
@@ -680,7 +690,7 @@ namespace Calvalin.MBM
                 pending.Add(EventType.GenericUpdaterEvent, new GenericUpdaterEventArgs { Type = GenericUpdaterEventType.AutoConnect });
             }
 
-            Raise(pending);
+            RaiseLater(pending);
         }
 
         #endregion

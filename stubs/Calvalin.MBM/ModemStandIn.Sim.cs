@@ -270,12 +270,8 @@ namespace Calvalin.MBM
 
             Raise(pending);
 
-            // The outcome comes as the modem's answer to the lock command, a moment after the call has returned.
-            System.Threading.ThreadPool.QueueUserWorkItem(state =>
-            {
-                System.Threading.Thread.Sleep(50);
-                Raise(outcome);
-            });
+            // The outcome comes as the modem's answer to the lock command.
+            RaiseLater(outcome);
             return result;
         }
 

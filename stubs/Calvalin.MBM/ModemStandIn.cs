@@ -1,7 +1,9 @@
 // Stand-in for the modem's device API (Calvalin.MBM, the device's own library, not part of this source):
 // a modem held in memory. It answers every call from its own state and raises the registered callbacks,
 // synchronously on the calling thread, when that state changes (the SMS-sent event follows SendSMS after
-// ModemStandInSettings.SmsSentDelay, and the facility-lock event follows SetSIMLock, as a module answers). Calls marked "stand-in only" are not part of the device API: they
+// ModemStandInSettings.SmsSentDelay; the facility-lock event of SetSIMLock, the radio and network events of
+// SetRadioState and the AutoConnect event of the auto-connect setters come a moment after the call has
+// returned, as a module answers). Calls marked "stand-in only" are not part of the device API: they
 // let a test or a run make the modem do what a network or a user would (receive an SMS, change network, ...).
 // The values it starts with are in ModemStandInSettings.
 
@@ -21,6 +23,8 @@ namespace Calvalin.MBM
         private readonly ModemStandInSettings mSettings;
         private readonly Dictionary<EventType, List<Callback>> mCallbacks = new Dictionary<EventType, List<Callback>>();
         private readonly HashSet<EventType> mNotifying = new HashSet<EventType>();
+        private readonly Queue<Pending> mLater = new Queue<Pending>();
+        private readonly object mRaisingLater = new object();
         private bool mIsOpen;
         private bool mIsDeviceInserted;
         private bool mIsDisposed;
@@ -84,6 +88,30 @@ namespace Calvalin.MBM
             {
                 Raise(item.Key, item.Value);
             }
+        }
+
+        /// <summary>Raises the events as the module's answer, a moment after the call has returned, in the order they were noted.</summary>
+        private void RaiseLater(Pending pending)
+        {
+            lock (mLater)
+            {
+                mLater.Enqueue(pending);
+            }
+
+            System.Threading.ThreadPool.QueueUserWorkItem(state =>
+            {
+                System.Threading.Thread.Sleep(50);
+                lock (mRaisingLater)
+                {
+                    Pending next;
+                    lock (mLater)
+                    {
+                        next = mLater.Dequeue();
+                    }
+
+                    Raise(next);
+                }
+            });
         }
 
         private void Raise(EventType type, EventArgs args)

@@ -27,6 +27,8 @@ namespace Calvalin.Mbm.Tests.WirelessManager
                 model.Connection.Execute("ToggleConnection");
                 Assert.Equal(ConnectionState.Connected, model.Connection.ConnectionState);
                 Assert.Equal("10.64.12.34", model.Connection.NetworkIP);
+                Assert.Equal(modem.Settings.IPv6Address, model.Connection.IPv6NetworkIP);
+                Assert.Equal(modem.Settings.IPv6Dns1, model.Connection.IPv6NetworkDNS1);
 
                 modem.Transfer(2000, 1000, 1000);
                 Assert.Equal(2000UL, model.Connection.Statistics.SessionDownload);
@@ -36,6 +38,7 @@ namespace Calvalin.Mbm.Tests.WirelessManager
 
                 model.Connection.Execute("ToggleConnection");
                 Assert.Equal(ConnectionState.NoCallActive, model.Connection.ConnectionState);
+                Assert.Equal(string.Empty, model.Connection.IPv6NetworkIP);
                 Assert.Equal("500 " + model.Message.ConnectionStatisticsBytes, model.Connection.Statistics.WeekDownloadText);
             }
             finally

@@ -24,20 +24,19 @@ namespace Calvalin.Mbm.Tests.WirelessManager
             {
                 config.IsRadioStateOn = false;
                 config.RAT = RadioMode.RADIO_TECHNO_GSM;
+                config.IsKeepRadioStateDuringShutdownOn = true;
                 config.Execute("ApplyRadioConfig");
                 WirelessManagerFixture.WaitForModuleState(ModuleState.SW_RADIO_SWITCH_OFF);
                 Assert.False(model.Device.IsRadioOn);
                 Assert.True(TestEnvironment.WaitFor(() => !config.IsApplyingRadioConfig));
                 Assert.Equal(RadioMode.RADIO_TECHNO_GSM, modem.GetRadioMode(ref error));
+                Assert.True(modem.GetShutdownRadioState(ref error)); // changed in the same Apply as the radio
 
                 config.IsSleepRadioStateOn = false;
-                config.IsKeepRadioStateDuringShutdownOn = true;
-                config.Execute("ApplyRadioConfig");
-                Assert.True(TestEnvironment.WaitFor(() => modem.GetShutdownRadioState(ref error)));
-                Assert.False(modem.GetSleepRadioState(ref error));
                 config.IsKeepRadioStateDuringShutdownOn = false;
                 config.Execute("ApplyRadioConfig");
                 Assert.True(TestEnvironment.WaitFor(() => !modem.GetShutdownRadioState(ref error)));
+                Assert.False(modem.GetSleepRadioState(ref error));
 
                 config.Execute("SetRadioDefaultConfig");
                 WirelessManagerFixture.WaitForModuleState(ModuleState.READY_TO_COMMUNICATE);
@@ -66,16 +65,19 @@ namespace Calvalin.Mbm.Tests.WirelessManager
             int error = 0;
 
             config.IsAutoConnectOn = true;
+            config.IsAutoConnectAfterSleepOn = true;
             config.Execute("ApplyConnectionConfig");
             Assert.True(modem.GetAutoConnect(ref error));
+            Assert.True(modem.GetAutoconnectAfterSleep(ref error));
             Assert.False(config.HasConnectionChanged);
 
-            config.IsAutoConnectAfterSleepOn = true;
+            config.IsAutoConnectAfterSleepOn = false;
             config.RejectConnectionConfig();
-            Assert.False(config.IsAutoConnectAfterSleepOn);
+            Assert.True(config.IsAutoConnectAfterSleepOn);
 
             config.Execute("SetConnectionDefaultConfig");
             Assert.False(modem.GetAutoConnect(ref error));
+            Assert.False(modem.GetAutoconnectAfterSleep(ref error));
 
             config.AutoConnectionMode = ConnectionMode.HOME_ONLY;
             config.Execute("ApplyAutoConnectionModeConfig");
