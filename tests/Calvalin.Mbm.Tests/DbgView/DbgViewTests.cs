@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text;
 using System.Windows.Input;
 using Calvalin.Mbm.Debug;
 using Calvalin.Mbm.Model;
@@ -145,7 +147,7 @@ namespace Calvalin.Mbm.Tests.DbgView
         {
             var registry = TestEnvironment.Registry;
             int level = registry.MbmDbgLevel, output = registry.MbmDbgLogEnabled;
-            string file = registry.MbmDbgLogFile;
+            string file = registry.MbmDbgLogFile, port = registry.MbmDbgModulePort;
             try
             {
                 ((ICommand)Model).Execute("OpenConfiguration");
@@ -154,18 +156,22 @@ namespace Calvalin.Mbm.Tests.DbgView
                 registry.MbmDbgLevel = 1 | 8 | 32;
                 registry.MbmDbgLogEnabled = 1;
                 registry.MbmDbgLogFile = @"C:\WMCore.log";
+                registry.MbmDbgModulePort = "COM7";
                 DbgConfigComponent config = Model.DbgConfig;
                 config.InitializeComponent();
                 Assert.True(config.Verbose && config.Info && config.Error && config.FileOut);
                 Assert.False(config.Memory || config.Warning || config.MbmDbg || config.WinDbg);
                 Assert.Equal(@"C:\WMCore.log", config.FileName);
+                Assert.Equal("COM7", config.Port);
 
                 config.Warning = true;
                 config.WinDbg = true;
+                config.Port = "COM9";
                 TestEnvironment.UserMessage.ShowReturnValue = MbmDialogResult.Yes;
                 ((ICommand)config).Execute("Apply");
                 Assert.Equal(1 | 8 | 16 | 32, registry.MbmDbgLevel);
                 Assert.Equal(1 | 4, registry.MbmDbgLogEnabled);
+                Assert.Equal("COM9", registry.MbmDbgModulePort);
                 // Mono has no service control: the restart of WMCoreService is tried and its failure shown
                 Assert.StartsWith("Failed to Restart the service", TestEnvironment.UserMessage.LastMessage);
                 Assert.Contains("CloseConfiguration", mEvents);
@@ -175,7 +181,26 @@ namespace Calvalin.Mbm.Tests.DbgView
                 registry.MbmDbgLevel = level;
                 registry.MbmDbgLogEnabled = output;
                 registry.MbmDbgLogFile = file;
+                registry.MbmDbgModulePort = port;
             }
+        }
+
+        [Fact]
+        public void LinesFromTheModulesDebugPortReachTheLiveView()
+        {
+            ((ICommand)Model.DbgEvents).Execute(Comment.ClearLiveSession);
+            // an information packet of the debug mux, as the listener reads it from the port: type, sequence
+            // numbers, the channel and two lines of the module's log
+            byte[] body = new byte[] { (byte)DebugMuxPacket.DebugMuxMessageType.INFORMATION, 0, 0, 0 }
+                .Concat(Encoding.ASCII.GetBytes("radio on\nnetwork found\n")).ToArray();
+            DebugMuxPacket packet = new DebugMuxPacket(body, 0, body.Length);
+            Assert.True(packet.Parse());
+            typeof(DebugMuxListener).GetMethod("HandleRequest", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(new DebugMuxListener(), new object[] { packet });
+
+            Assert.True(TestEnvironment.WaitFor(() => Model.DbgEvents.FilterLogg.Count == 2));
+            Assert.Equal(new[] { "radio on", "network found" }, ShownTexts());
+            Assert.Equal(2, Model.DbgEvents.NbrOfRows);
         }
 
         [Fact]

@@ -7,6 +7,9 @@ namespace Calvalin.Mbm.ModelComponent.Debug
         /// <summary>Debug Listener Component instance</summary>
         private static DbgListenerComponent mInstance;
 
+        /// <summary>The listener of the module's debug port</summary>
+        private DebugMuxListener mListener;
+
         /// <summary>Gets the singleton instance of the ModelComponent</summary>
         public static DbgListenerComponent Instance
         {
@@ -32,6 +35,8 @@ namespace Calvalin.Mbm.ModelComponent.Debug
         /// <summary>Initialzie the ModelComponent</summary>
         public override void InitializeComponent()
         {
+            mListener = new DebugMuxListener();
+            mListener.Start();
         }
 
         /// <summary>Handles a execute comment pointed to me</summary>
@@ -46,6 +51,10 @@ namespace Calvalin.Mbm.ModelComponent.Debug
         /// <summary>Dispose the ModelComponent for save shutdown (memory etc)</summary>
         public override void Dispose()
         {
+            if (null != mListener)
+            {
+                mListener.Stop();
+            }
         }
         #endregion
     }

@@ -53,6 +53,12 @@ namespace Calvalin.Mbm.Model
             get { return ModelComponentFactory.GetInstance<DbgConfigComponent>(); }
         }
 
+        /// <summary>Gets the listener of the live session</summary>
+        public DbgListenerComponent DbgListener
+        {
+            get { return ModelComponentFactory.GetInstance<DbgListenerComponent>(); }
+        }
+
         /// <summary>Gets the texts of the view</summary>
         public DbgMessage Message
         {
@@ -93,6 +99,7 @@ namespace Calvalin.Mbm.Model
         {
             DbgFile.InitializeComponent();
             DbgEvents.InitializeComponent();
+            DbgListener.InitializeComponent();
         }
 
         /// <summary>Called when the application has run</summary>
@@ -106,6 +113,7 @@ namespace Calvalin.Mbm.Model
             DbgFile.Dispose();
             DbgEvents.Dispose();
             DbgConfig.Dispose();
+            DbgListener.Dispose();
         }
         #endregion
 

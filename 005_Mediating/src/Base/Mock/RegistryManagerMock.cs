@@ -31,6 +31,8 @@ namespace Calvalin.Mbm.MbmSystem.Mock
 
         public string MbmDbgLogFile { get; set; }
 
+        public string MbmDbgModulePort { get; set; }
+
         public int DefaultRadioAccessTecno { get; set; }
 
         public WMCoreCaps WMCoreCapability { get; set; }

@@ -144,12 +144,14 @@ namespace Calvalin.Mbm.ModelComponent.Debug
             int parameter = 0;
             int logEnabled = 0;
             string logFile = "";
+            string modulePort = "";
 
             try
             {
                 parameter  = MbmFramework.Registry.MbmDbgLevel;
                 logEnabled = MbmFramework.Registry.MbmDbgLogEnabled;
                 logFile    = MbmFramework.Registry.MbmDbgLogFile;
+                modulePort = MbmFramework.Registry.MbmDbgModulePort;
             }
             catch (Calvalin.Mbm.MbmException E)
             {
@@ -159,7 +161,7 @@ namespace Calvalin.Mbm.ModelComponent.Debug
 	        m_nMask		= parameter;
 	        m_nOutput	= logEnabled;
 	        m_LogFile	= logFile;
-	        m_modulePort= "";
+	        m_modulePort= modulePort;
 
             Verbose         = (0 != (m_nMask & 1));
             Memory          = (0 != (m_nMask & 2));
@@ -175,6 +177,7 @@ namespace Calvalin.Mbm.ModelComponent.Debug
             MbmDbg   		= (0 != (m_nOutput & 2));
             WinDbg   		= (0 != (m_nOutput & 4));
             FileName	    = m_LogFile;
+            Port            = m_modulePort;
 
             ComPorts = new List<string>();
 
@@ -222,6 +225,7 @@ namespace Calvalin.Mbm.ModelComponent.Debug
                 MbmFramework.Registry.MbmDbgLevel = m_nMask;
                 MbmFramework.Registry.MbmDbgLogFile = m_LogFile;
                 MbmFramework.Registry.MbmDbgLogEnabled = m_nOutput;
+                MbmFramework.Registry.MbmDbgModulePort = m_modulePort;
             }
             catch (MbmException E)
             {

@@ -456,6 +456,7 @@ namespace Calvalin.Mbm.ModelComponent.Debug
         private void OnNewMessage(DbgEvent eve)
 
         {
+            ModelComponentFactory.GetInstance<DbgEntryCollectionComponent>().Add(eve);
         }
 
         private void Run()

@@ -37,6 +37,8 @@ namespace Calvalin.Mbm.MbmSystem
 
         int MbmDbgLogEnabled { get; set; }
 
+        string MbmDbgModulePort { get; set; }
+
         string MUpdaterPath { get; }
 
         string WMCorePath { get; }

@@ -33,6 +33,7 @@ namespace Calvalin.Mbm.MbmSystem
         private const string REG_VALUE_MBM_DBG_LEVEL = "MBM_DbgLogLevel";
         private const string REG_VALUE_MBM_DBG_LOG_FILE = "MBM_DbgLogFile";
         private const string REG_VALUE_MBM_DBG_LOG_ENABLED = "MBM_DbgLogEn";
+        private const string REG_VALUE_MBM_DBG_MODULE_PORT = "MBM_DbgModulePort";
         private const string REG_VALUE_WMCORE_CAPABILITY = "WMCoreCapability";
         private const string REG_VALUE_ALLOW_AUTOCONNECT_AFTER_SLEEP = "AllowAutoConnectAfterSleep";
         private const string REG_VALUE_AUTOCONNECT_STARTUP = "AutoConnectStartup";
@@ -641,6 +642,21 @@ namespace Calvalin.Mbm.MbmSystem
             set
             {
                 this.SetRegistryValueInWmCorePath(REG_VALUE_MBM_DBG_LOG_ENABLED, value);
+            }
+        }
+
+        /// <summary>
+        /// The module's debug port that the live session of MBM DBG View listens to.
+        /// </summary>
+        public string MbmDbgModulePort
+        {
+            get
+            {
+                return (string)this.GetRegistryValueInWmCorePath(REG_VALUE_MBM_DBG_MODULE_PORT);
+            }
+            set
+            {
+                this.SetRegistryValueInWmCorePath(REG_VALUE_MBM_DBG_MODULE_PORT, value);
             }
         }
 		
