@@ -143,7 +143,7 @@ namespace Calvalin.Mbm.Controls
                             while (true)
                             {
                                 position++;
-                                if (position > cIpAddressStyle.Length)
+                                if (position >= cIpAddressStyle.Length - 1)
                                 {
                                     break;
                                 }
