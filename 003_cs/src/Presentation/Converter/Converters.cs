@@ -392,7 +392,7 @@ namespace Calvalin.Mbm.Converters
     {
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            if (values.Count() == 2)
+            if (values.Count() == 2 && values[0] is bool && values[1] is ModuleState)
             {
                 // Convert from Modem Gps state
                 var whatToShow = (Notification)parameter;
@@ -596,7 +596,7 @@ namespace Calvalin.Mbm.Converters
             bool SnSettingsEdited = (bool)values[2];
             bool PinLockSettingsEdited = (bool)values[3];
 
-            return (SelectedSameAsActiveProfile) ? (SnSettingsEdited && ApnSettingsEdited && PinLockSettingsEdited) : ApnSettingsEdited;
+            return (SelectedSameAsActiveProfile) ? (SnSettingsEdited || ApnSettingsEdited || PinLockSettingsEdited) : ApnSettingsEdited;
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
