@@ -24,7 +24,7 @@ namespace Calvalin.Mbm.Converters
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             SMSGuiStatus status = (SMSGuiStatus)value;
-            bool isSmscNumberAvailable = status == SMSGuiStatus.SMSUnlocked;
+            bool isSmscNumberAvailable = status == Status;
             if (!ResultAsVisibility)
             {
                 return isSmscNumberAvailable;
