@@ -219,7 +219,7 @@ namespace Calvalin.Mbm.Messaging.UserControls
         private void smsList_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (smsList.SelectedItems == null) NbrOfSelectedItems = 0;
-            if (!(reftoitems.Equals(smsList.ItemsSource)))
+            if (!(object.Equals(reftoitems, smsList.ItemsSource)))
             {
                 // I.E. Set correct focus element when switching folder or what not.
                 FocusManager.SetFocusedElement(Application.Current.MainWindow, smsList);
