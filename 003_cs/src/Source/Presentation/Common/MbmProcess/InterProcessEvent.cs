@@ -55,10 +55,19 @@ namespace Calvalin.Mbm.MbmProcess
         {
             StartListen(SHOW_SMS, () =>
             {
-                XElement data = XElement.Load(GetDataFile(SHOW_SMS));
+                int id;
+                try
+                {
+                    XElement data = XElement.Load(GetDataFile(SHOW_SMS));
+                    id = int.Parse(data.Element("Id").Value);
+                }
+                catch (Exception)
+                {
+                    return;
+                }
                 if (ShowSms != null)
                 {
-                    ShowSms(int.Parse(data.Element("Id").Value));
+                    ShowSms(id);
                 }
             });
         }
@@ -78,10 +87,23 @@ namespace Calvalin.Mbm.MbmProcess
         {
             StartListen(SYNCHRONIZE_SMS_NOTIFICATION, () =>
             {
-                XElement data = XElement.Load(GetDataFile(SYNCHRONIZE_SMS_NOTIFICATION));
+                string phoneNumber;
+                string text;
+                int id;
+                try
+                {
+                    XElement data = XElement.Load(GetDataFile(SYNCHRONIZE_SMS_NOTIFICATION));
+                    phoneNumber = data.Element("PhoneNumber").Value;
+                    text = data.Element("Text").Value;
+                    id = int.Parse(data.Element("Id").Value);
+                }
+                catch (Exception)
+                {
+                    return;
+                }
                 if (SynchronizeSmsNotification != null)
                 {
-                    SynchronizeSmsNotification(data.Element("PhoneNumber").Value, data.Element("Text").Value, int.Parse(data.Element("Id").Value));
+                    SynchronizeSmsNotification(phoneNumber, text, id);
                 }
             });
         }
