@@ -37,7 +37,6 @@ namespace Calvalin.Mbm.ModelComponent
             MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.HIPHOP, "Partner server status: " + lResponse.StatusDescription);
 
             lResponse.Close();
-            mMessageSent = false;
         }
     }
 
