@@ -199,6 +199,7 @@ namespace Calvalin.Mbm.Tests.Gps
             Assert.True(handler.IsVisible);
 
             handler.Execute("EventYes");
+            handler.Execute("EventYes"); // a second click, after the pane has closed
 
             Assert.True(Modem.GetAnswer(id));
             Assert.False(handler.IsVisible);
@@ -215,6 +216,7 @@ namespace Calvalin.Mbm.Tests.Gps
             mModel.CertificatEventHandler.AddNewEvent(new SuplEventObject { IsNotification = false, IsYesNoMode = true, Reference = certificate });
 
             mModel.CertificatEventHandler.Execute("EventNo");
+            mModel.CertificatEventHandler.Execute("EventNo"); // a second click, after the pane has closed
 
             Assert.False(Modem.GetAnswer(certificate));
             Assert.False(mModel.CertificatEventHandler.IsVisible);

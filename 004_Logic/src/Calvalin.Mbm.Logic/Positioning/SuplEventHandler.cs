@@ -193,6 +193,11 @@ namespace Calvalin.Mbm.ModelComponent
 
         public void HandleSuplEventResponse(MbmDialogResult messageBoxResult, SuplEventObject suplEventObject)
         {
+            if (suplEventObject == null)
+            {
+                return;
+            }
+
             if (suplEventObject.IsNotification)
             {
                 FinishCurrentEvent(messageBoxResult.ToString());
