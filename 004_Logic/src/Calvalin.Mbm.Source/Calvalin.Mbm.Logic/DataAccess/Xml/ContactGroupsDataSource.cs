@@ -206,6 +206,7 @@ namespace Calvalin.Mbm.DataAccess
                 {
                     MbmFramework.Debug.Log(Debug.Severity.Warning, e.Message);
                     saveResult = false;
+                    return ModelObjectFactory.Create<ContactGroupObject>();
                 }
 
                 if (saveResult == true)
