@@ -858,8 +858,9 @@ namespace Calvalin.Mbm.ModelComponent
 
                 if (!CustomProfileExists(cp))
                 {
-                    SaveProfile(cp);
+                    cp.ID = -1;
                     m_profileList.Add(cp);
+                    SaveProfile(cp);
                     Calvalin.Mbm.MbmFramework.Debug.Log(Severity.INFORMATIONAL, "Found a new Profile that matches the MccAndMnc, adding it to the profile list. ID = {0}, Name = {1}, APN = {2}", cp.ID, cp.Name, cp.APN);
                 }
             }
