@@ -233,6 +233,13 @@ namespace Calvalin.Mbm.Tests.Sms
             mModel.Configuration.RequestReply = true;
             mModel.Configuration.RejectPopUpChanges();
             Assert.False(mModel.Configuration.RequestReply);
+
+            // The settings are read again (as when the SIM is unlocked) while a new SMS is being written.
+            int maxConcatenated = mModel.Configuration.MaxConcatenated;
+            mModel.SendMessage.NewSMS.Text = "Job 10: being written";
+            mModel.Configuration.SyncNoteBookWithModule();
+            Assert.Equal(maxConcatenated, mModel.Configuration.MaxConcatenated);
+            SmsUtility.Execute(mModel.SendMessage, "ClearNewSms");
         }
 
         [Fact]

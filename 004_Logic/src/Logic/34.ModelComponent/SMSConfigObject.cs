@@ -912,15 +912,12 @@ namespace Calvalin.Mbm.ModelComponent
                 DeliveryReport = (bool)dictionary["DeliveryReport"],
                 RequestReply = (bool)dictionary["RequestReply"],
                 ConnectionType = (Calvalin.MBM.SMSConnectionType)dictionary["ConnectionType"],
-                MaxConcatenated = (int)dictionary["MaxConcatenated"],
                 AutoRetrySending = (bool)dictionary["AutoRetrySending"],
                 ShowClassZeroSMS = (bool)dictionary["ShowClassZeroSMS"],
                 IncludeSMSBodyInReply = (bool)dictionary["IncludeSMSBodyInReply"],
                 PlaySoundOnNewSMS = (bool)dictionary["PlaySoundOnNewSMS"],
                 ShowAnimationOnNewSMS = (bool)dictionary["ShowAnimationOnNewSMS"],
                 UseSIMServiceCenterNumber = (bool)dictionary["UseSIMServiceCenterNumber"],
-                UseCustomDataPath = (bool)dictionary["UseCustomDataPath"],
-                SmsDataPath = (string)dictionary["SmsDataPath"],
                 UseCustomSound = (bool)dictionary["UseCustomSound"],
                 NewSMSSoundPath = (string)dictionary["NewSMSSoundPath"],
                 Wm5SmsPhoneBookSync = (bool)dictionary["Wm5SmsPhoneBookSync"],
@@ -1525,24 +1522,26 @@ namespace Calvalin.Mbm.ModelComponent
         // Reads saved properties.
         private void GetSavedConfigTabSettings()
         {
-            SMSConfigObject configObject = ToObj(ReadConfiguration());
+            Dictionary<string, object> savedValues = ReadConfiguration();
+            SMSConfigObject configObject = ToObj(savedValues);
+            int savedMaxConcatenated = (int)savedValues["MaxConcatenated"];
             ValidityPeriod = configObject.ValidityPeriod;
             ConnectionType = configObject.ConnectionType;
             ShowClassZeroSMS = configObject.ShowClassZeroSMS;
-            if (configObject.MaxConcatenated > 10)
+            if (savedMaxConcatenated > 10)
             {
                 MaxConcatenated = 10;
             }
-            else if (configObject.MaxConcatenated < 1)
+            else if (savedMaxConcatenated < 1)
             {
                 MaxConcatenated = 1;
             }
             else
             {
-                MaxConcatenated = configObject.MaxConcatenated;
+                MaxConcatenated = savedMaxConcatenated;
             }
-            UseCustomDataPath = configObject.UseCustomDataPath;
-            m_SmsDataPath = configObject.SmsDataPath;
+            UseCustomDataPath = (bool)savedValues["UseCustomDataPath"];
+            m_SmsDataPath = (string)savedValues["SmsDataPath"];
             SmsDataPath = m_SmsDataPath;
 
             int error = 0;
@@ -1820,7 +1819,7 @@ namespace Calvalin.Mbm.ModelComponent
                         {
                             break;
                         }
-                        else if (!simIMSI.StartsWith(checkOpName))
+                        else if (!opNames.Any(name => simIMSI.StartsWith(name.Trim())))
                         {
                             MbmFramework.Debug.Log(Severity.Info, "Reset MaxConcatenated, no customized SIM.");
                             ResetLongSmsSupport();
