@@ -416,8 +416,8 @@ namespace Calvalin.Mbm.ModelComponent.Customization
                 case GPSGUIState.CertEvent:
                     {
                         this.CustGPS.UserState.ShowNotify = true;
-                        this.CustGPS.NotificationEventHandler.IsVisible = true;
-                        this.CustGPS.CertificatEventHandler.IsVisible = false;
+                        this.CustGPS.NotificationEventHandler.IsVisible = false;
+                        this.CustGPS.CertificatEventHandler.IsVisible = true;
 
                     }
 
