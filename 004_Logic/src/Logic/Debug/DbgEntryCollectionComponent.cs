@@ -104,7 +104,7 @@ namespace Calvalin.Mbm.ModelComponent.Debug
         /// <param name="row">TableRow</param>
         internal void Add(DbgEvent row)
         {
-            Logg.Add(row);
+            lock (Logg) Logg.Add(row);
             FirePropertyChanged("NbrOfRows");
 
             if (this.IsInFilter(row))
@@ -120,7 +120,7 @@ namespace Calvalin.Mbm.ModelComponent.Debug
         /// <param name="rows">TableRows</param>
         internal void AddRange(IEnumerable<DbgEvent> rows)
         {
-            Logg.AddRange(rows);
+            lock (Logg) Logg.AddRange(rows);
             FirePropertyChanged("NbrOfRows");
 
             var rowsInFilter = rows.Where(d => this.IsInFilter(d));
@@ -139,7 +139,7 @@ namespace Calvalin.Mbm.ModelComponent.Debug
         /// <summary>Clears the collection</summary>
         internal void Clear()
         {
-            Logg.Clear();
+            lock (Logg) Logg.Clear();
             FirePropertyChanged("NbrOfRows");
             UpdateFilter();
         }
@@ -363,7 +363,8 @@ namespace Calvalin.Mbm.ModelComponent.Debug
         public void UpdateFilter()
         {
             var filteredLog = Logg.Where(e => this.IsInFilter(e));
-            var inFilter = filteredLog.ToList();
+            List<DbgEvent> inFilter;
+            lock (Logg) inFilter = filteredLog.ToList();
 
             Calvalin.Mbm.MbmFramework.Thread.ExecuteOnMainThread(() =>
                 {
