@@ -246,7 +246,7 @@ namespace Calvalin.Mbm.Model
             SMSObject selectedMessage;
             if (id == -1)
             {
-                selectedMessage = SMSList.SMSs[SMSList.SMSs.Count - 1];
+                selectedMessage = SMSList.SMSs.LastOrDefault();
             }
             else
             {
