@@ -547,6 +547,7 @@ namespace Calvalin.Mbm.ModelComponent
                     }
                 case Calvalin.MBM.Errors.SIM_NETWORK_LOCKED:
                     {
+                        attemptsLeft = e.Pin1Attempts;
 
                         // Change texts for Wrong SIM/Network Lock code to more specific lock texts.
                         if (attemptsLeft >= 2)
