@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using Calvalin.Mbm.Enums;
 using Calvalin.Mbm.Input;
@@ -54,10 +55,14 @@ namespace Calvalin.Mbm.Tests.WirelessManager
             ModemStandIn modem = WirelessManagerFixture.Modem;
             bool askRoaming = MbmPresentation.Customization.Messaging.WMShowRoamingAgreed;
             MbmPresentation.Customization.Messaging.WMShowRoamingAgreed = true;
+            bool roamingAnnounced = false;
+            PropertyChangedEventHandler onNetworkChanged = (sender, e) => roamingAnnounced |= e.PropertyName == "IsRoaming";
+            model.Network.PropertyChanged += onNetworkChanged;
             modem.ChangeNetwork("24008", RegistrationType.Roaming);
             try
             {
                 Assert.True(TestEnvironment.WaitFor(() => model.Network.IsRoaming));
+                Assert.True(TestEnvironment.WaitFor(() => roamingAnnounced)); // the roaming indicator is told
                 TestEnvironment.UserMessage.ShowReturnValue = MbmDialogResult.No;
                 model.Connection.Execute("ToggleConnection");
                 Assert.Equal(model.Message.WMRoamingMessage, TestEnvironment.UserMessage.LastMessage);
@@ -70,6 +75,7 @@ namespace Calvalin.Mbm.Tests.WirelessManager
             }
             finally
             {
+                model.Network.PropertyChanged -= onNetworkChanged;
                 MbmPresentation.Customization.Messaging.WMShowRoamingAgreed = askRoaming;
                 modem.ChangeNetwork("24001", RegistrationType.Home);
                 WirelessManagerFixture.WaitForModuleState(ModuleState.READY_TO_COMMUNICATE);

@@ -464,6 +464,7 @@ namespace Calvalin.Mbm.ModelComponent
         {
             // Module state
             Device.ModuleStateUpdated += OnDeviceModuleStateUpdated;
+            if (Device.Interface == null) return;
             // Service state
             Device.Interface.RegisterCallback(EventType.ServiceState, OnNetworkStatusEvent);
             //Register and start notify
@@ -578,7 +579,7 @@ namespace Calvalin.Mbm.ModelComponent
             this.Registration = e.Registration;
             this.CurrentPlmnNetworkCode = e.NetworkCode;
             this.CurrentPlmnNetworkName = e.OperatorName;
-            this.m_isRoaming = (e.Registration == RegistrationType.Roam);
+            this.IsRoaming = (e.Registration == RegistrationType.Roam);
 
             if (e.HasService)  // Might be emergency call only or something else
             {
