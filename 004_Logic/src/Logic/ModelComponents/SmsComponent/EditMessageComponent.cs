@@ -170,7 +170,7 @@ namespace Calvalin.Mbm.ModelComponent
 
             sms.SmsMessageTextBoxUpdate += new SmsMessageTextBoxUpdateDelegate(OnSmsMessageTextBoxUpdate);
 
-            int nbrOfMessagesOriginal = m_nbrOfMessages;
+            int nbrOfMessagesOriginal = sms.NbrOfMessagesInSMS;
 
             CalculatePotentialMessageSize(newMessage);
 
