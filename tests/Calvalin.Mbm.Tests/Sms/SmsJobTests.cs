@@ -95,6 +95,16 @@ namespace Calvalin.Mbm.Tests.Sms
             Assert.True(TestEnvironment.WaitFor(() => draft.Status == SMSGuiStatus.Sent));
             Assert.Equal("Job 4: edited draft", SmsUtility.OnDisk(draft).Text);
             Assert.DoesNotContain(draft, mModel.SMSList.GetFilteredList(SMSGuiStatus.Drafts));
+
+            PhoneBookPostObject david = SmsUtility.SaveContact("David Job4", "+46701110402");
+            david.HomeNumber = "+4687110402";
+            SmsUtility.Execute(david, "SavePost");
+            SmsUtility.Execute(mModel.SendMessage, "OpenPhoneBookToPickContacts");
+            david.HomeNumberIsSelected = true;
+            SmsUtility.Execute(mModel.SendMessage, "AddContactsFromPhoneBookToSmsOk");
+            mModel.SendMessage.NewSMS.Text = "Job 4: draft to a picked number";
+            SmsUtility.Execute(mModel.SendMessage, "SaveNewSmsAsDraft");
+            Assert.Equal("+4687110402", mModel.SMSList.SMSs.Single(s => s.Text == "Job 4: draft to a picked number").Recivers.GetFirst().PhoneNumber);
         }
 
         [Fact]

@@ -676,7 +676,9 @@ namespace Calvalin.Mbm.ModelComponent
             {
                 sendToEmpty = true;
             }
+            alreadyGotSendToNumbers = true;
             ParseNumberString();
+            alreadyGotSendToNumbers = false;
             NewSMS.DateTime = DateTime.Now;
             SMSObject TempNewSMS = NewSMS;
             if (sendToEmpty)
@@ -1169,6 +1171,8 @@ namespace Calvalin.Mbm.ModelComponent
             {
                 SMSObject smstemp = NewSMS;
                 string sendTonumbersTemp = SendToNumbers;
+                string sendToContactTemp = sendToContact;
+                List<SelectedSmsContactNumber> selectedListTemp = new List<SelectedSmsContactNumber>(selectedSmsContactNumberList);
 
                 IsResendingOutbox = true;
                 updateIsResending();
@@ -1185,6 +1189,9 @@ namespace Calvalin.Mbm.ModelComponent
 
                 NewSMS = smstemp;
                 SendToNumbers = sendTonumbersTemp;
+                selectedSmsContactNumberList = selectedListTemp;
+                sendToContact = sendToContactTemp;
+                FirePropertyChanged("SendToContact");
                 this.FirePropertyChanged("NewSMS");
             }
         }
