@@ -492,11 +492,10 @@ namespace Calvalin.Mbm.ModelComponent.Debug
                         if (leftOverDataLength > 0)
                         {
                             Array.Copy(leftOverData, packetData, leftOverDataLength);
-                            totBytesConsumed += leftOverDataLength;
                         }
                         // Read any available data from the serial port and place it 
                         // in the packetData starting after any leftover data
-                        availableBytes = m_serialPort.Read(packetData, leftOverDataLength, availableBytes);
+                        availableBytes = m_serialPort.Read(packetData, leftOverDataLength, availableBytes) + leftOverDataLength;
                         //Initialize variables containing any leftover data
                         leftOverDataLength = 0;
 
