@@ -150,6 +150,7 @@ namespace Calvalin.Mbm.ModelComponent
 
                 foreach (var editGroup in post.EditGroups)
                 {
+                    newContact = ModelObjectFactory.Create<ContactGroupPost>();
                     var list = editGroup.ContactGroup.Contacts.Where(contact => contact.PhoneBookPostID == post.ID);
 
                     if (list.Count() == 1)
