@@ -148,7 +148,8 @@ namespace Calvalin.Mbm.ModelComponent
         private void UpdateModuleStateThreadSync(bool isUpdating, ModuleState newModuleState)
         {
             if (moduleStateWorkThread != null &&
-                moduleStateWorkThread.IsAlive)
+                moduleStateWorkThread.IsAlive &&
+                moduleStateWorkThread != Thread.CurrentThread)
             {
                 MbmFramework.Debug.Log(Severity.DEBUG, "Aborting moduleStateWorkThread");
                 moduleStateWorkThread.Abort();
