@@ -270,6 +270,7 @@ namespace Calvalin.Mbm.ModelComponent
             catch (Exception error)
             {
                 MbmFramework.Debug.LogException(error, "Crash");
+                isSyncingWithSim = false;
                 throw error;
             }
 
@@ -489,6 +490,10 @@ namespace Calvalin.Mbm.ModelComponent
         private void ImportNorviraSms()
         {
             MessageCenter norviraSmsTempList = DeserializeNorviraSmsList();
+            if (norviraSmsTempList == null)
+            {
+                return;
+            }
 
             AddSmsToSmsList(norviraSmsTempList);
 
@@ -659,6 +664,10 @@ namespace Calvalin.Mbm.ModelComponent
         /// </summary>
         public void DeleteSMS()
         {
+            if (UserState.SMSToShow == null)
+            {
+                return;
+            }
             UserState.SMSToShow.IsProcessing = true;
             if (UserState.SMSToShow.Status == SMSGuiStatus.SMSGUI_OUTBOX_DEL)
             {
@@ -674,6 +683,7 @@ namespace Calvalin.Mbm.ModelComponent
 
                     if (result != MbmDialogResult.OK)
                     {
+                        UserState.SMSToShow.IsProcessing = false;
                         return;
                     }
                 }

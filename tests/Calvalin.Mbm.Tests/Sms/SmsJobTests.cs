@@ -130,6 +130,13 @@ namespace Calvalin.Mbm.Tests.Sms
             mModel.UserState.ShowSMS(sms);
             SmsUtility.Execute(mModel.SMSList, "DeleteOpenSms");
             Assert.Equal(SMSGuiStatus.Trash, SmsUtility.OnDisk(sms).Status);
+            sms.IsReplyRequested = true;
+            mModel.UserState.ShowSMS(sms);
+            TestEnvironment.UserMessage.ShowReturnValue = MbmDialogResult.Cancel;
+            SmsUtility.Execute(mModel.SMSList, "DeleteOpenSms");
+            Assert.Contains(sms, mModel.SMSList.SMSs);
+            Assert.False(sms.IsProcessing);
+            TestEnvironment.UserMessage.ShowReturnValue = MbmDialogResult.OK;
             mModel.UserState.ShowSMS(sms);
             SmsUtility.Execute(mModel.SMSList, "DeleteOpenSms");
             Assert.DoesNotContain(sms, mModel.SMSList.SMSs);
