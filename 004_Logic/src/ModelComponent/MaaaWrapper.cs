@@ -495,7 +495,8 @@ namespace Calvalin.Mbm.ModelComponent
             try
             {
                 MAAAAPI_CORE_PATH path = new MAAAAPI_CORE_PATH ();
-                fnMaaaGetApnData.Invoke (ref path, MAAAAPI_APN_TYPE.MAAAAPI_APN_ACTIVATION, ref apnData);
+                MAAAAPI_RESULT iRetVal = fnMaaaGetApnData.Invoke (ref path, MAAAAPI_APN_TYPE.MAAAAPI_APN_ACTIVATION, ref apnData);
+                result = this.MapMaaaResult (iRetVal);
             }
             catch ( Exception ex )
             {
