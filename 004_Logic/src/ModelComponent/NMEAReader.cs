@@ -329,10 +329,16 @@ namespace Calvalin.Mbm.ModelComponent
 
         private void OnDataReceived(object sender, SerialDataReceivedEventArgs e)
         {
+            SerialPortEx port = m_SerialPort;
+            if (port == null)
+            {
+                return;
+            }
+
             try
             {
-                string s = m_SerialPort.ReadExisting();
-                m_SerialPort.DiscardInBuffer();
+                string s = port.ReadExisting();
+                port.DiscardInBuffer();
 
                 mNmeaLog = s + mNmeaLog;
                 FirePropertyChanged("NmeaLog");
@@ -341,7 +347,7 @@ namespace Calvalin.Mbm.ModelComponent
             }
             catch (Exception ex)
             {
-                Mbm.MbmFramework.Debug.LogException(ex, "Exception when reading NMEA data. Serial port open: {0}. ", m_SerialPort.IsOpen);
+                Mbm.MbmFramework.Debug.LogException(ex, "Exception when reading NMEA data. Serial port open: {0}. ", port.IsOpen);
             }
         }
 
