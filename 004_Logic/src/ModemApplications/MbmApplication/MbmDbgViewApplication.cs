@@ -161,7 +161,7 @@ namespace Calvalin.Mbm.MbmApplication
         {
             Process process = null;
             ProcessStartInfo startInfo = new ProcessStartInfo();
-            startInfo.FileName = Environment.CurrentDirectory + @"\MbmDbgView.exe";
+            startInfo.FileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MbmDbgView.exe");
             if (Environment.OSVersion.Version.Major >= 6)
             {
                 startInfo.Verb = "runas";
