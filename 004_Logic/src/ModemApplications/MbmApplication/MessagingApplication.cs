@@ -122,7 +122,7 @@ namespace Calvalin.Mbm.MbmApplication
 
         private void OnShiftDeleteMessagesEvent(object sender, RoutedEventArgs e)
         {
-            DeleteMessages((IList)e.OriginalSource, true);
+            DeleteMessages((IList)e.OriginalSource, false);
         }
 
         private void OnDeleteMessagesEvent(object sender, RoutedEventArgs e)
