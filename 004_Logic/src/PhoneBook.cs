@@ -1300,8 +1300,8 @@ namespace Calvalin.Mbm.ModelComponent
                 }
                 // Empty posts break the sim
                 this.UpdatePhoneBookPost(post);
-                //if none of the numbers were saved on the SIM then a empty post is created
-                if (!savedSim)
+                //if none of the numbers were saved on the SIM and there is no mobile number then a empty post is created
+                if (!savedSim && post.MobileNumber.Equals(string.Empty))
                 {
                     post.MobileNumber = "";
                     if (post.MobileNumberSimID < 1)
