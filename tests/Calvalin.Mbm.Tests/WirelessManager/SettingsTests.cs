@@ -32,6 +32,11 @@ namespace Calvalin.Mbm.Tests.WirelessManager
                 Assert.Equal(RadioMode.RADIO_TECHNO_GSM, modem.GetRadioMode(ref error));
                 Assert.True(modem.GetShutdownRadioState(ref error)); // changed in the same Apply as the radio
 
+                config.IsKeepRadioStateDuringShutdownOn = false;
+                config.RejectRadioConfig();
+                Assert.True(config.IsKeepRadioStateDuringShutdownOn);
+                Assert.False(config.HasRadioChanged);
+
                 config.IsSleepRadioStateOn = false;
                 config.IsKeepRadioStateDuringShutdownOn = false;
                 config.Execute("ApplyRadioConfig");

@@ -733,6 +733,7 @@ namespace Calvalin.Mbm.ModelComponent
             IsRadioStateOn = (bool)m_radioOriginalValues["IsRadioStateOn"];
             IsSleepRadioStateOn = (bool)m_radioOriginalValues["IsSleepRadioStateOn"];
             RAT = (RadioMode)m_radioOriginalValues["RAT"];
+            IsKeepRadioStateDuringShutdownOn = GetOriginalRadioShutdownState();
 
             FirePropertyChanged("HasRadioChanged");
             FirePropertyChanged("IsRadioNotDefault");
