@@ -163,7 +163,7 @@ namespace Calvalin.Mbm.Tests.Updater
             Execute(Display.String.GoToUpdateClick);
 
             Assert.Equal(ModuleUpgradeResultType.GenericError, Upgrade.ResultType);
-            Assert.Equal("HideDialogWindow, ExitApplication", Events());
+            Assert.Equal("ShowPopup, HideDialogWindow, ExitApplication", Events());
             Assert.Equal(sFirmware, Firmware());
         }
 

@@ -210,6 +210,15 @@ namespace Calvalin.Mbm.ModelComponent
 
 
                         case Calvalin.MBM.ModuleUpgradeResultType.GenericError:
+
+                            FireModelEvent("", MUpdaterModel.ModelEvents.ShowPopup);
+                            FireModelEvent("", MUpdaterModel.ModelEvents.HideDialogWindow);
+
+                            Thread.Sleep(10000);
+
+                            FireModelEvent("", MUpdaterModel.ModelEvents.ExitApplication);
+                            break;
+
                         case Calvalin.MBM.ModuleUpgradeResultType.Success:
 
                             FireModelEvent("", MUpdaterModel.ModelEvents.HideDialogWindow);
