@@ -8,6 +8,7 @@ using System.Windows.Interop;
 using System.Windows.Markup;
 using System.Windows.Media.Imaging;
 using System.Xml;
+using System.Runtime.InteropServices;
 using Calvalin.Mbm.Customization;
 using System.Windows;
 using System.ComponentModel;
@@ -348,7 +349,7 @@ namespace Calvalin.Mbm.ModelObject.Customization
                         CustomizationManager.Instance.Project.RaisePropertyChanged("HasChanged");
                     }
                     // check if reversing a change
-                    else if (m_value.Equals(m_originalValue))
+                    else if (value.Equals(m_originalValue))
                     {
                         HasChanged = false;
                         FirePropertyChanged("HasChanged");
@@ -391,7 +392,7 @@ namespace Calvalin.Mbm.ModelObject.Customization
                 {
                     if (Type == PropType.ImageStrip)
                     {
-                        return Imaging.CreateBitmapSourceFromHBitmap(((System.Drawing.Bitmap)OperatorValue).GetHbitmap(), System.IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                        return CreateBitmapSourceFromBitmap((System.Drawing.Bitmap)OperatorValue);
                     }
                     return OperatorValue;
                 }
@@ -400,7 +401,7 @@ namespace Calvalin.Mbm.ModelObject.Customization
                 {
                     if (Type == PropType.ImageStrip)
                     {
-                        return Imaging.CreateBitmapSourceFromHBitmap(((System.Drawing.Bitmap)OEMValue).GetHbitmap(), System.IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                        return CreateBitmapSourceFromBitmap((System.Drawing.Bitmap)OEMValue);
                     }
                     
                     return OEMValue;
@@ -408,7 +409,7 @@ namespace Calvalin.Mbm.ModelObject.Customization
                 
                 if (Type == PropType.ImageStrip)
                 {
-                    return Imaging.CreateBitmapSourceFromHBitmap(((System.Drawing.Bitmap)GenericValue).GetHbitmap(), System.IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                    return CreateBitmapSourceFromBitmap((System.Drawing.Bitmap)GenericValue);
                 }
 
                 return GenericValue;
@@ -431,7 +432,7 @@ namespace Calvalin.Mbm.ModelObject.Customization
                         CustomizationManager.Instance.Project.RaisePropertyChanged("HasChanged");
                     }
                     // check if reversing a change
-                    else if (m_currentValue == m_originalCurrentValue)
+                    else if (value == m_originalCurrentValue)
                     {
                         HasChanged = false;
                         FirePropertyChanged("HasChanged");
@@ -732,6 +733,11 @@ namespace Calvalin.Mbm.ModelObject.Customization
                         target = Calvalin.Mbm.MbmPresentation.Customization.Positioning;
                         break;
                     }
+                case XmlGroups.SingleApp:
+                    {
+                        target = Calvalin.Mbm.MbmPresentation.Customization.SingleApp;
+                        break;
+                    }
             }
 
             PropertyDescriptor property = TypeDescriptor.GetProperties(target).Find(PropertyName, true);
@@ -877,6 +883,22 @@ namespace Calvalin.Mbm.ModelObject.Customization
             IsValid = (result != null);
             FirePropertyChanged("IsValid");
             return result;
+        }
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(System.IntPtr hObject);
+
+        private static BitmapSource CreateBitmapSourceFromBitmap(System.Drawing.Bitmap bitmap)
+        {
+            System.IntPtr hBitmap = bitmap.GetHbitmap();
+            try
+            {
+                return Imaging.CreateBitmapSourceFromHBitmap(hBitmap, System.IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
         }
 
         private object ParseBool(string p)
