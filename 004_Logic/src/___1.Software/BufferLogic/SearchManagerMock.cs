@@ -153,6 +153,7 @@ namespace Calvalin.Mbm.ModelComponent.Mock
             {
                 mSearchGroups = value;
                 FirePropertyChanged("SearchGroups");
+                UpdateSearchResult();
             }
         }
         #endregion        
