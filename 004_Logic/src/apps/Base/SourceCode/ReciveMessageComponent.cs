@@ -15,7 +15,7 @@ namespace Calvalin.Mbm.ModelComponent
     {
         [DllImport("winmm.dll", SetLastError = true,
                  CallingConvention = CallingConvention.StdCall)]
-        public static extern long PlaySound(String lpszName, long hModule, long dwFlags);
+        public static extern long PlaySound(String lpszName, IntPtr hModule, uint dwFlags);
 
         private bool mNewSmsFlag;
 
@@ -121,7 +121,7 @@ namespace Calvalin.Mbm.ModelComponent
             if (Customization.SMSShowNewSmsSoundPath && Configuration.UseCustomSound && System.IO.File.Exists(Configuration.NewSMSSoundPath))
             {
                 MbmFramework.Debug.Log(Calvalin.Mbm.Debug.Severity.DEBUG, "Playing custom sound");
-                PlaySound(Configuration.NewSMSSoundPath, 0, (long)(Win32.PlaySoundOptions.SND_ASYNC));
+                PlaySound(Configuration.NewSMSSoundPath, IntPtr.Zero, (uint)(Win32.PlaySoundOptions.SND_ASYNC));
             }
             else //Else play system sound
             {
