@@ -14,12 +14,15 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using Calvalin.Mbm.ModelObject;
 using System.Windows.Data;
+using System.Runtime.InteropServices;
 
 namespace Calvalin.Mbm.ModelObject.Customization
 {
 	public class Branding : ModelObjectBase
 	{
 		private const string OPERATOR_LOGO_PROPERTY_NAME = "OperatorLogo";
+		[DllImport("gdi32.dll")]
+		private static extern bool DeleteObject(IntPtr hObject);
 		private List<ImsiRef> m_Networks;
 		private bool m_hasChanged = false;
 		private List<CustomizationProperty> m_allProperties;
@@ -138,6 +141,8 @@ namespace Calvalin.Mbm.ModelObject.Customization
 					customizationXmlStream = new FileStream(customizationXml, FileMode.Open);
 				}
 				SetBranding(customizationXmlStream, CustomizationProperty.CustomLevel.Operator);
+				if (customizationXmlStream != null)
+					customizationXmlStream.Close();
 
 				SetBrandedImages(CustomizationManager.Instance.Project.ResourcePath + Folder + ".", true);
 				SetLogo();
@@ -223,10 +228,10 @@ namespace Calvalin.Mbm.ModelObject.Customization
 					tempDoc.Add(operatorElement);
 
 					tempDoc.Save(operatorsXml);
+					m_hasChanged = false;
+					CustomizationManager.Instance.Project.RaisePropertyChanged("HasChanged");
 				}
 				catch { }
-				m_hasChanged = false;
-				CustomizationManager.Instance.Project.RaisePropertyChanged("HasChanged");
 			}
 		}
 
@@ -257,9 +262,9 @@ namespace Calvalin.Mbm.ModelObject.Customization
 			{
 				System.Drawing.Image strip = System.Drawing.Image.FromFile(filePath);
 
-				if (strip.Width % 14 != 0 || strip.Width / 9 > 255 || strip.Height > 255)
+				if (strip.Width % 15 != 0 || strip.Width / 15 > 255 || strip.Height > 255)
 				{
-					MessageBox.Show("Not a valid image format. you have to have 13 equal sized images in the strip, MaxWidth=255 MaxHeight=255");
+					MessageBox.Show("Not a valid image format. you have to have 15 equal sized images in the strip, MaxWidth=255 MaxHeight=255");
 					return false;
 				}
 			}
@@ -2552,16 +2557,22 @@ namespace Calvalin.Mbm.ModelObject.Customization
 					}
 					if (cp.Type == CustomizationProperty.PropType.ImageStrip)
 					{
-						cp.SetValue(System.Drawing.Image.FromStream(imageStream));
+						using (System.Drawing.Image stripImage = System.Drawing.Image.FromStream(imageStream))
+						{
+							cp.SetValue(new Bitmap(stripImage));
+						}
 					}
 					else
 						if (!CustomizationBase.ImageNames[propertyDescriptor.Name].EndsWith(".ico"))
 						{
-							System.Drawing.Image imageToConvert = System.Drawing.Image.FromStream(imageStream);
-
-							ImageSource imageSource = Imaging.CreateBitmapSourceFromHBitmap(((Bitmap)imageToConvert).GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty,
-								System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
-							cp.SetValue(imageSource);
+							using (System.Drawing.Image imageToConvert = System.Drawing.Image.FromStream(imageStream))
+							{
+								IntPtr hBitmap = ((Bitmap)imageToConvert).GetHbitmap();
+								ImageSource imageSource = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty,
+									System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+								DeleteObject(hBitmap);
+								cp.SetValue(imageSource);
+							}
 						}
 						else
 						{
