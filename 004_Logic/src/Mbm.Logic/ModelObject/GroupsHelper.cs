@@ -27,19 +27,19 @@ namespace Calvalin.Mbm.ModelObject
         }
         public bool OtherNumberIsSelected
         {
-            get { return m_work; }
+            get { return m_other; }
             set
             {
-                m_work = value;
+                m_other = value;
                 FirePropertyChanged("OtherNumberIsSelected");
             }
         }
         public bool WorkNumberIsSelected
         {
-            get { return m_other; }
+            get { return m_work; }
             set
             {
-                m_other = value;
+                m_work = value;
                 FirePropertyChanged("WorkNumberIsSelected");
             }
         }
