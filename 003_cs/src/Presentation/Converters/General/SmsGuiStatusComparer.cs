@@ -24,12 +24,12 @@ namespace Calvalin.Mbm.Converters
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             SMSGuiStatus status = (SMSGuiStatus)value;
-            bool isSmscNumberAvailable = status == Status;
+            bool isStatusEqual = status == Status;
             if (!ResultAsVisibility)
             {
-                return isSmscNumberAvailable;
+                return isStatusEqual;
             }
-            return (isSmscNumberAvailable) ? Visibility.Visible : Visibility.Collapsed;
+            return (isStatusEqual) ? Visibility.Visible : Visibility.Collapsed;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
