@@ -8,7 +8,7 @@ namespace Calvalin.Mbm.Customization
     public class WMCustomization : CustomizationBase, IWMCustomization, ICustomization
     {
         static WMCustomization m_instance;
-        private const int MAIN_ICONS_IMAGE_STRIP_COUNT = 15;
+        internal const int MAIN_ICONS_IMAGE_STRIP_COUNT = 15;
         private const int WAITING_DOTS_IMAGE_STRIP_COUNT = 4; 
         #region Trays specials
         private System.Drawing.Image m_wmStatusImageStrip;

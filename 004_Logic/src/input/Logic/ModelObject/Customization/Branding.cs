@@ -262,7 +262,7 @@ namespace Calvalin.Mbm.ModelObject.Customization
 			{
 				System.Drawing.Image strip = System.Drawing.Image.FromFile(filePath);
 
-				if (strip.Width % 15 != 0 || strip.Width / 15 > 255 || strip.Height > 255)
+				if (strip.Width % WMCustomization.MAIN_ICONS_IMAGE_STRIP_COUNT != 0 || strip.Width / WMCustomization.MAIN_ICONS_IMAGE_STRIP_COUNT > 255 || strip.Height > 255)
 				{
 					MessageBox.Show("Not a valid image format. you have to have 15 equal sized images in the strip, MaxWidth=255 MaxHeight=255");
 					return false;
