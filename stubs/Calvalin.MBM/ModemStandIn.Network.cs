@@ -24,6 +24,7 @@ namespace Calvalin.MBM
         private string mManualNetworkCode;
         private bool mIsManualSelectionAllowed;
         private ConnectionState mConnectionState;
+        private bool mIsNextConnectionRefused;
         private bool mIsAutoConnectOn;
         private bool mIsAutoConnectAfterSleepOn;
         private ConnectionMode mAutoConnectionMode;
@@ -457,6 +458,15 @@ namespace Calvalin.MBM
             Raise(pending);
         }
 
+        /// <summary>Stand-in only: the network refuses the next connection after it has begun, as for an unknown APN.</summary>
+        public void RefuseNextConnection()
+        {
+            lock (mSync)
+            {
+                mIsNextConnectionRefused = true;
+            }
+        }
+
         /// <summary>Stand-in only: the network allows or forbids manual network selection.</summary>
         public void SetManualSelectionAllowed(bool isAllowed)
         {
@@ -515,6 +525,14 @@ namespace Calvalin.MBM
             mSessionTxBytes = 0;
             mSessionMilliseconds = 0;
             pending.Add(EventType.ConnectionStatusEvent, new ConnectionStatusEventArgs { State = ConnectionState.Connecting, IPAddress = string.Empty, ErrorCode = result });
+            if (mIsNextConnectionRefused)
+            {
+                mIsNextConnectionRefused = false;
+                mConnectionState = ConnectionState.NoCallActive;
+                pending.Add(EventType.ConnectionStatusEvent, new ConnectionStatusEventArgs { State = mConnectionState, IPAddress = string.Empty, ErrorCode = (int)Errors.ERROR_INVALID_ACCESS_POINT_NAME_OR_FEATURE_NOT_PROVISIONED });
+                return result;
+            }
+
             mConnectionState = ConnectionState.Connected;
             pending.Add(EventType.ConnectionStatusEvent, new ConnectionStatusEventArgs { State = ConnectionState.Connected, IPAddress = mSettings.IPAddress, ErrorCode = result });
             pending.Add(EventType.GenericUpdaterEvent, new GenericUpdaterEventArgs { Type = GenericUpdaterEventType.IPAddressChanged, Data = mSettings.IPAddress });

@@ -655,7 +655,6 @@ namespace Calvalin.Mbm.ModelComponent
                     IsTryingToConnect = false;
                     break;
                 case ConnectionState.Connecting:
-                    IsTryingToConnect = false;
                     break;
                 case ConnectionState.ToggleDisconnect:
                     IsTryingToConnect = false;

@@ -99,6 +99,13 @@ namespace Calvalin.Mbm.Tests.WirelessManager
                 modem.ChangeNetwork("24001", RegistrationType.Home);
                 WirelessManagerFixture.WaitForModuleState(ModuleState.READY_TO_COMMUNICATE);
             }
+
+            // the network refuses the APN after the modem has reported Connecting
+            Assert.True(TestEnvironment.WaitFor(() => model.Connection.ConnectionState == ConnectionState.NoCallActive));
+            modem.RefuseNextConnection();
+            model.Connection.Execute("ToggleConnection");
+            Assert.True(TestEnvironment.WaitFor(() => TestEnvironment.UserMessage.LastMessage == model.Message.MessageBoxConnectionErrorAPN));
+            Assert.False(model.Connection.Connected);
         }
     }
 }
