@@ -133,11 +133,13 @@ namespace Calvalin.Mbm.Tests.Gps
             int error = 0;
             Assert.Equal("20", fixInterval.GetStoredValue("GpsFixInterval"));
             Assert.Equal(20, Modem.GetGpsAutoSensingConfig(ref error).fixInterrval);
+            Assert.False(((Settings.SettingsComponentBase)fixInterval).IsDefault);
 
             fixInterval.Execute("SetDefault");
 
             Assert.Equal("10", fixInterval.GetStoredValue("GpsFixInterval"));
             Assert.Equal(10, Modem.GetGpsAutoSensingConfig(ref error).fixInterrval);
+            Assert.True(((Settings.SettingsComponentBase)fixInterval).IsDefault);
         }
 
         [Fact]

@@ -158,9 +158,9 @@ namespace Calvalin.Mbm.Settings
             foreach (String key in currentValues.Keys)
             {
                 if (!originalValues[key].Equals(DefaultValues[key]))
-                    return true;
+                    return false;
             }
-            return false;
+            return true;
         }
 
         protected override bool mCanExecute
